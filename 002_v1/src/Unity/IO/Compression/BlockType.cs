@@ -1,0 +1,13 @@
+namespace Unity.IO.Compression
+{
+	/// <summary>
+	/// Values 0 to 2 match the deflate block type codes for stored, fixed and dynamic blocks.
+	/// </summary>
+	internal enum BlockType
+	{
+		Uncompressed,
+		Static,
+		Dynamic
+	}
+
+}

@@ -1,0 +1,10 @@
+namespace v1
+{
+    /// <summary>
+    /// Shares the MoreConstraintOne name with RewardType.
+    /// </summary>
+    public enum GiftTypeDef
+    {
+        MoreConstraintOne
+    }
+}

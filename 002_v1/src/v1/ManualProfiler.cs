@@ -1,0 +1,96 @@
+using System.Diagnostics;
+using UnityEngine;
+
+namespace v1
+{
+    /// <summary>
+    /// Times numbered code sections, each keeping its last 30 durations in milliseconds.
+    /// </summary>
+    public class ManualProfiler
+    {
+        private const int ELAPSED_TIME_HISTORY_COUNT = 30;
+
+        private class Timer
+        {
+            public Stopwatch stopwatch;
+            private long[] elapsedTimes;
+            private int elapsedTimeIndex;
+
+            public Timer()
+            {
+                this.stopwatch = new Stopwatch();
+                this.elapsedTimes = new long[ ELAPSED_TIME_HISTORY_COUNT ];
+                this.elapsedTimeIndex = 0;
+            }
+
+            public void Start()
+            {
+                this.stopwatch.Start();
+            }
+
+            public void Stop()
+            {
+                stopwatch.Stop();
+
+                // Overwrites the oldest slot in a ring of 30; Start and Stop must be paired, since
+                // Reset clears any time still running.
+                this.elapsedTimes[this.elapsedTimeIndex] = stopwatch.ElapsedMilliseconds;
+                this.stopwatch.Reset();
+
+                this.elapsedTimeIndex++;
+                if( this.elapsedTimeIndex == ELAPSED_TIME_HISTORY_COUNT )
+                {
+                    this.elapsedTimeIndex = 0;
+                }
+            }
+
+            public float GetAverageElapsedTime()
+            {
+                long totalTime = 0;
+                foreach( long elapsedTime in this.elapsedTimes )
+                {
+                    totalTime += elapsedTime;
+                }
+
+                // Always divides by 30, so before 30 samples the unfilled zero slots pull the
+                // average down; e.g. 3 samples of 10 ms give 1 ms.
+                float averageElapsedTime = (float) totalTime / (float) ELAPSED_TIME_HISTORY_COUNT;
+
+                return averageElapsedTime;
+            }
+        }
+
+        private Timer[] timers;
+
+        /// <summary>
+        /// Valid indexes for Start, Stop and GetAverageElapsedTime are 0 to timerCount - 1; others
+        /// throw.
+        /// </summary>
+        public ManualProfiler( int timerCount )
+        {
+            this.timers = new Timer[ timerCount ];
+            for( int i = 0; i < timerCount; ++i )
+            {
+                this.timers[ i ] = new Timer();
+            }
+        }
+
+        public void Start( int timerIndex )
+        {
+            Timer timer = this.timers[ timerIndex ];
+            timer.Start();
+        }
+
+        public void Stop( int timerIndex )
+        {
+            Timer timer = this.timers[ timerIndex ];
+            timer.Stop();
+        }
+
+        public float GetAverageElapsedTime( int timerIndex )
+        {
+            Timer timer = this.timers[ timerIndex ];
+            return timer.GetAverageElapsedTime();
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+namespace v1
+{
+    public class PortalOut : GenericPortal
+    {
+        public PortalOut() : base()
+        {
+            this.TypeName = "PortalOut";
+        }
+
+        public PortalOut(string portalName, int pairId) : base()
+        {
+            this.TypeName = "PortalOut";
+            this.PortalName = portalName;
+            this.PortalPairId = pairId;
+        }
+
+        /// <summary>
+        /// Hides the base method as PortalIn does; calls through GenericPortal do nothing.
+        /// </summary>
+        public void ExecutePortal(UnityEngine.Vector2 position, CubeType cubeType)
+        {
+            MessageData message = new MessageData();
+            message.From = (int)MessageTypeEnum.GameObjectClass.Portal;
+            message.To = (int)MessageTypeEnum.GameObjectClass.Move;
+            message.EventType = (int)PortalOut.PortalEventType.WarpIn;
+
+            List<object> obj = new List<object>();
+
+            // Carries name, pair id and position, without the piece type that PortalIn sends.
+            obj.Add(this.PortalName);
+            obj.Add(this.PortalPairId);
+            obj.Add(position);
+
+            message.Data = obj;
+            this.OutputMessageList.Add(message);
+        }
+    }
+}
