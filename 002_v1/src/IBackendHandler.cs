@@ -75,7 +75,7 @@ public interface IBackendHandler
 	/// <param name='httpMethod'>
 	/// required. HTTP method of request
 	/// </param>
-	void MakeBackendRequest (string url, BackendCallback callback, IJsonSerializable body, IWWW2_HttpMethod httpMethod, Hashtable customHeaders = null);
+	void MakeBackendRequest (string url, BackendCallback callback, v1.IJsonSerializable body, IWWW2_HttpMethod httpMethod, Hashtable customHeaders = null);
 
 	/// <summary>
 	/// Makes backend request.

@@ -73,7 +73,7 @@ namespace v1
     [Serializable]
     public class GiftTransaction
     {
-        [XmlAttribute]
+        // An element, not an attribute: XmlSerializer takes no nullable attribute.
         public int? levelNumber;
         [XmlAttribute]
         public string giftType;

@@ -7,6 +7,28 @@ namespace v1
     /// </summary>
     public class MessageData
     {
+        /// <summary>
+        /// Destinations of the managers, the same ids as MessageDefinition.
+        /// </summary>
+        public static class DESTINATION_TYPE
+        {
+            public const int MANAGER_SCENE = MessageDefinition.SCENE_MANAGER;
+
+            public const int MANAGER_POP = MessageDefinition.POPUP_MANAGER;
+        }
+
+        // Event types of messages to the popup manager, as POPUP_EVENT_TYPE numbers them.
+        public const int REQ_SPAWN_POPUP = 0;
+
+        public const int REQ_SPAWN_SEPCIAL_POPUP = 2;
+
+        public const int REQ_DESPAWN_POPUP_ALL = 3;
+
+        /// <summary>
+        /// Layer of shadows that mask the interface while the server is busy.
+        /// </summary>
+        public const int INTERFACE_MSERVER_LAYER = 8;
+
         public MessageData()
         {
             // Data starts empty, never null, for a new instance.

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the data of one item of an IContinuousList.
+/// </summary>
+public interface IContinuousListData
+{
+}

@@ -1,0 +1,9 @@
+namespace v1
+{
+	/// <summary>
+	/// A medium popup of the second layout.
+	/// </summary>
+	public class BaseMediumTwoPopup : BaseMediumPopup
+	{
+	}
+}
