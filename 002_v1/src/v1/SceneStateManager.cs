@@ -20,6 +20,8 @@ namespace v1
             GotoScene,
             CloseApp,
             Cancel,
+            // Names other callers give the back key's Close.
+            Default_GoBackPreviousScene = Close,
         }
 
         public enum SceneStateType
@@ -73,6 +75,8 @@ namespace v1
             StarterPackConfirmationPopup,
             UnlimitedHeartPopup,
             PrivacyPolicyPopup,
+            Map,
+            Store,
         }
 
 
@@ -595,6 +599,73 @@ namespace v1
 
                 OutputMessageList.Add(messageData);
             }
+        }
+
+        #endregion
+
+        #region Names other callers use
+
+        // The back key's Close (SceneEvent.Close) as other popups name it.
+        public const int CLICK = (int)SceneEvent.Close;
+
+        public const int RefreshCampaignMapData = (int)SceneEvent.Close;
+
+        public static class SceneEvents
+        {
+            public const int CRITICAL_DISCONNECTED = (int)SceneEvent.Close;
+        }
+
+        public static class MessageEventType
+        {
+            public const int CLOSE_RATE_US_POPUP = (int)SceneEvent.Close;
+
+            public const int CLOSE_INVITE_REWARD_POPUP = (int)SceneEvent.Close;
+        }
+
+        public enum EventsType
+        {
+            AddToScene_TapClose = SceneEvent.Close,
+        }
+
+        // Destinations by other names: the ids PressBackButton sends to.
+        public static class DestinationType
+        {
+            public const int FailPopup = MessageDefinition.FAILSUMMARY_POPUP;
+        }
+
+        public static class List_SceneMessageDestinations
+        {
+            public const int CampaignMapPopup = MessageDefinition.REWARD_POPUP;
+        }
+
+        public static class MessageDestination
+        {
+            public const int RateUsPopup = MessageDefinition.RATEUS_POPUP;
+
+            public const int InviteRewardPopup = MessageDefinition.INVITEREWARD_POPUP;
+        }
+
+        /// <summary>
+        /// The destination PressBackButton sends to for a scene state.
+        /// </summary>
+        private static readonly Dictionary<SceneStateType, int> _destinationOfState = new Dictionary<SceneStateType, int>
+        {
+            { SceneStateType.BeachShopScene, MessageDefinition.SHOP_POPUP },
+            { SceneStateType.AskPassport, MessageDefinition.ASKPASSPORT_POPUP },
+            { SceneStateType.ShareScene, MessageDefinition.SHAREEVENT_POPUP },
+            { SceneStateType.DailyRewardPopup, MessageDefinition.DAILY_REWARD_POPUP },
+            { SceneStateType.StarterPackPopup, MessageDefinition.STARTER_PACK_POPUP },
+            { SceneStateType.StarterPackConfirmationPopup, MessageDefinition.STARTER_PACK_CONFIRMATION_POPUP },
+        };
+
+        public static List<MessageData> GetMessageDataListForThisDestination(SceneStateType state)
+        {
+            return GetMessageDataListForThisDestination(_destinationOfState[state]);
+        }
+
+        public static void ClearMessageDataFromDestination(SceneStateType state)
+        {
+            ClearMessageDataFromDestination(_destinationOfState[state]);
         }
 
         #endregion
