@@ -154,7 +154,7 @@ namespace Host
 
 		private static string Describe(Component c)
 		{
-			foreach (string member in new[] { "text", "spriteName", "clipName" })
+			foreach (string member in new[] { "text", "spriteName", "clipName", "PlayingClip" })
 			{
 				var property = c.GetType().GetProperty(member);
 				object value = property != null ? property.GetValue(c) : null;

@@ -4,9 +4,10 @@ using UnityEngine;
 namespace v1
 {
 	/// <summary>
-	/// Gives rewards: gold to the wallet, boosters as gifts, hearts as tickets, charms as the
-	/// player's flags. A reward for an action at a level (the first finish of a level) is given
-	/// once; without a list, the rewards are those that Resources/LevelRewards.xml names for it.
+	/// Gives rewards: gold to the wallet, boosters as gifts, hearts as tickets, unlimited hearts
+	/// (Value in seconds) and charms as the player's state. A reward for an action at a level
+	/// (the first finish of a level) is given once; without a list, the rewards are those that
+	/// Resources/LevelRewards.xml names for it.
 	/// </summary>
 	public class RewardManager
 	{
@@ -102,7 +103,7 @@ namespace v1
 						UserInfoManager.UserInfo.SetMoreTicket(true);
 						break;
 					case RewardType.unlimitedHeart:
-						Debug.LogWarning("RewardManager: unlimited hearts are not kept yet");
+						UserInfoManager.UserInfo.UnlimitedHeart.AddDuration(reward.Value);
 						break;
 					default:
 						ServerUserManager.inst.giftManager.AddGift(reward.RewardType.ToString(), null, reward.Value);

@@ -66,6 +66,11 @@ namespace v1
 		/// </summary>
 		public long lastPlayTime;
 
+		/// <summary>
+		/// While active, a spent ticket is not taken.
+		/// </summary>
+		public UnlimitedHeartItem UnlimitedHeart = new UnlimitedHeartItem();
+
 		public List<LevelRecord> levels = new List<LevelRecord>();
 
 		/// <summary>
@@ -120,6 +125,7 @@ namespace v1
 			gold = GameConfig.inst.StartGold;
 			ticket = GameConfig.inst.MaxTicket;
 			lastPlayTime = DateTime.Now.ToFileTime();
+			UnlimitedHeart = new UnlimitedHeartItem();
 			levels = new List<LevelRecord>();
 			SetLevelUnlocked(1, true);
 			passport = 0;
@@ -140,7 +146,8 @@ namespace v1
 		//=============================================
 
 		/// <summary>
-		/// Tickets in stock after the refills due by now.
+		/// Tickets in stock after the refills due by now. While unlimited hearts last, spending
+		/// one takes nothing.
 		/// </summary>
 		[XmlIgnore]
 		public int Ticket
@@ -152,6 +159,10 @@ namespace v1
 			}
 			set
 			{
+				if (value < ticket && UnlimitedHeart.IsActive)
+				{
+					return;
+				}
 				ticket = Math.Max(0, value);
 			}
 		}
