@@ -31,6 +31,13 @@ namespace Host
 			popupManager.popupShadowPrefab = (Transform)Resources.Load("Popups/PopupShadow", typeof(Transform));
 			new GameObject("Main").AddComponent<Main>();
 			Frames(2);
+			if (level > 0)
+			{
+				// What a tap on the map does: the level is chosen and its brief opens.
+				UserInfoManager.UserInfo.levelId = level;
+				PopupManager.inst.SpawnPopup(POPUP_TYPE.BriefPopup);
+				Frames(1);
+			}
 		}
 
 		public static void Frames(int count)

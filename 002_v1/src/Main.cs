@@ -24,7 +24,6 @@ public class Main : MonoBehaviour
 		inst = this;
 		DontDestroyOnLoad(this);
 		SceneStateManager.Init();
-		// Boot: foundations set up here.
 		FileVersionData.Load();
 		FileVersionData.Save();
 		Localization.Init();
