@@ -25,16 +25,21 @@ namespace Host
 			Directory.CreateDirectory(dataFolder);
 			EngineHost.Start(dataFolder);
 			Camera.UnitsPerPixel = 1f / Main.APP_SCALE;
+			GameServer.Start(GameConfig.inst.ServerAddress);
 			new GameObject("MainLoader").AddComponent<MainLoader>();
 			new GameObject("SceneManager").AddComponent<SceneManager>();
 			PopupManager popupManager = new GameObject("PopupManager").AddComponent<PopupManager>();
 			popupManager.popupShadowPrefab = (Transform)Resources.Load("Popups/PopupShadow", typeof(Transform));
+			new GameObject("GoogleTime").AddComponent<GoogleTime>();
+			new GameObject("FyberAdsManager").AddComponent<FyberAdsManager>();
+			new GameObject("GoldStoreManager").AddComponent<v2.GoldStoreManager>();
 			new GameObject("Main").AddComponent<Main>();
 			Frames(2);
 			if (level > 0)
 			{
 				// What a tap on the map does: the level is chosen and its brief opens.
 				UserInfoManager.UserInfo.levelId = level;
+				Main.inst.currentLevelData = LevelDataManager.GetLevelData(level);
 				PopupManager.inst.SpawnPopup(POPUP_TYPE.BriefPopup);
 				Frames(1);
 			}

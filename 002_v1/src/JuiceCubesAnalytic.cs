@@ -308,7 +308,7 @@ public class JuiceCubesAnalytic
 			},
 			{ 2, new Dictionary<int, string>
 					{
-						{1, "0402"},	{2, "0404"},	{3, "0406"}, {4, "408"}
+						{1, "0402"},	{2, "0404"},	{3, "0406"}, {4, "0408"}
 					}
 			},
 			{ 3, new Dictionary<int, string>
@@ -381,7 +381,7 @@ public class JuiceCubesAnalytic
 			},
 			{ 2, new Dictionary<int, string>
 					{
-						{1, "0403"},	{2, "0405"},	{3, "0407"}, {4, "409"}
+						{1, "0403"},	{2, "0405"},	{3, "0407"}, {4, "0409"}
 					}
 			},
 			{ 3, new Dictionary<int, string>
@@ -421,7 +421,8 @@ public class JuiceCubesAnalytic
 				"FinishTutorialLevel" + levelNumber.ToString() + "_Step_" +
 				stepNumber.ToString();
 
-			if (PersistentStorage.SetStringIfNotExist(recordString, "true"))
+			// As in StartTutorialStep, steps with no funnel code log nothing.
+			if (PersistentStorage.SetStringIfNotExist(recordString, "true") && recordKvp.ContainsKey(stepNumber))
 			{
 				var parameters = generateDefaultParameters();
 

@@ -19,5 +19,7 @@ public class MainLoader : MonoBehaviour
 		DontDestroyOnLoad(this);
 		UserInfoManager.Load();
 		Wallet = new Wallet();
+		new SwrveConfigManager().Init();
+		v2.ads.AdsManager.Init();
 	}
 }

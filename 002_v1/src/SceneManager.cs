@@ -58,6 +58,8 @@ public class SceneManager : MonoBehaviour
 			{
 				currentBaseScene.Destroy();
 			}
+			// The open popups are under the scene's root and go with it.
+			PopupManager.inst.ForceDespawnAllPopup();
 			Destroy(currentScene);
 		}
 		previousSceneName = currentSceneName;

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using JsonFx.Json;
 using UnityEngine;
+using v1;
 
 /// <summary>
 ///     Current Swrve Config Manager Version : V1

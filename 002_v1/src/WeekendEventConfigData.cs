@@ -8,7 +8,8 @@ using v1;
 /// </summary>
 public class WeekendEventConfigData : BaseEventConfigData {
 
-	public float CooldownDuration { get; set; }
+	// The campaign's name for CooldownDurationInHour (hours too).
+	public float CooldownDuration { get { return CooldownDurationInHour; } set { CooldownDurationInHour = value; } }
 	public string Theme { get; set; }
 	public List<RewardSetting> AvaliableRewardList { get; private set; }
 	public HashSet<string> IgnoreLevelList { get; private set; }

@@ -12,7 +12,7 @@ public class WeekendEventResponse : GameParametersResponse
 	public WeekendEventResponse(Dictionary<string, object> dictionary) : base(dictionary)
 	{
 		WeekendEventConfigData weekendEventConfigData = new WeekendEventConfigData();
-		weekendEventConfigData.EventName = "Weekend";
+		weekendEventConfigData.EventName = "WeekendLevel";
 		// startSpecialEventAfterLevel, cooldownDuration, eventTheme, specialEventEndDate and
 		// rewardSettings are all required here, unlike the seasonal reply.
 		weekendEventConfigData.StartEventAfterLevelID = Convert.ToInt32(parameters["startSpecialEventAfterLevel"]);

@@ -27,7 +27,8 @@ namespace UnityEngine
 
 		public override string name
 		{
-			get { return m_GameObject == null ? base.name : m_GameObject.name; }
+			// A destroyed object keeps its name.
+			get { return ReferenceEquals(m_GameObject, null) ? base.name : m_GameObject.name; }
 			set
 			{
 				if (m_GameObject != null)

@@ -57,15 +57,24 @@ namespace UnityEngine
 			this.height = height;
 		}
 
+		byte[] m_Image = new byte[0];
+
 		// Keeps the image bytes; the size is read from a PNG header when there is one.
 		public bool LoadImage(byte[] data)
 		{
+			m_Image = data ?? new byte[0];
 			if (data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
 			{
 				width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
 				height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
 			}
 			return data != null && data.Length > 0;
+		}
+
+		// No pixels are decoded: the image is written back as it was loaded.
+		public byte[] EncodeToJPG()
+		{
+			return m_Image;
 		}
 	}
 

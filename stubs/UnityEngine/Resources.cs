@@ -146,9 +146,28 @@ namespace UnityEngine
 			go.m_AutoFill = true;
 			Type t = FindType(name, typeof(MonoBehaviour));
 			if (t != null)
-				go.AddComponent(t);
+				FillInspectorFields(go.AddComponent(t));
 			s_Prefabs[path] = go;
 			return go;
+		}
+
+		// A prefab's inspector links to objects under it: each empty public or [SerializeField] field
+		// of the prefab's own script class, of a component or GameObject type, gets a child named
+		// after the field (carrying that component); an empty string is "", as Unity loads it.
+		static void FillInspectorFields(Component c)
+		{
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+				if (!serialized || f.GetValue(c) != null)
+					continue;
+				if (f.FieldType == typeof(string))
+					f.SetValue(c, "");
+				else if (f.FieldType == typeof(GameObject))
+					f.SetValue(c, c.transform.Find(f.Name).gameObject);
+				else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+					f.SetValue(c, c.transform.Find(f.Name).GetComponent(f.FieldType));
+			}
 		}
 
 		public static Object Load(string path)

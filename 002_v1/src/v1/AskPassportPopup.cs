@@ -426,8 +426,8 @@ namespace v1
 					// This tells the map to close all popups after the scene goes back.
 					SceneManager.inst.PushMessageData(new MessageData()
 					{
-						From = SceneStateManager.SceneStateType.AskPassport,
-						To = SceneStateManager.SceneStateType.Map,
+						From = MessageDefinition.ASKPASSPORT_POPUP,
+						To = MessageDefinition.LEVELSELECT_MANAGER,
 						EventType = GetMessageData.MessageType.CloseAllPopup
 					});
 					
@@ -607,8 +607,8 @@ namespace v1
 				ItemTransactionReporter.GetInstance().ReportItemTransaction<int>(ItemTransactionReporter.ItemType.ChapterUnlock, currentLevel);
 				MessageData messageData = new MessageData();
 				messageData.EventType = GetMessageData.MessageType.UpdateFullPassport;
-				messageData.From = SceneStateManager.SceneStateType.Store;
-				messageData.To = SceneStateManager.SceneStateType.Map;
+				messageData.From = MessageDefinition.GETGOLD_POPUP;
+				messageData.To = MessageDefinition.LEVELSELECT_MANAGER;
 				SceneManager.inst.PushMessageData(messageData);
 				PopupManager.inst.DespawnPopup(this);	
 				

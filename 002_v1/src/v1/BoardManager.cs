@@ -2,17 +2,12 @@
 
 using System.Collections.Generic;
 using System.Linq;
-using TW.Common;
-using TW.Reactor.Types;
-using TW.Reactor.Core;
 
 #endregion
 
 namespace v1
 {
-	using UltimateIAPv3Format;
 	using UnityEngine;
-	using DG.Tweening;
 
 	public partial class BoardManager : MonoBehaviour
 	{

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using App.Shared.Effect;
-using Juicecubes;
 using v2;
 using v2.ads;
 
@@ -473,7 +471,7 @@ namespace v1
 
         protected override void CheckSceneStateMessage()
         {
-            var messageList = SceneStateManager.GetMessageDataListForThisDestination((int)SceneStateManager.SceneStateType.BriefingScene);
+            var messageList = SceneStateManager.GetMessageDataListForThisDestination(MessageDefinition.BRIEF_POPUP);
             if (messageList != null && messageList.Count > 0)
             {
                 foreach (var message in messageList)
@@ -514,7 +512,7 @@ namespace v1
                         }
                     }
                 }
-                SceneStateManager.ClearMessageDataFromDestination((int)SceneStateManager.SceneStateType.BriefingScene);
+                SceneStateManager.ClearMessageDataFromDestination(MessageDefinition.BRIEF_POPUP);
             } 
         }
 

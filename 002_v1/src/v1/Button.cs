@@ -10,6 +10,9 @@ namespace v1
 	{
 		public bool disabled;
 
+		// Whether the button plays its leading (attention) animation; the store slots set it.
+		public bool DoLeadingAnimation;
+
 		private bool isPressed;
 		private Collider hitCollider;
 
@@ -53,6 +56,18 @@ namespace v1
 		public void SetText(string text)
 		{
 			Localization.setLocalizeText(transform.Find("Anim"), "Text", text);
+		}
+
+		/// <summary>
+		/// Shows the sprite of that name on "Anim/Sprite" (the store slots pick the button colour so).
+		/// </summary>
+		public void UpdateSprite(string spriteName)
+		{
+			Init();
+			if (sprite != null)
+			{
+				sprite.SetSprite(spriteName);
+			}
 		}
 
 		public void EnableButton(bool enable, bool animate)

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 using jsonDict = System.Collections.Generic.Dictionary<string, object>;
-using MiniJSON;
-using Facebook.Unity;
 
 namespace v1 {
 public class FacebookPurchasePopup : BaseBigPopup {

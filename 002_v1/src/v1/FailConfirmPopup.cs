@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Spine;
-using DG.Tweening;
 using JsonFx.Json;
-using ServerJson;
 
 namespace v1
 {

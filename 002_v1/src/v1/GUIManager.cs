@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Com.JuiceCubes;
-using P31;
 using UnityEngine;
 using v2;
 
@@ -155,6 +153,7 @@ namespace v1
 			// Sets the static instance on Start, so other objects reading it before then see
 			// either null or the previous scene's instance.
 			inst = this;
+			loadBlenderPrefabs();
 
             topGUI = transform.Find("TopGUI_InGame").Find("Anim");
 			bottomGUI = transform.Find("BottomGUI").Find("Anim");
@@ -882,6 +881,27 @@ namespace v1
 			} else {
 				objAnims[slot].wrapMode = WrapMode.Default;
 			}
+		}
+
+		/// <summary>
+		/// The blender stages a scene sets in the editor; where it set none they are the
+		/// placeholders "GameScreen/Blender0".."Blender4" (and IceBlender, Blendroid, IceBlendroid).
+		/// </summary>
+		private void loadBlenderPrefabs()
+		{
+			blenderPrefabs = blenderPrefabs ?? loadPrefabs("Blender");
+			iceBlenderPrefabs = iceBlenderPrefabs ?? loadPrefabs("IceBlender");
+			blendroidPrefabs = blendroidPrefabs ?? loadPrefabs("Blendroid");
+			iceBlendroidPrefabs = iceBlendroidPrefabs ?? loadPrefabs("IceBlendroid");
+		}
+
+		private static Transform[] loadPrefabs(string name)
+		{
+			var prefabs = new Transform[5];
+			for (int i = 0; i < prefabs.Length; i++) {
+				prefabs[i] = (Transform)Resources.Load("GameScreen/" + name + i, typeof(Transform));
+			}
+			return prefabs;
 		}
 
 		private void scoreMultiplier()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 
-using P31RestKit;
 using UnityEngine;
 using v2;
 using v2.ads;

@@ -165,7 +165,8 @@ namespace v1 {
 			isCountryChecking = true;
 			if(NetworkChecker.inst.IsInternetReachable() && numOfFailConnect > 0)
 			{
-				WWW www = new WWW("http://api.wipmania.com/json");  
+				// The country lookup service is the game's server (GameConfig.ServerAddress).
+				WWW www = new WWW(GameConfig.inst.ServerAddress + "/json");
 				float timeout = 10.0f;
 				if (GameConfig.inst != null) {
 					timeout = GameConfig.inst.Timeout;

@@ -1,7 +1,4 @@
 using UnityEngine;
-using com.projectcore.v3;
-using DG.Tweening;
-using JCTanChienBinh;
 
 namespace v1
 {

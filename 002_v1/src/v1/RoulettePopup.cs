@@ -79,7 +79,7 @@ namespace v1
 			// Start spinning after brief delay.
 			Invoke("StartSpinning", delayBeforeStartSpinning);
 
-			JCGenericEvents.Inst().EnterPopup(POPUP_TYPE.DailyRewardPopup.ToString());
+			JCGenericEvents.Inst().EnterPopup(SceneStateManager.SceneStateType.DailyRewardPopup.ToString());
 			SceneStateManager.SetCurrentSceneState(SceneStateManager.SceneStateType.DailyRewardPopup);
 		}
 
@@ -232,7 +232,7 @@ namespace v1
 				// Subscribed before the ad is shown. onVideoComplete and DespawnPopup both
 				// unsubscribe.
 				v2.ads.AdsManager.OnReceiveReward += onVideoComplete;
-				v2.ads.AdsManager.ShowVideoAds(POPUP_TYPE.DailyRewardPopup.ToString(), (success, rewardData) => {
+				v2.ads.AdsManager.ShowVideoAds(SceneStateManager.SceneStateType.DailyRewardPopup.ToString(), (success, rewardData) => {
 					// Input is restored whether or not the ad succeeded. The reward itself only
 					// comes through onVideoComplete.
 					disableInput = false;
@@ -556,7 +556,7 @@ namespace v1
 			else
 			{
 				// While on cooldown, a ready video ad is offered before the gold option.
-				if (v2.ads.AdsManager.HasVideoAd && v2.ads.AdsManager.IsVideoAdReady(POPUP_TYPE.DailyRewardPopup.ToString())) 
+				if (v2.ads.AdsManager.HasVideoAd && v2.ads.AdsManager.IsVideoAdReady(SceneStateManager.SceneStateType.DailyRewardPopup.ToString())) 
 				{
 					ButtonStop_Ads.EnableButton(true, true);
 					currentStopButton = ButtonStop_Ads;

@@ -1,8 +1,6 @@
 namespace v1 {
 	using UnityEngine;
 	using UnityEngine.UI;
-	using JsonFx.Json;
-	using P31RestKit;
 
 	public class SalePackButton {
 		public Button button;

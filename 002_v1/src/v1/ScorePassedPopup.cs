@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Facebook.Unity;
 using UnityEngine;
 
 namespace v1

@@ -146,7 +146,7 @@ namespace v1
                 {
                     // Every ForcePopupClose message despawns and switches scene again, so
                     // duplicates repeat both steps.
-                    if (message.EventType == (int)SceneStateManager.MessageData.MessageDataCode.ForcePopupClose)
+                    if (message.EventType == (int)MessageData.MessageDataCode.ForcePopupClose)
                     {
                         PopupManager.inst.DespawnPopup(this);
                         SceneStateManager.SwitchToPreviousScene();

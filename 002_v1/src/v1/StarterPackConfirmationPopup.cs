@@ -64,7 +64,7 @@ namespace v1
             {
                 foreach (MessageData message in messageList)
                 {
-                    if (message.EventType == (int)SceneStateManager.MessageData.MessageDataCode.ForcePopupClose)
+                    if (message.EventType == (int)MessageData.MessageDataCode.ForcePopupClose)
                     {
                         PopupManager.inst.DespawnPopup(this);
                         SceneStateManager.SwitchToPreviousScene();

@@ -168,9 +168,8 @@ namespace v1
             // Gold is always added, and a value of 0 stays hidden by the goldAmount > 0 check.
             rewards.Add(goldReward);
             
-            // The heart hours are passed where Set reads seconds, so 2 test hours give 0 hours
-            // after the /3600 division.
-            SalePack salePack = new SalePack("Test", "jc.hardcurrency.15", rewards, heartHour, false);
+            // The pack takes the unlimited-heart time in seconds.
+            SalePack salePack = new SalePack("Test", "jc.hardcurrency.15", rewards, heartHour * 3600, false);
             Set(salePack);
         }
 
@@ -236,7 +235,7 @@ namespace v1
             {
                 foreach (MessageData message in messageList)
                 {
-                    if (message.EventType == (int)SceneStateManager.MessageData.MessageDataCode.ForcePopupClose)
+                    if (message.EventType == (int)MessageData.MessageDataCode.ForcePopupClose)
                     {
                         PopupManager.inst.DespawnPopup(this);
                         SceneStateManager.SwitchToPreviousScene();

@@ -543,7 +543,7 @@ namespace v1
             {
                 FlurryCustomEventManager.inst.LogEventWithLevelNumber("GiveUp");
                 SceneStateManager.IsLoading = false;
-                MessageData messageData = new MessageData() { To = SceneName.LevelSelect, From = SceneName.GameScreen, EventType = default(MessageData.MessageDataEvent) };
+                MessageData messageData = new MessageData() { To = SceneName.LevelSelect, From = SceneName.GameScreen, EventType = (int)default(MessageData.MessageDataEvent) };
                 SceneManager.inst.PushMessageData(messageData);
                 pressedButton = buttonQuit;
                 // In the weekly event no scene is loaded here. The coroutine waits for the
@@ -636,7 +636,7 @@ namespace v1
                 {
                     switch (data.EventType)
                     {
-                        case MessageData.MessageDataEvent.Levelselect_back_to_map:
+                        case (int)MessageData.MessageDataEvent.Levelselect_back_to_map:
                             if (WeekendEventManager.GetInstance().IsUserInEvent)
                             {
                                 WeekendEventManager.GetInstance().ExitEvent();

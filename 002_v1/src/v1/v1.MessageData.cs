@@ -29,6 +29,24 @@ namespace v1
         /// </summary>
         public const int INTERFACE_MSERVER_LAYER = 8;
 
+        /// <summary>
+        /// Event types of the back key's messages to popups, as other popups name them.
+        /// </summary>
+        public enum MessageDataCode
+        {
+            ForcePopupClose = (int)SceneStateManager.SceneEvent.Close,
+        }
+
+        /// <summary>
+        /// Event types of the fail summary's messages: none (to the map on leaving the game), and
+        /// the back key's Close to the summary, which goes back to the map.
+        /// </summary>
+        public enum MessageDataEvent
+        {
+            None,
+            Levelselect_back_to_map = (int)SceneStateManager.SceneEvent.Close,
+        }
+
         public MessageData()
         {
             // Data starts empty, never null, for a new instance.

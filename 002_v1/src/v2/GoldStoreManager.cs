@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using System.Collections;
-using JCCustomEvents;
 using v1;
 
 namespace v2
@@ -45,7 +44,7 @@ namespace v2
 
         public void AddProductReplacement(ProductReplaceData replacement)
         {
-            productReplacementList.Add(replacement.oldProductID, replacement);
+            productReplacementList[replacement.oldProductID] = replacement;
             if (!string.IsNullOrEmpty(replacement.url))
             {
                 StartCoroutine(DownloadGoldOfferImage(replacement.url, (texture) =>

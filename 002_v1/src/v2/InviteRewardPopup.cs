@@ -68,6 +68,7 @@ namespace v2
 				/// </summary>
 				public void FailedConnectionCallback (string message)
 				{
+						inviteButton.disabled = false;
 						if (! BackendPopupChecker.CheckForMaintenanceMode (message))
 						{
 							PopupManager.inst.SpawnPopup (POPUP_TYPE.ErrorPopup, message);
@@ -128,7 +129,7 @@ namespace v2
 						else if (inviteButton != null && inviteButton.ProcessInput (pressed, hold, released, ray))
 						{
 								// Disabled before the connection check so repeated taps cannot
-								// start several checks; it is not re-enabled here.
+								// start several checks; a failed check enables it again.
 								inviteButton.disabled = true;
 
 								if (NetworkChecker.inst.IsInternetReachable ())
@@ -137,6 +138,7 @@ namespace v2
 								}
 								else
 								{
+										inviteButton.disabled = false;
 										PopupManager.inst.SpawnSpecialPopup (POPUP_TYPE.ErrorPopup, string.Empty);
 								}
 

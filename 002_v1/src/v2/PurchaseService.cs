@@ -104,18 +104,15 @@ namespace v2
 
 		/// <summary>
 		/// Purchases paid but not given (an interrupted purchase) go to the gold store manager,
-		/// OnPendingPurchaseSucceeded. The message is sent by name, as Unity sends messages.
+		/// OnPendingPurchaseSucceeded.
 		/// </summary>
 		public void SetPendingPurchaseCallback()
 		{
 			purchaser.SetPendingPurchaseCallback((data) =>
 			{
-				foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+				if (GoldStoreManager.Instance != null)
 				{
-					if (behaviour.GetType().Name == "GoldStoreManager")
-					{
-						behaviour.SendMessage("OnPendingPurchaseSucceeded", data);
-					}
+					GoldStoreManager.Instance.OnPendingPurchaseSucceeded(data);
 				}
 			});
 		}
