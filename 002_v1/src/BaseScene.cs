@@ -31,7 +31,7 @@ public class BaseScene : MonoBehaviour
 
 	/// <summary>
 	/// Reads this frame's touches, or the mouse when there is no touch, and forwards each to the
-	/// scene's ProcessInput.
+	/// scene's ProcessInput; a frame with no input is forwarded too, with every flag false.
 	/// </summary>
 	public void ProcessInput()
 	{
@@ -45,11 +45,11 @@ public class BaseScene : MonoBehaviour
 				ProcessInput(pressed, !pressed && !released, released, touch.position, touch.fingerId);
 			}
 		}
-		else if (Input.GetMouseButtonDown(0) || Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
+		else
 		{
 			bool pressed = Input.GetMouseButtonDown(0);
 			bool released = Input.GetMouseButtonUp(0);
-			ProcessInput(pressed, !pressed && !released, released, Input.mousePosition, 0);
+			ProcessInput(pressed, Input.GetMouseButton(0) && !pressed, released, Input.mousePosition, 0);
 		}
 	}
 

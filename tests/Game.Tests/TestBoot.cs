@@ -15,13 +15,13 @@ namespace Game.Tests
 	{
 		public static readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
 
-		public static void Boot(bool clean = true)
+		public static void Boot(bool clean = true, int level = 0)
 		{
 			if (clean && Directory.Exists(DataFolder))
 			{
 				Directory.Delete(DataFolder, true);
 			}
-			GameHost.Boot(DataFolder);
+			GameHost.Boot(DataFolder, level);
 		}
 	}
 }

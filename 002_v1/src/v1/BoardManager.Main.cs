@@ -244,6 +244,18 @@ namespace v1
 			rightBoundary = int.MinValue;
 			NormalTileCount = 0;
 			GenerateBoardTranformInScene();
+			// Each tile object is named after its tile ("Tile34": column 3, row 4), so that it
+			// can be found by name.
+			foreach (List<GenericBoardTileData> row in boardData.TileList)
+			{
+				foreach (GenericBoardTileData tile in row)
+				{
+					if (tile.TileSceneObject != null)
+					{
+						tile.TileSceneObject.name = tile.TileName;
+					}
+				}
+			}
 			GenerateAllCubeTranformInScene();
 			GenertateAllCubePoolInScene();
 
