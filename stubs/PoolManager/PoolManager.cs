@@ -105,6 +105,7 @@ public class SpawnPool : MonoBehaviour
 
 	public void DespawnAll()
 	{
+		spawned.RemoveAll(t => t == null);
 		foreach (Transform t in spawned.ToArray())
 		{
 			Despawn(t);

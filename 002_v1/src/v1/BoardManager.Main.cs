@@ -941,8 +941,13 @@ namespace v1
 			for (int x = 0; x < boardData.TileList[0].Count; x++)
 			{
 				int top;
-				if (!cubeDropPointDictionary.TryGetValue(x, out top) || top < 0 || top >= boardData.TileList.Count)
+				if (!cubeDropPointDictionary.TryGetValue(x, out top) || top >= boardData.TileList.Count)
 				{
+					continue;
+				}
+				if (top < 0)
+				{
+					FeedThroughPortal(x);
 					continue;
 				}
 				NormalBoardTile tile = boardData.TileList[top][x] as NormalBoardTile;
@@ -974,6 +979,42 @@ namespace v1
 				isUpdateHintLastMove = false;
 				currentHintCount = 0f;
 			}
+		}
+
+		/// <summary>
+		/// A column topped by a portal exit takes the piece resting on the entry of its pair.
+		/// </summary>
+		private void FeedThroughPortal(int column)
+		{
+			int pair = PortalManager.GetPortalIdAtColumn(column);
+			Vector2? entry = PortalManager.GetPortalInPosition(pair);
+			Vector2? exit = PortalManager.GetPortalOutPosition(pair);
+			if (pair == -1 || entry == null || exit == null)
+			{
+				return;
+			}
+			NormalBoardTile inTile = boardData.TileList[(int)entry.Value.y][(int)entry.Value.x] as NormalBoardTile;
+			NormalBoardTile outTile = boardData.TileList[(int)exit.Value.y][(int)exit.Value.x] as NormalBoardTile;
+			if (inTile == null || outTile == null || outTile.LayerCubeData[1] != null || outTile.LayerCubeData[0] != null)
+			{
+				return;
+			}
+			GenericCube cube = inTile.LayerCubeData[1];
+			if (cube == null || cube.SceneObject == null || inTile.LayerCubeData[0] != null || cube.OutputMessageList.Count > 0
+				|| !CubeManager.inst.cubeConfigList[cube.TypeId].IsMovable || AnimationDriver.IsMoving(cube.SceneObjectTransition))
+			{
+				return;
+			}
+			inTile.LayerCubeData[1] = null;
+			outTile.LayerCubeData[1] = cube;
+			cube.SetBoardPosition((int)exit.Value.x, (int)exit.Value.y);
+			cube.SceneObject.localPosition = cube.PositionInScene + new Vector3(0f, GenericBoardTileData.TILE_HEIGHT, 0f);
+			AnimationDriver.SetupMovingSprite(cube.SceneObjectTransition, cube.PositionInScene + new Vector3(0f, 0f, 50f),
+				PhysicsUtil.GetTimeFromDistance(GenericBoardTileData.TILE_HEIGHT), Mathf.Lerp);
+			cubeAnimList.Add(cube);
+			AudioManager.inst.PlayBoardSfx(BOARD_SFX.PORTAL_ENGAGE, 0f);
+			isUpdateHintLastMove = false;
+			currentHintCount = 0f;
 		}
 
 		private void RemoveSlideDictionaryStatus(GenericCube cube)
