@@ -52,5 +52,61 @@ namespace Game.Tests
 			Assert.True(UserInfoManager.UserInfo.GetLevelUnlocked(Level + 1));
 			Assert.Equal(GameSceeneManager.boardManager.Score, UserInfoManager.UserInfo.GetLevelHighScore(Level));
 		}
+
+		[Fact]
+		public void APathOfThreeSameCubesClearsThemForScoreAndAMove()
+		{
+			PlayFromTheBrief();
+			BoardManager board = GameSceeneManager.boardManager;
+			float moves = board.GameConstraint;
+			GenericBoardTileData[] path = ThreeInARow(board);
+			Assert.NotNull(path);
+
+			Vector2 first = ScreenOf(path[0]);
+			GameHost.Run("down " + first.x + " " + first.y, System.IO.TextWriter.Null);
+			GameHost.Run("move " + ScreenOf(path[1]).x + " " + ScreenOf(path[1]).y, System.IO.TextWriter.Null);
+			GameHost.Run("move " + ScreenOf(path[2]).x + " " + ScreenOf(path[2]).y, System.IO.TextWriter.Null);
+			GameHost.Run("up " + ScreenOf(path[2]).x + " " + ScreenOf(path[2]).y, System.IO.TextWriter.Null);
+			GameHost.Wait(3f);
+
+			Assert.True(board.Score > 0);
+			Assert.Equal(1, board.MoveUsed);
+			Assert.Equal(moves - 1, board.GameConstraint);
+		}
+
+		/// <summary>
+		/// Three tiles side by side in a row holding the same plain fruit.
+		/// </summary>
+		private static GenericBoardTileData[] ThreeInARow(BoardManager board)
+		{
+			foreach (var row in board.boardData.TileList)
+			{
+				for (int x = 0; x + 2 < row.Count; x++)
+				{
+					CubeType? type = FruitOn(row[x]);
+					if (type != null && type == FruitOn(row[x + 1]) && type == FruitOn(row[x + 2]))
+					{
+						return new[] { row[x], row[x + 1], row[x + 2] };
+					}
+				}
+			}
+			return null;
+		}
+
+		private static CubeType? FruitOn(GenericBoardTileData tile)
+		{
+			GenericCube cube = tile != null && tile.LayerCubeData != null ? tile.LayerCubeData[(int)TileLayer.Mid] : null;
+			if (cube == null || tile.LayerCubeData[(int)TileLayer.Top] != null || cube.Type > CubeType.CUBETYPE_NORMAL_GEM_6)
+			{
+				return null;
+			}
+			return cube.Type;
+		}
+
+		private static Vector2 ScreenOf(GenericBoardTileData tile)
+		{
+			Vector3 centre = tile.ObjectCollider.bounds.center;
+			return new Vector2(centre.x / Camera.UnitsPerPixel, centre.y / Camera.UnitsPerPixel);
+		}
 	}
 }

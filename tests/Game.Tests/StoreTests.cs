@@ -1,0 +1,29 @@
+using Billing;
+using Host;
+using v1;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class StoreTests
+	{
+		[Fact]
+		public void AGoldPackBoughtInTheStoreIsUnpaidUntilTheStorePays()
+		{
+			TestBoot.Boot();
+			PopupManager.inst.SpawnSpecialPopup(POPUP_TYPE.StorePopup, "NoTicket", null);
+			GameHost.Wait(1f);
+			int gold = UserInfoManager.UserInfo.gold;
+			const string buy = "StorePopup(Clone)/TransformNode/SlotGrp/GoldStoreSlot(Clone)/buyButton/Anim/Sprite";
+
+			GameHost.Tap(buy);
+			GameHost.Wait(1f);
+			Assert.Equal(gold, UserInfoManager.UserInfo.gold);
+
+			BillingStore.PayNextPurchaseForTest();
+			GameHost.Tap(buy);
+			GameHost.Wait(1f);
+			Assert.True(UserInfoManager.UserInfo.gold > gold);
+		}
+	}
+}
