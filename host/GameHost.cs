@@ -33,6 +33,8 @@ namespace Host
 			new GameObject("GoogleTime").AddComponent<GoogleTime>();
 			new GameObject("FyberAdsManager").AddComponent<FyberAdsManager>();
 			new GameObject("GoldStoreManager").AddComponent<v2.GoldStoreManager>();
+			new GameObject("RateUsService").AddComponent<v2.RateUsService>();
+			new GameObject("SupportFriendService").AddComponent<v2.SupportFriendService>();
 			new GameObject("Main").AddComponent<Main>();
 			Frames(2);
 			if (level > 0)

@@ -68,7 +68,15 @@ public class CampaignController : MonoBehaviour
 		{
 			return new ErrorCampaignResponse(decisionPoint, error);
 		}
-		Dictionary<string, object> reply = JsonReader.Deserialize<object>(text) as Dictionary<string, object>;
+		Dictionary<string, object> reply;
+		try
+		{
+			reply = JsonReader.Deserialize<object>(text) as Dictionary<string, object>;
+		}
+		catch (Exception)
+		{
+			reply = null;
+		}
 		if (reply == null)
 		{
 			return new ErrorCampaignResponse(decisionPoint, "not a campaign reply: " + text);

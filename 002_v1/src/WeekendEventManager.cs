@@ -136,6 +136,7 @@ public class WeekendEventManager
 			levels.Add(Math.Max(1, last));
 		}
 		UserInfoManager.UserInfo.levelId = levels[UnityEngine.Random.Range(0, levels.Count)];
+		Main.inst.currentLevelData = LevelDataManager.GetLevelData(UserInfoManager.UserInfo.levelId);
 		PopupManager.inst.SpawnPopup(POPUP_TYPE.BriefPopup);
 	}
 }

@@ -16,7 +16,8 @@ using Newtonsoft.Json.Linq;
 /// POST /scores/friends {ids[]} -> {friendScoreList[{levelID, friendScores[{facebookID, score}]}]};
 /// POST /messages {type, to[], levelId} -> {sent[{facebookId, lastSendingTime}]};
 /// GET /messages/sent?type=T -> {sent[...]} (latest per friend); GET /messages/inbox -> {messages[{from, type, levelId, time}]};
-/// POST /json {address{...}} stores the location that GET /json answers (404 until one is stored).
+/// POST /json {address{...}} stores the location that GET /json answers (404 until one is stored);
+/// POST /engage {decisionPoint} -> the campaign reply a test set (404 while none).
 /// While Maintenance is set (the retry time text), every request answers 503 with {"error":"maintenance", "retryTime": ...}.
 /// </summary>
 public class GameServer
@@ -45,6 +46,9 @@ public class GameServer
 
 	// Set by tests: the server is down for maintenance with this message (null: up).
 	public string Maintenance;
+
+	// Set by tests: the campaign reply (JSON) POST /engage answers at every decision point (null: none, 404).
+	public string Campaign;
 
 	public int RequestCount { get; private set; }
 
@@ -143,6 +147,12 @@ public class GameServer
 						Reply(context, 400, new JObject { ["error"] = "socialId missing" });
 					else
 						Reply(context, 200, Login(json));
+					return;
+				case "POST /engage":
+					if (Campaign == null)
+						Reply(context, 404, new JObject { ["error"] = "no campaign" });
+					else
+						Reply(context, 200, JObject.Parse(Campaign));
 					return;
 				case "GET /json":
 					if (location == null)

@@ -153,7 +153,7 @@ namespace UnityEngine
 
 		// A prefab's inspector links to objects under it: each empty public or [SerializeField] field
 		// of the prefab's own script class, of a component or GameObject type, gets a child named
-		// after the field (carrying that component); an empty string is "", as Unity loads it.
+		// after the field (carrying that component); an empty string or array is empty, as Unity loads them.
 		static void FillInspectorFields(Component c)
 		{
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -163,6 +163,8 @@ namespace UnityEngine
 					continue;
 				if (f.FieldType == typeof(string))
 					f.SetValue(c, "");
+				else if (f.FieldType.IsArray)
+					f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 				else if (f.FieldType == typeof(GameObject))
 					f.SetValue(c, c.transform.Find(f.Name).gameObject);
 				else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)

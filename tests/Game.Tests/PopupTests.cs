@@ -33,5 +33,19 @@ namespace Game.Tests
 			Assert.False(PopupManager.inst.AreActivePopups());
 			Assert.NotNull(PopupManager.inst.SpawnPopup(POPUP_TYPE.ServerDownPopup));
 		}
+
+		[Fact]
+		public void AnErrorShownForAFailedRequestClosesWithTheBackKey()
+		{
+			TestBoot.Boot();
+			BasePopup popup = PopupManager.inst.SpawnPopup(POPUP_TYPE.ErrorPopup, "No answer");
+			GameHost.Wait(1f);
+			Assert.Contains("ErrorPopup(Clone)/TransformNode/Text  tk2dTextMesh text=\"No answer\"", GameHost.Dump());
+
+			GameHost.Run("key Escape", System.IO.TextWriter.Null);
+			GameHost.Wait(1f);
+			Assert.True(popup == null);
+			Assert.False(PopupManager.inst.AreActivePopups());
+		}
 	}
 }

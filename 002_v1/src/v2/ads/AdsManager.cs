@@ -17,7 +17,8 @@ namespace v2.ads
 
 		public static void Init()
 		{
-			if (mediator != null)
+			// A mediator whose object went with an earlier boot of the engine is made again.
+			if (mediator as MonoBehaviour != null)
 			{
 				return;
 			}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Host;
+using v1;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The map (LevelSelect): taps go to the newest popup, and the automatic popups it shows on
+	/// opening follow their rules and priority.
+	/// </summary>
+	public class MapTests
+	{
+		/// <summary>
+		/// A player past level 16 (the daily reward's first level) opening the game again.
+		/// </summary>
+		private static void ReopenPastLevel16(Action setup)
+		{
+			TestBoot.Boot();
+			UserInfoManager.UserInfo.SetLevelUnlocked(16, true);
+			UserInfoManager.Save();
+			setup();
+			TestBoot.Boot(clean: false);
+			GameHost.Wait(1f);
+		}
+
+		private static void LastFreeSpin(DateTime when)
+		{
+			PersistentStorage.SetString(DailyRewardController.LAST_FREE_SPIN_KEY, when.ToString("o", CultureInfo.InvariantCulture));
+		}
+
+		[Fact]
+		public void TheMapGivesATapOnlyToTheNewestPopup()
+		{
+			TestBoot.Boot(level: 4);
+			GameHost.Wait(1f);
+			PopupManager.inst.SpawnPopup(POPUP_TYPE.ShopPopup);
+			GameHost.Wait(1f);
+
+			// The brief under the shop does not take the tap.
+			GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonClose/Anim/Sprite");
+			GameHost.Wait(1f);
+			Assert.NotNull(GameHost.FindActive("BriefPopup(Clone)"));
+
+			GameHost.Tap("ShopPopup(Clone)/TransformNode/ButtonClose/Anim/Sprite");
+			GameHost.Wait(1f);
+			GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonClose/Anim/Sprite");
+			GameHost.Wait(1f);
+			Assert.Null(GameHost.FindActive("ShopPopup(Clone)"));
+			Assert.Null(GameHost.FindActive("BriefPopup(Clone)"));
+		}
+
+		[Fact]
+		public void TheDailyRewardOpensOnTheMapOnlyAfterItsCooldown()
+		{
+			ReopenPastLevel16(() => LastFreeSpin(DateTime.UtcNow.AddHours(-1)));
+			Assert.Null(GameHost.FindActive("RoulettePopup(Clone)"));
+
+			ReopenPastLevel16(() => LastFreeSpin(DateTime.UtcNow.AddDays(-2)));
+			Assert.NotNull(GameHost.FindActive("RoulettePopup(Clone)"));
+		}
+
+		[Fact]
+		public void ASalePackOnOfferComesBeforeTheDailyReward()
+		{
+			SalePack pack = new SalePack("MapTestPack", "jc.hardcurrency.15", new List<Reward> { new Reward { RewardType = RewardType.GOLD, Value = 15 } }, 0, true);
+			pack.AutomaticPopupMaximumTimesShown = 1;
+			try
+			{
+				ReopenPastLevel16(() => SalePackController.AddPack(pack));
+				Assert.NotNull(GameHost.FindActive("StarterPackPopup(Clone)"));
+				Assert.Null(GameHost.FindActive("RoulettePopup(Clone)"));
+			}
+			finally
+			{
+				// The offer list lives as long as the process: no other test is offered the pack.
+				pack.AutomaticPopupMaximumTimesShown = 0;
+			}
+		}
+	}
+}

@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Facebook.Unity;
+using Host;
+using v1;
+using v2.ads;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Facebook sign-in, the game's server (scores, hearts, clock) and rewarded videos, through
+	/// the game's own callers and the stand-ins.
+	/// </summary>
+	public class SocialTests
+	{
+		private const string Connect = "FriendPanelNode/ConnectPanel/ButtonConnectContainer/ButtonConnect";
+
+		// Frames until the server has answered (it answers in real time, not in frames).
+		private static void WaitFor(Func<bool> done)
+		{
+			for (int i = 0; i < 500 && !done(); i++)
+			{
+				GameHost.Frames(1);
+				System.Threading.Thread.Sleep(10);
+			}
+		}
+
+		private static void SignIn()
+		{
+			bool answered = false;
+			ServerUserManager.inst.LoadAllInitialServerUserData(m => answered = true, m => answered = true);
+			WaitFor(() => answered);
+		}
+
+		// The stand-in's settings as the other tests expect them.
+		private static void SignOut(FakeUser me, List<FakeUser> friends)
+		{
+			FB.LogOut();
+			FB.LoginAllowed = false;
+			FB.Me = me;
+			FB.Friends = friends;
+		}
+
+		[Fact]
+		public void ConnectInTheBriefSignsInAndLoadsTheFriendsFromTheServer()
+		{
+			TestBoot.Boot(level: 4);
+			GameHost.Wait(1f);
+			try
+			{
+				// The player refuses the Facebook login.
+				List<string> answers = new List<string>();
+				ServerUserManager.inst.LoadAllInitialServerUserData(m => answers.Add("signed in"), m => answers.Add("failed"));
+				Assert.Equal(new[] { "failed" }, answers);
+				Assert.False(ServerUserManager.inst.IsLoggedIn);
+
+				FB.LoginAllowed = true;
+				GameHost.Tap(Connect);
+				WaitFor(() => ServerUserManager.inst.IsLoggedIn);
+				GameHost.Wait(1f);
+
+				Assert.True(ServerUserManager.inst.SocialHelper.IsLoggedIn);
+				Assert.Equal(FB.Me.Id, ServerUserManager.inst.fbUser.Id);
+				Assert.Equal(new[] { "100002", "100003" }, ServerUserManager.inst.fbFriendList.Select(f => f.Id));
+				Assert.NotNull(ServerUserManager.inst.serverFriendScoreList);
+			}
+			finally
+			{
+				SignOut(FB.Me, FB.Friends);
+			}
+		}
+
+		// A path over three same fruits side by side, for a score (as GameFlowTests plays one).
+		private static void ClearThreeInARow()
+		{
+			foreach (var row in GameSceeneManager.boardManager.boardData.TileList)
+			{
+				for (int x = 0; x + 2 < row.Count; x++)
+				{
+					CubeType? type = FruitOn(row[x]);
+					if (type != null && type == FruitOn(row[x + 1]) && type == FruitOn(row[x + 2]))
+					{
+						Pointer("down", row[x]);
+						Pointer("move", row[x + 1]);
+						Pointer("move", row[x + 2]);
+						Pointer("up", row[x + 2]);
+						GameHost.Wait(3f);
+						return;
+					}
+				}
+			}
+		}
+
+		private static CubeType? FruitOn(GenericBoardTileData tile)
+		{
+			GenericCube cube = tile != null && tile.LayerCubeData != null ? tile.LayerCubeData[(int)TileLayer.Mid] : null;
+			if (cube == null || tile.LayerCubeData[(int)TileLayer.Top] != null || cube.Type > CubeType.CUBETYPE_NORMAL_GEM_6)
+			{
+				return null;
+			}
+			return cube.Type;
+		}
+
+		private static void Pointer(string action, GenericBoardTileData tile)
+		{
+			UnityEngine.Vector3 centre = tile.ObjectCollider.bounds.center;
+			GameHost.Run(action + " " + centre.x / UnityEngine.Camera.UnitsPerPixel + " " + centre.y / UnityEngine.Camera.UnitsPerPixel, System.IO.TextWriter.Null);
+		}
+
+		[Fact]
+		public void AWonLevelsScorePostedToTheServerIsSeenByAFriend()
+		{
+			FakeUser me = FB.Me;
+			List<FakeUser> friends = FB.Friends;
+			TestBoot.Boot(level: 4);
+			try
+			{
+				FB.LoginAllowed = true;
+				SignIn();
+				GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
+				GameHost.Wait(5f);
+				ClearThreeInARow();
+				GameHost.Run("key W", System.IO.TextWriter.Null);
+				GameHost.Wait(3f);
+				int score = GameSceeneManager.boardManager.Score;
+				Assert.True(score > 0);
+				// The post reaches the server in real time.
+				System.Threading.Thread.Sleep(500);
+
+				// The friend signs in on this device.
+				FB.LogOut();
+				FB.Me = friends[0];
+				FB.Friends = new List<FakeUser> { me };
+				SignIn();
+				ServerFriendScore level = ServerUserManager.inst.serverFriendScoreList.friendScoreList.Single(l => l.levelID == 4);
+				Assert.Equal(me.Id, level.friendScores.Single().facebookID);
+				Assert.Equal(score, level.friendScores.Single().score);
+			}
+			finally
+			{
+				SignOut(me, friends);
+			}
+		}
+
+		[Fact]
+		public void AHeartSentToAFriendIsKeptByTheServerAcrossASignIn()
+		{
+			FakeUser me = FB.Me;
+			List<FakeUser> friends = FB.Friends;
+			TestBoot.Boot();
+			try
+			{
+				FB.LoginAllowed = true;
+				SignIn();
+				Assert.Empty(ServerUserManager.inst.GetAlreadySendHeartFriends());
+
+				string request = null;
+				ServerUserManager.inst.MakeFacebookSendHeartRequest("100002", id => request = id);
+				WaitFor(() => request != null);
+				Assert.Equal("100002", ServerUserManager.inst.GetAlreadySendHeartFriends().Single().facebookId);
+
+				// Signed in again (on a new session), the list comes from the server.
+				FB.LogOut();
+				SignIn();
+				AlreadySentHeartList sent = ServerUserManager.inst.GetAlreadySendHeartFriends().Single();
+				Assert.Equal("100002", sent.facebookId);
+				Assert.True((DateTime.UtcNow - sent.LastSendingTime).TotalMinutes < 1);
+			}
+			finally
+			{
+				SignOut(me, friends);
+			}
+		}
+
+		[Fact]
+		public void TheServerClockSetsTheGamesTimeAndAServerDownLeavesIt()
+		{
+			TestBoot.Boot();
+			DateTime wrong = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+			List<bool> answers = new List<bool>();
+			try
+			{
+				GameServer.Current.Maintenance = "soon";
+				GoogleTime.LocalGoogleTime = wrong;
+				GoogleTime.inst.CheckServerTime(answers.Add);
+				WaitFor(() => answers.Count > 0);
+				Assert.True(GoogleTime.LocalGoogleTime < wrong.AddHours(1));
+
+				GameServer.Current.Maintenance = null;
+				GoogleTime.inst.CheckServerTime(answers.Add);
+				WaitFor(() => answers.Count > 1);
+				Assert.Equal(new[] { false, true }, answers);
+				Assert.True(Math.Abs((GoogleTime.LocalGoogleTime.Value - DateTime.UtcNow).TotalSeconds) < 60);
+			}
+			finally
+			{
+				GameServer.Current.Maintenance = null;
+			}
+		}
+
+		[Fact]
+		public void ARewardedVideoWatchedToTheEndGivesThePlacesRewardOnALaterFrame()
+		{
+			TestBoot.Boot();
+			List<string> rewards = new List<string>();
+			List<bool> answers = new List<bool>();
+			Action<string> onReward = rewards.Add;
+			AdsManager.OnReceiveReward += onReward;
+			try
+			{
+				// As the daily reward wheel asks for its free spin.
+				AdsManager.ShowVideoAds("DailyRewardPopup", (done, data) => answers.Add(done));
+				Assert.Empty(answers);
+				GameHost.Wait(1f);
+				Assert.Equal(new[] { true }, answers);
+				Assert.Equal(new[] { "DailyRandomReward" }, rewards);
+
+				// A place without a reward answers no at once; a video closed early gives nothing.
+				AdsManager.ShowVideoAds("BriefPopup", (done, data) => answers.Add(done));
+				ChartboostSDK.Chartboost.WatchToEnd = false;
+				AdsManager.ShowVideoAds("FailPopup", (done, data) => answers.Add(done));
+				GameHost.Wait(1f);
+				Assert.Equal(new[] { true, false, false }, answers);
+				Assert.Single(rewards);
+			}
+			finally
+			{
+				ChartboostSDK.Chartboost.WatchToEnd = true;
+				AdsManager.OnReceiveReward -= onReward;
+			}
+		}
+	}
+}

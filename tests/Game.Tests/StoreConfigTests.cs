@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using Host;
+using v1;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Campaign replies, shop offers, remote config and the weekend event, as the game applies
+	/// and reads them.
+	/// </summary>
+	public class StoreConfigTests
+	{
+		private const string Slot = "StorePopup(Clone)/TransformNode/SlotGrp/GoldStoreSlot(Clone)/";
+
+		// A campaign reply as the campaign service sends it, applied as RequestCampaign applies it.
+		private static CampaignResponse Reply(string parameters)
+		{
+			return CampaignController.Apply(DecisionPoint.outOfHearts.ToString(), null, "{\"parameters\":{" + parameters + "}}");
+		}
+
+		// As the game asks when the player runs out of hearts; returns once the reply is applied.
+		private static void Campaign()
+		{
+			CampaignResponse last = CampaignController.LastResponse;
+			CampaignController.RequestCampaign(DecisionPoint.outOfHearts);
+			WaitFor(() => CampaignController.LastResponse != last);
+		}
+
+		private static string OpenStore()
+		{
+			PopupManager.inst.SpawnSpecialPopup(POPUP_TYPE.StorePopup, "NoTicket", null);
+			GameHost.Wait(1f);
+			return GameHost.Dump();
+		}
+
+		// Frames until the server has answered (it answers in real time, not in frames).
+		private static void WaitFor(Func<bool> done)
+		{
+			for (int i = 0; i < 500 && !done(); i++)
+			{
+				GameHost.Frames(1);
+				System.Threading.Thread.Sleep(10);
+			}
+		}
+
+		private static int Count(string dump, string text)
+		{
+			return (dump.Length - dump.Replace(text, "").Length) / text.Length;
+		}
+
+		private static void SetResources(Dictionary<string, Dictionary<string, string>> resources)
+		{
+			SwrvePluginHelper.GetInstance().UpdateResources(resources);
+		}
+
+		[Fact]
+		public void CampaignRepliesChangeTheHeartPriceRegisterASalePackAndReplaceAPack()
+		{
+			TestBoot.Boot();
+			int price = GameConfig.inst.HeartRefillPrice;
+			try
+			{
+				// Out of hearts, the game asks the campaign service, which answers a new price.
+				GameServer.Current.Campaign = "{\"parameters\":{\"responseType\":\"GoldPriceChange\",\"goldPriceChangeItem\":\"HeartRefill\",\"goldPrice\":3}}";
+				Campaign();
+				Assert.IsType<GoldPriceChangeResponse>(CampaignController.LastResponse);
+				Assert.IsType<SalePackResponse>(Reply("\"responseType\":\"SalePack\",\"packID\":\"TestPack\",\"productID\":\"jc.hardcurrency.15\",\"unlimitedHeartDuration\":3600,\"tntAmount\":2,\"goldAmount\":10,\"automaticPopupMaximumTimesShown\":0"));
+				Assert.IsType<GoldStoreReplacementResponse>(Reply("\"responseType\":\"GoldStoreReplacement\",\"productIDList\":\"hard.currency.new\",\"oldProductIDList\":\"hard.currency.15\",\"urlList\":\"null\""));
+
+				PopupManager.inst.SpawnPopup(POPUP_TYPE.NoTicketPopup);
+				GameHost.Wait(1f);
+				Assert.Contains("NoTicketPopup(Clone)/TransformNode/ButtonBuy/Anim/Price  tk2dTextMesh text=\"3\"", GameHost.Dump());
+
+				// Registered, but never offered on the map (so the other tests' maps stay clear).
+				SalePack pack = SalePackController.Packs.Find(p => p.PackID == "TestPack");
+				Assert.Equal("jc.hardcurrency.15", pack.ProductID);
+				Assert.Equal(3600, pack.UnlimitedHeartDuration);
+				Assert.Equal(2, pack.Rewards.Count);
+				Assert.Equal(0, pack.AutomaticPopupMaximumTimesShown);
+
+				// The new pack (20 gold) in the old one's place, its 15 gold struck through.
+				string store = OpenStore();
+				Assert.Contains(Slot + "amountTextMesh  tk2dTextMesh text=\"20\"", store);
+				Assert.Contains(Slot + "crossedAmountTextMesh  tk2dTextMesh text=\"15\"", store);
+			}
+			finally
+			{
+				GameServer.Current.Campaign = null;
+				GameConfig.ChangeHeartRefillPrice(price);
+			}
+		}
+
+		[Fact]
+		public void ACampaignRequestOrReplyThatFailsAppliesNothing()
+		{
+			TestBoot.Boot();
+			int price = GameConfig.inst.HeartRefillPrice;
+
+			// The server has no campaign for the decision point: the request fails.
+			Campaign();
+			Assert.IsType<ErrorCampaignResponse>(CampaignController.LastResponse);
+
+			Assert.IsType<ErrorCampaignResponse>(CampaignController.Apply("outOfHearts", null, "not json"));
+			Assert.IsType<GameParametersResponse>(Reply("\"responseType\":\"NoSuchReply\""));
+			Reply("\"responseType\":\"GoldPriceChange\",\"goldPriceChangeItem\":\"HeartRefill\"");
+			Assert.Equal(price, GameConfig.inst.HeartRefillPrice);
+
+			// A second replacement of the 40-gold pack takes the first one's place: the 15-gold
+			// pack shows with the old price struck through, the 20-gold one nowhere.
+			Reply("\"responseType\":\"GoldStoreReplacement\",\"productIDList\":\"hard.currency.new\",\"oldProductIDList\":\"hard.currency.40\"");
+			Reply("\"responseType\":\"GoldStoreReplacement\",\"productIDList\":\"jc.hardcurrency.15\",\"oldProductIDList\":\"hard.currency.40\"");
+			string store = OpenStore();
+			Assert.Contains(Slot + "crossedPriceTextMesh  tk2dTextMesh text=\"$6.99\"", store);
+			Assert.DoesNotContain(Slot + "amountTextMesh  tk2dTextMesh text=\"20\"", store);
+		}
+
+		[Fact]
+		public void ATimedShopOfferShowsInTheStoreUntilItsEndDate()
+		{
+			TestBoot.Boot();
+			DateTime end = DateTime.UtcNow.Date.AddDays(2);
+			Reply("\"responseType\":\"ShopOfferDiscount\",\"saleEndDate\":\"" + end.ToString("dd-MM-yyyy") + "\",\"productID\":\"jc.hardcurrency.15\",\"oldProductID\":\"hard.currency.15\",\"buttonColor\":\"green\"");
+			Reply("\"responseType\":\"ShopOfferDiscount\",\"saleEndDate\":\"" + DateTime.UtcNow.Date.ToString("dd-MM-yyyy") + "\",\"productID\":\"hard.currency.new\"");
+			try
+			{
+				// Only the running offer shows, counting down from one day and some hours.
+				string store = OpenStore();
+				Assert.Equal(1, Count(store, Slot + "Timer"));
+				Assert.Contains(Slot + "Timer  tk2dTextMesh text=\"1D ", store);
+
+				// The server clock passes the end date: the offer leaves the store.
+				GoogleTime.LocalGoogleTime = end.AddMinutes(1);
+				GameHost.Frames(2);
+				Assert.Equal(0, Count(GameHost.Dump(), Slot + "Timer"));
+			}
+			finally
+			{
+				GoogleTime.LocalGoogleTime = null;
+			}
+		}
+
+		[Fact]
+		public void RemoteConfigChangesTheVideoAdLimitsAndFallsBackToTheBundledOnes()
+		{
+			TestBoot.Boot();
+			VideoAdsController ads = VideoAdsController.GetInstance();
+			Assert.True(ads.IsVideoAdReady("FailPopup", "0"));
+			Assert.False(ads.IsVideoAdReady("DailyRewardPopup", "0"));
+			try
+			{
+				SetResources(new Dictionary<string, Dictionary<string, string>>
+				{
+					{ "VideoAdControlConfig_V1", new Dictionary<string, string> { { "SlotCount", "2" }, { "TotalTriggerAmountPerday", "5" }, { "Slot1", "Fail" }, { "Slot2", "Daily" } } },
+					{ "Fail", VideoSlot("FailPopup", "0") },
+					{ "Daily", VideoSlot("DailyRewardPopup", "3") },
+				});
+				Assert.False(ads.IsVideoAdReady("FailPopup", "0"));
+				Assert.True(ads.IsVideoAdReady("DailyRewardPopup", "0"));
+			}
+			finally
+			{
+				SetResources(new Dictionary<string, Dictionary<string, string>>());
+			}
+			Assert.True(ads.IsVideoAdReady("FailPopup", "0"));
+			Assert.False(ads.IsVideoAdReady("DailyRewardPopup", "0"));
+		}
+
+		private static Dictionary<string, string> VideoSlot(string trigger, string perDay)
+		{
+			return new Dictionary<string, string> { { "Name", trigger }, { "CooldownTime", "1" }, { "Reward", "DailyRandomReward" }, { "IsRepeatable", "true" }, { "ShowAmountPerday", perDay }, { "TriggerPoint", trigger } };
+		}
+
+		[Fact]
+		public void AWeekendEventFromRemoteConfigStartsAndCountsAWonLevel()
+		{
+			TestBoot.Boot();
+			WeekendEventManager weekend = WeekendEventManager.GetInstance();
+			for (int id = 2; id <= 5; id++)
+				UserInfoManager.UserInfo.SetLevelUnlocked(id, true);
+			Assert.False(weekend.IsAvailable());
+			try
+			{
+				SetResources(new Dictionary<string, Dictionary<string, string>>
+				{
+					{ "WeekendEvenConfig_V1", new Dictionary<string, string>
+					{
+						{ "AvaliableRewardList", "Pack11" }, { "CooldownDuration", "2" }, { "IgnoreLevelList", "1,2,3" }, { "StartEventAfterLevelID", "4" },
+						{ "StartDate", DateTime.UtcNow.AddDays(-1).ToString("dd-MM-yyyy") }, { "EndDate", DateTime.UtcNow.AddDays(3).ToString("dd-MM-yyyy") },
+					} },
+				});
+				Assert.True(weekend.IsAvailable());
+
+				// Levels 1-3 are ignored and 5 is not yet won: the event plays level 4.
+				weekend.StartEvent();
+				GameHost.Wait(1f);
+				Assert.Equal(4, UserInfoManager.UserInfo.levelId);
+				GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
+				GameHost.Wait(5f);
+				GameHost.Run("key W", System.IO.TextWriter.Null);
+				GameHost.Wait(3f);
+
+				Assert.True(weekend.IsUserInEvent);
+				Assert.Equal(1, weekend.LevelsWon);
+				Assert.Equal(0, UserInfoManager.UserInfo.GetLevelHighScore(4));
+			}
+			finally
+			{
+				weekend.ExitEvent();
+				SetResources(new Dictionary<string, Dictionary<string, string>>());
+			}
+			Assert.False(weekend.IsAvailable());
+		}
+	}
+}
