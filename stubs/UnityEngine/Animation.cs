@@ -48,7 +48,17 @@ namespace UnityEngine
 		float m_PlayStart;
 		int m_PlayFrame = -1;
 
-		public AnimationClip clip { get; set; }
+		// There is no clip data: a clip known only by its name lasts a third of a second, about as
+		// long as the game's interface animations; an Animation with no clip set has a default one.
+		const float NamedClipLength = 1f / 3f;
+		AnimationClip m_Clip;
+
+		public AnimationClip clip
+		{
+			get { return m_Clip ?? (m_Clip = new AnimationClip { name = "Default", length = NamedClipLength }); }
+			set { m_Clip = value; }
+		}
+
 		public WrapMode wrapMode { get; set; }
 
 		// Stand-in only: the name of the clip last played (null when stopped).
@@ -72,7 +82,7 @@ namespace UnityEngine
 			AnimationState s;
 			if (!m_States.TryGetValue(name, out s))
 			{
-				AnimationClip c = clip != null && clip.name == name ? clip : new AnimationClip { name = name };
+				AnimationClip c = clip.name == name ? clip : new AnimationClip { name = name, length = NamedClipLength };
 				s = new AnimationState { clip = c, name = name, wrapMode = c.wrapMode };
 				m_States[name] = s;
 			}

@@ -28,7 +28,7 @@ namespace Game.Tests
 
 			PopupManager.inst.DespawnPopup(popup);
 			PopupManager.inst.DespawnPopup(popup);
-			GameHost.Frames(3);
+			GameHost.Wait(1f);
 			Assert.True(popup == null);
 			Assert.False(PopupManager.inst.AreActivePopups());
 			Assert.NotNull(PopupManager.inst.SpawnPopup(POPUP_TYPE.ServerDownPopup));
