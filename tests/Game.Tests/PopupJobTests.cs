@@ -206,7 +206,8 @@ namespace Game.Tests
 			GameHost.Wait(5f);
 			UserInfoManager.UserInfo.gold = 30;
 			int gifts = Gifts(BoosterTypeDef.RemoveOneFruit);
-			PopupManager.inst.SpawnPopup(POPUP_TYPE.BuyBoosterPackPopup, BoosterTypeDef.RemoveOneFruit.ToString());
+			string reply = null;
+			PopupManager.inst.SpawnPopup(POPUP_TYPE.BuyBoosterPackPopup, BoosterTypeDef.RemoveOneFruit.ToString(), r => reply = r);
 			GameHost.Wait(1f);
 
 			// The pack of three costs 24 gold.
@@ -216,6 +217,9 @@ namespace Game.Tests
 			Assert.Equal(6, UserInfoManager.UserInfo.gold);
 			Assert.Equal(gifts + 3, Gifts(BoosterTypeDef.RemoveOneFruit));
 			Assert.Null(GameHost.FindActive("BuyBoosterPackPopup(Clone)"));
+			// Once the popup has gone, the bought booster is active on the board.
+			Assert.Equal("CloseAndActivate", reply);
+			Assert.True(GameSceeneManager.boardManager.isRemoveingCubeBooster);
 		}
 
 		[Fact]
