@@ -29,8 +29,8 @@ namespace v1
 			}
 		}
 
-		private const string GAME_ID = "juicecubes";
-		private const string GAME_TOKEN = "juicecubes-client";
+		private const string GAME_ID = "puzzle";
+		private const string GAME_TOKEN = "puzzle-client";
 
 		public GiftManager giftManager;
 
