@@ -12,8 +12,9 @@ namespace v1
 	public class LevelData
 	{
 		/// <summary>
-		/// What the level asks for. ReachJelly is the name the in-game interface uses for
-		/// DestroyGel: both name one value.
+		/// What the level asks for. ReachJelly (the in-game interface) and ClearObstacle (the fail
+		/// confirmation's "sand" objective, counted with the jelly counts) are other names of
+		/// DestroyGel: all name one value.
 		/// </summary>
 		public enum OBJECTIVE
 		{
@@ -24,7 +25,7 @@ namespace v1
 			DropToBottom,
 			ChainLink,
 			DefeatBoss,
-			ClearObstacle
+			ClearObstacle = DestroyGel,
 		}
 
 		/// <summary>
