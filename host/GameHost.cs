@@ -145,7 +145,7 @@ namespace Host
 
 		/// <summary>
 		/// The text stand-in for the renderer: each active object with its texts, sprite and clip
-		/// names.
+		/// names, and where its collider is on the screen.
 		/// </summary>
 		public static string Dump()
 		{
@@ -153,6 +153,12 @@ namespace Host
 			foreach (GameObject o in EngineHost.AllObjects.Where(o => o.activeInHierarchy))
 			{
 				sb.Append(PathOf(o.transform));
+				foreach (Collider collider in o.GetComponents<Collider>().Take(1))
+				{
+					// Where a pointer command reaches it, in screen pixels.
+					Vector3 centre = collider.bounds.center;
+					sb.Append("  at ").Append((int)(centre.x / Camera.UnitsPerPixel)).Append(' ').Append((int)(centre.y / Camera.UnitsPerPixel));
+				}
 				foreach (Component c in o.GetComponents<Component>())
 				{
 					string shown = Describe(c);
