@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Billing;
+using Host;
 using v1;
 using v2;
 using Xunit;
@@ -59,6 +60,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void UnlimitedHeartsLetAPlayerWithNoTicketPlay()
+		{
+			TestBoot.Boot(level: 4);
+			UserInfo user = UserInfoManager.UserInfo;
+			user.lastPlayTime = DateTime.Now.ToFileTime();
+			user.Ticket = 0;
+			// As a bought sale pack gives them.
+			RewardManager.inst.GiveRewards(new List<Reward> { new Reward { RewardType = RewardType.unlimitedHeart, Value = 3600 } });
+
+			GameHost.Wait(1f);
+			GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
+			GameHost.Wait(5f);
+
+			Assert.Equal("GameScreen", SceneManager.inst.currentSceneName);
+			Assert.Equal(0, user.ticket);
+		}
+
+		[Fact]
 		public void AHighScoreAndItsStarsAreStoredAndTheNextLevelUnlocked()
 		{
 			TestBoot.Boot();
@@ -79,6 +98,28 @@ namespace Game.Tests
 			Assert.Equal(2, UserInfoManager.UserInfo.GetLastUnlockedLevel());
 			Assert.True(UserInfoManager.UserInfo.GetLevelUnlocked(2));
 			Assert.False(UserInfoManager.UserInfo.GetLevelUnlocked(3));
+		}
+
+		[Fact]
+		public void ASeasonalLevelGetsItsRewardAfterTheRegularLevelOfItsNumber()
+		{
+			TestBoot.Boot();
+			// As GameSceeneManager.processWinLevel redeems the first finish of regular level 1.
+			RewardManager.inst.RedeemReward(ActionType.FIRST_FINISH_LEVEL, 1);
+			int gold = UserInfoManager.UserInfo.gold;
+			// The player is on the map of a running seasonal event.
+			SeasonalEventManager.GetInstance().CurrentSeasonalEvent = new SpecialEventConfigData { EventName = "Spring", StartDate = DateTime.UtcNow.AddDays(-1), EndDate = DateTime.UtcNow.AddDays(1), SceneName = SceneManager.inst.currentSceneName };
+			try
+			{
+				// As processWinLevel redeems the event's level 1 with its reward pack.
+				Assert.True(RewardManager.inst.RedeemReward(ActionType.FIRST_FINISH_LEVEL, 1, new List<Reward> { new Reward { RewardType = RewardType.GOLD, Value = 4 } }));
+				Assert.False(RewardManager.inst.RedeemReward(ActionType.FIRST_FINISH_LEVEL, 1, new List<Reward> { new Reward { RewardType = RewardType.GOLD, Value = 4 } }));
+				Assert.Equal(gold + 4, UserInfoManager.UserInfo.gold);
+			}
+			finally
+			{
+				SeasonalEventManager.GetInstance().CurrentSeasonalEvent = null;
+			}
 		}
 
 		[Fact]

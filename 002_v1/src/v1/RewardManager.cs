@@ -58,7 +58,8 @@ namespace v1
 		/// </summary>
 		public bool RedeemReward(ActionType actionType, int level, List<Reward> rewards = null)
 		{
-			string key = "Redeemed_" + actionType + "_" + level;
+			// A seasonal event numbers its levels from 1 as well: its rewards are kept apart.
+			string key = "Redeemed_" + actionType + "_" + level + (SeasonalEventManager.GetInstance().IsUserInSeasonalEvent ? "_" + SeasonalEventManager.GetInstance().CurrentSeasonalEvent.EventName : "");
 			if (!PersistentStorage.SetStringIfNotExist(key, "true"))
 			{
 				return false;

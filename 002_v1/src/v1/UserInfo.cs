@@ -146,8 +146,8 @@ namespace v1
 		//=============================================
 
 		/// <summary>
-		/// Tickets in stock after the refills due by now. While unlimited hearts last, spending
-		/// one takes nothing.
+		/// Tickets in stock after the refills due by now. While unlimited hearts last, the stock
+		/// never reads empty and spending one takes nothing.
 		/// </summary>
 		[XmlIgnore]
 		public int Ticket
@@ -155,7 +155,7 @@ namespace v1
 			get
 			{
 				UpdateTicket();
-				return ticket;
+				return UnlimitedHeart.IsActive ? Math.Max(ticket, 1) : ticket;
 			}
 			set
 			{
