@@ -59,9 +59,12 @@ public class LevelSelect : AbstractLevelSelect
 			UserInfoManager.Save();
 			// A gate (chapter end) ahead is opened from the map by the player, not automatically.
 			int nextLevel = UserInfoManager.UserInfo.GetLastUnlockedLevel();
-			if (IsOpenBriefPopupAutomatically && nextLevel < UserInfo.GATE_LEVEL_ID)
+			LevelData nextLevelData = IsOpenBriefPopupAutomatically && nextLevel < UserInfo.GATE_LEVEL_ID ? LevelDataManager.GetLevelData(nextLevel) : null;
+			if (nextLevelData != null)
 			{
 				UserInfoManager.UserInfo.levelId = nextLevel;
+				// The brief and the game read the level from here, as a tap on the map sets it.
+				Main.inst.currentLevelData = nextLevelData;
 				HilightPanel(true);
 				PopupManager.inst.SpawnPopup(POPUP_TYPE.BriefPopup);
 			}

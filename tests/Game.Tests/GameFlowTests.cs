@@ -54,6 +54,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void NextAfterAWinOpensTheNextLevelsBrief()
+		{
+			PlayFromTheBrief();
+			GameHost.Run("key W", System.IO.TextWriter.Null);
+			GameHost.Wait(4f);
+			GameHost.Tap("WinPopup(Clone)/TransformNode/ButtonNext/Anim/Sprite");
+			GameHost.Wait(3f);
+
+			Assert.Equal(Level + 1, Main.inst.currentLevelData.id);
+			Assert.Contains("BriefPopup(Clone)/TransformNode/Title  tk2dTextMesh text=\"LEVEL " + (Level + 1) + "\"", GameHost.Dump());
+		}
+
+		[Fact]
 		public void APathOfThreeSameCubesClearsThemForScoreAndAMove()
 		{
 			PlayFromTheBrief();
@@ -72,6 +85,39 @@ namespace Game.Tests
 			Assert.True(board.Score > 0);
 			Assert.Equal(1, board.MoveUsed);
 			Assert.Equal(moves - 1, board.GameConstraint);
+		}
+
+		[Fact]
+		public void ATutorialTextShownWhenTheTimeRunsOutLeavesTheFailConfirmationItsTaps()
+		{
+			// Level 3 is timed; its tutorial asks for a move, then shows a text until a tap.
+			TestBoot.Boot(level: 3);
+			GameHost.Wait(1f);
+			GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
+			GameHost.Wait(6f);
+			BoardManager board = GameSceeneManager.boardManager;
+			Drag(ThreeInARow(board));
+			GameHost.Wait(3f);
+			Assert.True(TutorialManager.inst.IsOn());
+
+			// The time runs out while the text shows; Give Up is the player's first tap.
+			board.GameConstraint = 1f;
+			GameHost.Wait(4f);
+			GameHost.Tap("FailConfirmPopup(Clone)/TransformNode/Panel1/ButtonEnd/Anim/Sprite");
+			GameHost.Wait(1f);
+
+			Assert.NotNull(GameHost.FindActive("DebriefMessagePopup(Clone)"));
+			Assert.False(GameSceeneManager.IsRunning);
+		}
+
+		private static void Drag(GenericBoardTileData[] path)
+		{
+			GameHost.Run("down " + ScreenOf(path[0]).x + " " + ScreenOf(path[0]).y, System.IO.TextWriter.Null);
+			foreach (GenericBoardTileData tile in path)
+			{
+				GameHost.Run("move " + ScreenOf(tile).x + " " + ScreenOf(tile).y, System.IO.TextWriter.Null);
+			}
+			GameHost.Run("up " + ScreenOf(path[path.Length - 1]).x + " " + ScreenOf(path[path.Length - 1]).y, System.IO.TextWriter.Null);
 		}
 
 		/// <summary>

@@ -119,6 +119,8 @@ namespace v1
 			{
 				sceneObject.gameObject.AddComponent<Transition>();
 			}
+			// A pooled cube may come back with the move it had when it was blasted mid-fall.
+			cube.SceneObjectTransition.ClearAllNode();
 			if (sceneObject.GetComponent<CubeAnim>() == null)
 			{
 				sceneObject.gameObject.AddComponent<CubeAnim>();

@@ -118,11 +118,11 @@ namespace v1
 
 		/// <summary>
 		/// True when the tutorial took the input: an Instruction step takes all of it and moves on
-		/// at a release.
+		/// at a release, unless a popup (the fail confirmation when the time ran out) is open.
 		/// </summary>
 		public bool ProcessInput(bool pressed, bool hold, bool released, Ray ray)
 		{
-			if (!Running() || CurrentStep.Phase != TutorialPhaseType.Instruction)
+			if (!Running() || CurrentStep.Phase != TutorialPhaseType.Instruction || PopupManager.inst.AreActivePopups())
 			{
 				return false;
 			}
