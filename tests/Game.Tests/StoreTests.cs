@@ -25,5 +25,19 @@ namespace Game.Tests
 			GameHost.Wait(1f);
 			Assert.True(UserInfoManager.UserInfo.gold > gold);
 		}
+
+		[Fact]
+		public void TheBackKeyClosesTheStoreAndAnswersItsCaller()
+		{
+			TestBoot.Boot();
+			string answer = null;
+			PopupManager.inst.SpawnSpecialPopup(POPUP_TYPE.StorePopup, "NoTicket", a => answer = a);
+			GameHost.Wait(1f);
+
+			GameHost.Run("key Escape", System.IO.TextWriter.Null);
+			GameHost.Wait(1f);
+			Assert.Equal("NoTicket", answer);
+			Assert.False(PopupManager.inst.AreActivePopups());
+		}
 	}
 }

@@ -197,6 +197,17 @@ namespace v1
 			GoldStoreManager.Instance.OnGoldStoreBuy(slot.PurchaseItemData);
 		}
 
+		protected override void CheckSceneStateMessage()
+		{
+			// The back key in GetGoldScene closes the store.
+			List<MessageData> messages = SceneStateManager.GetMessageDataListForThisDestination(MessageDefinition.GETGOLD_POPUP);
+			if (!toDestroy && messages != null && messages.Exists(m => m.EventType == (int)SceneStateManager.SceneEvent.Close))
+			{
+				Close();
+			}
+			SceneStateManager.ClearMessageDataFromDestination(MessageDefinition.GETGOLD_POPUP);
+		}
+
 		private void Close()
 		{
 			GoldStoreManager.Instance.OnGoldStoreClosed();
