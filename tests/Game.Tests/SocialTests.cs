@@ -178,6 +178,8 @@ namespace Game.Tests
 		public void TheServerClockSetsTheGamesTimeAndAServerDownLeavesIt()
 		{
 			TestBoot.Boot();
+			// The clock's own first fetch at boot is over before the test sets it.
+			WaitFor(() => GoogleTime.LocalGoogleTime != null);
 			DateTime wrong = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 			List<bool> answers = new List<bool>();
 			try
