@@ -127,7 +127,7 @@ namespace Game.Tests
 				int score = GameSceeneManager.boardManager.Score;
 				Assert.True(score > 0);
 				// The post reaches the server in real time.
-				System.Threading.Thread.Sleep(500);
+				System.Threading.Thread.Sleep(1500);
 
 				// The friend signs in on this device.
 				FB.LogOut();
