@@ -321,7 +321,10 @@ namespace v1
 			return Math.Max(GetLevelStar(levelData.id), CountStars(levelData, GetLevelHighScore(levelData.id)));
 		}
 
-		private static int CountStars(LevelData levelData, int score)
+		/// <summary>
+		/// The stars a score earns on a level: one per score target reached.
+		/// </summary>
+		internal static int CountStars(LevelData levelData, int score)
 		{
 			int stars = 0;
 			foreach (int target in levelData.scoreTarget)

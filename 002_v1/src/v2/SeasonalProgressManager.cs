@@ -90,7 +90,7 @@ namespace v2
 			level.highScore = score;
 			if (Main.inst != null && Main.inst.currentLevelData != null)
 			{
-				level.star = Math.Max(level.star, CountStars(Main.inst.currentLevelData, score));
+				level.star = Math.Max(level.star, UserInfo.CountStars(Main.inst.currentLevelData, score));
 			}
 			return true;
 		}
@@ -103,20 +103,7 @@ namespace v2
 
 		public int GetLevelStar(LevelData levelData)
 		{
-			return Math.Max(GetLevelStar(levelData.id), CountStars(levelData, GetLevelHighScore(levelData.id)));
-		}
-
-		private static int CountStars(LevelData levelData, int score)
-		{
-			int stars = 0;
-			foreach (int target in levelData.scoreTarget)
-			{
-				if (score > 0 && score >= target)
-				{
-					stars++;
-				}
-			}
-			return stars;
+			return Math.Max(GetLevelStar(levelData.id), UserInfo.CountStars(levelData, GetLevelHighScore(levelData.id)));
 		}
 
 		public bool GetLevelUnlocked(int levelId)
