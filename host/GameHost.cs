@@ -145,7 +145,7 @@ namespace Host
 
 		/// <summary>
 		/// The text stand-in for the renderer: each active object with its texts, sprite and clip
-		/// names, and where its collider is on the screen.
+		/// names, and where it is on the screen if it has a collider or draws something.
 		/// </summary>
 		public static string Dump()
 		{
@@ -153,12 +153,6 @@ namespace Host
 			foreach (GameObject o in EngineHost.AllObjects.Where(o => o.activeInHierarchy))
 			{
 				sb.Append(PathOf(o.transform));
-				foreach (Collider collider in o.GetComponents<Collider>().Take(1))
-				{
-					// Where a pointer command reaches it, in screen pixels.
-					Vector3 centre = collider.bounds.center;
-					sb.Append("  at ").Append((int)(centre.x / Camera.UnitsPerPixel)).Append(' ').Append((int)(centre.y / Camera.UnitsPerPixel));
-				}
 				foreach (Component c in o.GetComponents<Component>())
 				{
 					string shown = Describe(c);
@@ -167,9 +161,21 @@ namespace Host
 						sb.Append("  ").Append(c.GetType().Name).Append(' ').Append(shown);
 					}
 				}
+				// Where a pointer command reaches it, in screen pixels: its collider's centre, or where it is drawn.
+				Collider collider = o.GetComponents<Collider>().FirstOrDefault();
+				if (collider != null || o.GetComponents<Component>().Any(Draws))
+				{
+					Vector3 centre = collider != null ? collider.bounds.center : o.transform.position;
+					sb.Append("  at ").Append((int)(centre.x / Camera.UnitsPerPixel)).Append(' ').Append((int)(centre.y / Camera.UnitsPerPixel));
+				}
 				sb.AppendLine();
 			}
 			return sb.ToString();
+		}
+
+		private static bool Draws(Component c)
+		{
+			return c is tk2dBaseSprite || c is tk2dSpriteAnimator || c is tk2dTextMesh || c is Renderer || c is TextMesh || c is UnityEngine.UI.Text;
 		}
 
 		private static string Describe(Component c)

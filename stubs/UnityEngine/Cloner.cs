@@ -66,6 +66,7 @@ namespace UnityEngine
 			go.tag = src.tag;
 			go.m_ActiveSelf = src.m_ActiveSelf;
 			go.m_AutoFill = src.m_AutoFill;
+			go.m_SpotPending = src.m_SpotPending;
 			Transform st = src.m_Transform;
 			Transform t = go.m_Transform;
 			map[st] = t;

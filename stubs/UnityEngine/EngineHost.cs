@@ -62,6 +62,8 @@ namespace UnityEngine
 			Time.Advance();
 			Input.BeginFrame();
 			RunStarts();
+			while (Time.NextFixedStep())
+				SendToAll("FixedUpdate");
 			if (BeforeUpdate != null)
 			{
 				try

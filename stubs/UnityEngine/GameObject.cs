@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal bool m_ActiveState;      // active in hierarchy, as last announced to the scripts
 		internal bool m_InScene;          // false for prefab sources (Resources placeholders)
 		internal bool m_AutoFill;         // placeholder behaviour: Find / GetComponent make what is missing
+		internal bool m_SpotPending;      // made on demand, not yet moved to a spot of its own
 		internal bool m_DontDestroyOnLoad;
 		string m_Tag = "Untagged";
 
@@ -102,6 +103,8 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(Concrete(componentType), true);
 			c.m_GameObject = this;
 			m_Components.Add(c);
+			if (m_SpotPending && c is Collider)
+				m_Transform.GiveOwnSpot();
 			if (m_ActiveState)
 				EngineHost.AwakeAndEnable(c);
 			return c;

@@ -6,8 +6,18 @@ namespace UnityEngine
 	public static class Time
 	{
 		static float s_TimeScale = 1f;
+		static float s_DeltaTime;
+		static bool s_InFixedStep;
 
-		public static float deltaTime { get; private set; }
+		// Inside FixedUpdate, deltaTime is the fixed step, as in Unity.
+		public static float deltaTime
+		{
+			get { return s_InFixedStep ? fixedDeltaTime : s_DeltaTime; }
+			private set { s_DeltaTime = value; }
+		}
+
+		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float time { get; private set; }
@@ -32,6 +42,8 @@ namespace UnityEngine
 			deltaTime = 0f;
 			unscaledDeltaTime = 0f;
 			time = 0f;
+			fixedTime = 0f;
+			fixedDeltaTime = 0.02f;
 			unscaledTime = 0f;
 			frameCount = 0;
 		}
@@ -43,6 +55,15 @@ namespace UnityEngine
 			time += deltaTime;
 			unscaledTime += unscaledDeltaTime;
 			frameCount++;
+		}
+
+		// The next fixed step due by the frame's time, if any: Unity runs FixedUpdate once per step.
+		internal static bool NextFixedStep()
+		{
+			s_InFixedStep = fixedTime + fixedDeltaTime <= time;
+			if (s_InFixedStep)
+				fixedTime += fixedDeltaTime;
+			return s_InFixedStep;
 		}
 	}
 

@@ -152,15 +152,22 @@ namespace UnityEngine
 			return Find(n);
 		}
 
-		// A child made on demand gets a world position of its own, so that no two colliders overlap.
-		Transform MakeAutoChild(string childName)
+		// A child made on demand sits where its parent is until a collider is added to it (GiveOwnSpot).
+		internal Transform MakeAutoChild(string childName)
 		{
 			GameObject go = new GameObject(childName, false);
 			go.m_AutoFill = true;
+			go.m_SpotPending = true;
 			go.m_Transform.SetParent(this, false);
-			s_AutoChildCount++;
-			go.m_Transform.position = new Vector3(1000f + 100f * s_AutoChildCount, position.y, position.z);
 			return go.m_Transform;
+		}
+
+		// A world position of its own for a child made on demand that gets a collider, so that no two colliders overlap.
+		internal void GiveOwnSpot()
+		{
+			m_GameObject.m_SpotPending = false;
+			s_AutoChildCount++;
+			position = new Vector3(1000f + 100f * s_AutoChildCount, position.y, position.z);
 		}
 
 		internal static void ResetAutoChildren()
