@@ -99,7 +99,7 @@ namespace UnityEngine
 			return asset;
 		}
 
-		// The game's MonoBehaviour (or ScriptableObject) class of that simple name: global namespace first, then v1, then any.
+		// The game's MonoBehaviour (or ScriptableObject) class of that simple (or full) name: global namespace first, then v1, then any.
 		internal static Type FindType(string simpleName, Type baseType)
 		{
 			string key = baseType.Name + ":" + simpleName;
@@ -121,7 +121,7 @@ namespace UnityEngine
 				}
 				foreach (Type t in types)
 				{
-					if (t == null || t.Name != simpleName || t.IsAbstract || t.ContainsGenericParameters || !baseType.IsAssignableFrom(t))
+					if (t == null || (t.Name != simpleName && t.FullName != simpleName) || t.IsAbstract || t.ContainsGenericParameters || !baseType.IsAssignableFrom(t))
 						continue;
 					if (t.Namespace == null && found == null)
 						found = t;
@@ -146,30 +146,68 @@ namespace UnityEngine
 			go.m_AutoFill = true;
 			Type t = FindType(name, typeof(MonoBehaviour));
 			if (t != null)
-				FillInspectorFields(go.AddComponent(t));
+				FillInspectorFields(go.AddComponent(t), go.transform);
 			s_Prefabs[path] = go;
 			return go;
 		}
 
+		// How many elements a prefab's inspector array of scene objects or records holds: enough for what the code indexes.
+		const int ArrayLength = 4;
+
 		// A prefab's inspector links to objects under it: each empty public or [SerializeField] field
 		// of the prefab's own script class, of a component or GameObject type, gets a child named
-		// after the field (carrying that component); an empty string or array is empty, as Unity loads them.
-		static void FillInspectorFields(Component c)
+		// after the field (carrying that component); an asset field a blank asset of that name. An
+		// array of scene objects or of serializable records holds ArrayLength of them (children named
+		// after the field and index), a record's fields filled the same way, its arrays included. An
+		// empty string or other array is empty, as Unity loads them.
+		internal static T FillInspectorFields<T>(T owner, Transform at, string prefix = "")
 		{
-			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
 				bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-				if (!serialized || f.GetValue(c) != null)
+				if (!serialized || f.GetValue(owner) != null)
 					continue;
-				if (f.FieldType == typeof(string))
-					f.SetValue(c, "");
-				else if (f.FieldType.IsArray)
-					f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-				else if (f.FieldType == typeof(GameObject))
-					f.SetValue(c, c.transform.Find(f.Name).gameObject);
-				else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
-					f.SetValue(c, c.transform.Find(f.Name).GetComponent(f.FieldType));
+				Type element = f.FieldType.GetElementType();
+				if (element != null)
+				{
+					Array array = Array.CreateInstance(element, prefix != "" || IsSceneObject(element) || IsRecord(element) ? ArrayLength : 0);
+					for (int i = 0; i < array.Length && !element.IsValueType; i++)
+						array.SetValue(Slot(element, at, prefix + f.Name + i), i);
+					f.SetValue(owner, array);
+				}
+				else
+					f.SetValue(owner, Slot(f.FieldType, at, prefix + f.Name));
 			}
+			return owner;
+		}
+
+		static bool IsSceneObject(Type t)
+		{
+			return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && !t.IsAbstract;
+		}
+
+		static bool IsRecord(Type t)
+		{
+			return t.IsClass && !t.IsGenericType && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null;
+		}
+
+		// What a prefab holds in an inspector slot of that type and name, under the given object.
+		static object Slot(Type type, Transform at, string name)
+		{
+			if (type == typeof(string))
+				return "";
+			if (IsSceneObject(type))
+			{
+				Transform child = at.FindExisting(name) ?? at.MakeAutoChild(name);
+				return type == typeof(GameObject) ? child.gameObject : (object)child.GetComponent(type);
+			}
+			if (IsRecord(type))
+			{
+				object record = Activator.CreateInstance(type);
+				FillInspectorFields(record, at, name + ".");
+				return record;
+			}
+			return typeof(Object).IsAssignableFrom(type) && type != typeof(Object) ? Load(name, type) : null;
 		}
 
 		public static Object Load(string path)

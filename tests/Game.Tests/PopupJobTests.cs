@@ -54,9 +54,10 @@ namespace Game.Tests
 		/// <summary>
 		/// A level lost and given up: the game's own way to the fail popup.
 		/// </summary>
-		private static void LoseALevel()
+		private static void LoseALevel(int? gold = null)
 		{
 			TestBoot.Boot(level: Level);
+			UserInfoManager.UserInfo.gold = gold ?? UserInfoManager.UserInfo.gold;
 			GameHost.Wait(1f);
 			GameHost.Tap(Brief + "ButtonPlay/Anim/Sprite");
 			GameHost.Wait(5f);
@@ -141,6 +142,21 @@ namespace Game.Tests
 			GameHost.Tap(Brief + "ButtonClose/Anim/Sprite");
 			GameHost.Wait(2f);
 			Assert.Equal("LevelSelect", SceneManager.inst.currentSceneName);
+		}
+
+		[Fact]
+		public void FailVideoRewardShowsTheGoldGiven()
+		{
+			// With no gold, the video's reward is 2 gold.
+			LoseALevel(gold: 0);
+
+			GameHost.Tap("FailPopup(Clone)/TransformNode/ButtonVideoAds/Anim/Sprite");
+			GameHost.Wait(2f);
+
+			string dump = GameHost.Dump();
+			Assert.Contains("GenericMessagePopup_GetItems(Clone)/summaryRewards0  tk2dSpriteAnimator clipName=\"Gold\"", dump);
+			Assert.Contains("GenericMessagePopup_GetItems(Clone)/summaryTexts0  tk2dTextMesh text=\"2\"", dump);
+			Assert.Equal(2, UserInfoManager.UserInfo.gold);
 		}
 
 		[Fact]
