@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using v1;
@@ -95,6 +96,19 @@ namespace Host
 				case "dump":
 					output.Write(Dump());
 					break;
+				case "popup":
+					Popup(arg, output);
+					break;
+				case "add":
+					int cut = arg.LastIndexOf(' ');
+					if (EngineHost.AddSceneComponent(MakePath(arg.Substring(0, cut)), arg.Substring(cut + 1)) == null)
+					{
+						output.WriteLine("no class " + arg.Substring(cut + 1));
+					}
+					break;
+				case "send":
+					Send(arg);
+					break;
 				case "quit":
 					return false;
 				default:
@@ -112,15 +126,78 @@ namespace Host
 		}
 
 		/// <summary>
+		/// What a button of the map scene does: opens the popup of that POPUP_TYPE or prefab name,
+		/// with the optional param.
+		/// </summary>
+		private static void Popup(string arg, TextWriter output)
+		{
+			string[] words = arg.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+			string param = words.Length > 1 ? words[1] : "";
+			POPUP_TYPE type;
+			if (Enum.TryParse(words[0], out type))
+			{
+				PopupManager.inst.SpawnPopup(type, param);
+				return;
+			}
+			Transform prefab = (Transform)Resources.Load("Popups/" + words[0], typeof(Transform));
+			if (prefab.GetComponents<BasePopup>().Length > 0)
+			{
+				PopupManager.inst.SpawnPopup(prefab, param);
+			}
+			else
+			{
+				output.WriteLine("no popup " + words[0]);
+			}
+		}
+
+		/// <summary>
+		/// The object at that path of nested names, made where missing.
+		/// </summary>
+		private static GameObject MakePath(string path)
+		{
+			GameObject found = EngineHost.AllObjects.FirstOrDefault(o => PathOf(o.transform) == path);
+			if (found != null)
+			{
+				return found;
+			}
+			int slash = path.LastIndexOf('/');
+			GameObject made = new GameObject(path.Substring(slash + 1));
+			if (slash > 0)
+			{
+				made.transform.SetParent(MakePath(path.Substring(0, slash)).transform, false);
+			}
+			return made;
+		}
+
+		/// <summary>
+		/// What a button wired in the editor does: calls the method on the components of the
+		/// object, with the optional argument taken as the type of the method's parameter.
+		/// </summary>
+		private static void Send(string arg)
+		{
+			string[] words = arg.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			GameObject target = Need(words[0]);
+			object value = words.Length > 2 ? words[2] : null;
+			Type parameter = target.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				.Where(m => m.Name == words[1] && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault();
+			if (value != null && parameter != null)
+			{
+				value = parameter.IsEnum ? Enum.Parse(parameter, words[2]) : Convert.ChangeType(value, parameter, CultureInfo.InvariantCulture);
+			}
+			target.SendMessage(words[1], value);
+		}
+
+		private static GameObject Need(string path)
+		{
+			return FindActive(path) ?? throw new ArgumentException("no active object " + path);
+		}
+
+		/// <summary>
 		/// A click at the centre of the named object's collider (the object or one under it).
 		/// </summary>
 		public static void Tap(string path)
 		{
-			GameObject target = FindActive(path);
-			if (target == null)
-			{
-				throw new ArgumentException("no active object " + path);
-			}
+			GameObject target = Need(path);
 			Collider collider = target.GetComponentInChildren<Collider>();
 			Vector3 centre = collider != null ? collider.bounds.center : target.transform.position;
 			Vector2 screen = new Vector2(centre.x / Camera.UnitsPerPixel, centre.y / Camera.UnitsPerPixel);
@@ -145,7 +222,7 @@ namespace Host
 
 		/// <summary>
 		/// The text stand-in for the renderer: each active object with its texts, sprite and clip
-		/// names, and where it is on the screen if it has a collider or draws something.
+		/// names, and where it is on the screen if it shows one of these or has a collider.
 		/// </summary>
 		public static string Dump()
 		{
@@ -153,29 +230,28 @@ namespace Host
 			foreach (GameObject o in EngineHost.AllObjects.Where(o => o.activeInHierarchy))
 			{
 				sb.Append(PathOf(o.transform));
+				bool draws = false;
 				foreach (Component c in o.GetComponents<Component>())
 				{
 					string shown = Describe(c);
 					if (shown != null)
 					{
 						sb.Append("  ").Append(c.GetType().Name).Append(' ').Append(shown);
+						draws = true;
 					}
 				}
 				// Where a pointer command reaches it, in screen pixels: its collider's centre, or where it is drawn.
 				Collider collider = o.GetComponents<Collider>().FirstOrDefault();
-				if (collider != null || o.GetComponents<Component>().Any(Draws))
+				if (collider != null || draws)
 				{
 					Vector3 centre = collider != null ? collider.bounds.center : o.transform.position;
 					sb.Append("  at ").Append((int)(centre.x / Camera.UnitsPerPixel)).Append(' ').Append((int)(centre.y / Camera.UnitsPerPixel));
+					int turned = (int)o.transform.eulerAngles.z;
+					sb.Append(turned != 0 ? "  turned " + turned : "");
 				}
 				sb.AppendLine();
 			}
 			return sb.ToString();
-		}
-
-		private static bool Draws(Component c)
-		{
-			return c is tk2dBaseSprite || c is tk2dSpriteAnimator || c is tk2dTextMesh || c is Renderer || c is TextMesh || c is UnityEngine.UI.Text;
 		}
 
 		private static string Describe(Component c)
@@ -186,7 +262,7 @@ namespace Host
 				object value = property != null ? property.GetValue(c) : null;
 				if (value != null && value.ToString() != "")
 				{
-					return member + "=\"" + value + "\"";
+					return member + "=\"" + value.ToString().Replace("\n", "\\n") + "\"";
 				}
 			}
 			return null;

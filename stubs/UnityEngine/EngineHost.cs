@@ -85,6 +85,15 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
+		// Stand-in only: what a scene carrying a component holds: the component of that class name (the
+		// game's or the stand-in's) on the object, its empty inspector fields filled as a prefab's are
+		// before it wakes. Null when no such class is known.
+		public static Component AddSceneComponent(GameObject go, string className)
+		{
+			Type type = Resources.FindType(className, typeof(Component));
+			return type == null ? null : go.AddComponent(type, c => Resources.FillInspectorFields(c, c.transform));
+		}
+
 		internal static void Register(GameObject go)
 		{
 			s_Objects.Add(go);

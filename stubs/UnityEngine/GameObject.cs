@@ -98,11 +98,19 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
+			return AddComponent(componentType, null);
+		}
+
+		// beforeAwake: what the scene holds for the component (its inspector fields), given before it wakes.
+		internal Component AddComponent(Type componentType, Action<Component> beforeAwake)
+		{
 			if (componentType == typeof(Transform))
 				return m_Transform;
 			Component c = (Component)Activator.CreateInstance(Concrete(componentType), true);
 			c.m_GameObject = this;
 			m_Components.Add(c);
+			if (beforeAwake != null)
+				beforeAwake(c);
 			if (m_SpotPending && c is Collider)
 				m_Transform.GiveOwnSpot();
 			if (m_ActiveState)

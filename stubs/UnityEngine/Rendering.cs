@@ -80,7 +80,8 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
+		// A blank sprite has a blank texture.
+		public Texture2D texture { get; private set; } = new Texture2D(0, 0);
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; } = 100f;
@@ -145,7 +146,8 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
+		// A field, as a scene's renderer holds its sprite: a renderer a scene carries gets one (EngineHost.AddSceneComponent).
+		public Sprite sprite;
 	}
 
 	public class TrailRenderer : Renderer
