@@ -1,9 +1,11 @@
 // Stand-in for the Unity engine's Resources, TextAsset and ScriptableObject, written for this project: text files from <app>/Resources, placeholder prefabs for the rest.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Xml.Linq;
 
 namespace UnityEngine
 {
@@ -146,9 +148,22 @@ namespace UnityEngine
 			go.m_AutoFill = true;
 			Type t = FindType(name, typeof(MonoBehaviour));
 			if (t != null)
-				FillInspectorFields(go.AddComponent(t), go.transform);
+				SetInspectorValues(FillInspectorFields(go.AddComponent(t), go.transform), LoadText(path + ".inspector"));
 			s_Prefabs[path] = go;
 			return go;
+		}
+
+		// The prefab's inspector values where data gives them (<path>.inspector.xml: one element whose
+		// attributes name the script's fields).
+		static void SetInspectorValues(Component c, TextAsset values)
+		{
+			if (values == null)
+				return;
+			foreach (XAttribute a in XDocument.Parse(values.text).Root.Attributes())
+			{
+				FieldInfo f = c.GetType().GetField(a.Name.LocalName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				f.SetValue(c, Convert.ChangeType(a.Value, f.FieldType, CultureInfo.InvariantCulture));
+			}
 		}
 
 		// How many elements a prefab's inspector array of scene objects or records holds: enough for what the code indexes.
