@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Time and Screen, written for this project: a fixed 1/30 s step per frame, a 640 x 960 portrait screen.
+// Stand-in for the Unity engine's Time and Screen, written for this project: a fixed 1/30 s step per frame, FixedUpdate on steps of fixedDeltaTime, a 640 x 960 portrait screen.
 using System;
 
 namespace UnityEngine
