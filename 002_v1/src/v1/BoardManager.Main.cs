@@ -535,6 +535,8 @@ namespace v1
 				box = prefab.gameObject.AddComponent<BoxCollider>();
 			}
 			box.size = new Vector3(GenericBoardTileData.TILE_WIDTH, GenericBoardTileData.TILE_HEIGHT, 1f);
+			// On the tile sprite, which the cubes sit on 30 units below the tile (InitCube).
+			box.center = new Vector3(0f, -30f, 0f);
 			return prefab;
 		}
 
