@@ -90,5 +90,27 @@ namespace Game.Tests
 			Assert.Equal(moves + 5, board.GameConstraint);
 			Assert.True(GameSceeneManager.IsRunning);
 		}
+	
+
+		[Fact]
+		public void PlayOnShortOfGoldOpensTheStoreAndGiveUpWorksOnceItCloses()
+		{
+			BoardManager board = BoardTests.Play(Level);
+			UserInfoManager.UserInfo.gold = 2;
+			board.setAvailableMove(1);
+			BoardTests.Draw(BoardTests.FindPath(board, 3));
+			GameHost.Wait(3f);
+
+			GameHost.Tap("FailConfirmPopup(Clone)/TransformNode/Panel1/ButtonContinue");
+			GameHost.Wait(1f);
+			GameHost.Tap("StorePopup(Clone)/TransformNode/ButtonClose/Anim/Sprite");
+			GameHost.Wait(1f);
+			Assert.Equal(2, UserInfoManager.UserInfo.gold);
+			GameHost.Tap("FailConfirmPopup(Clone)/TransformNode/Panel1/ButtonEnd");
+			GameHost.Wait(1f);
+
+			Assert.Null(GameHost.FindActive("FailConfirmPopup(Clone)"));
+			Assert.NotNull(GameHost.FindActive("DebriefMessagePopup(Clone)"));
+		}
 	}
 }

@@ -110,9 +110,24 @@ namespace v1
 
 		/// <summary>
 		/// Uses one booster: a gift of it when the player holds one, otherwise its price in gold.
-		/// The result is false, and nothing taken, when there is neither.
+		/// Short of gold, the gold store opens first (as the brief's booster buttons do) and the
+		/// answer comes once it has closed. The result is false, and nothing taken, when there is
+		/// neither.
 		/// </summary>
 		public void UseInGameBooster(BoosterTypeDef type, Action<bool> result, LevelData levelData, bool isEndGame = false)
+		{
+			string giftKey;
+			Booster booster = GetBooster(type);
+			if (booster != null && UserInfoManager.UserInfo.gold < booster.Cost
+				&& !(BoosterData.BoosterDict.TryGetValue(type, out giftKey) && ServerUserManager.inst.giftManager.GetGiftCount(giftKey) > 0))
+			{
+				PopupManager.inst.SpawnSpecialPopup(POPUP_TYPE.StorePopup, type.ToString(), closed => UseNow(type, result, levelData, isEndGame));
+				return;
+			}
+			UseNow(type, result, levelData, isEndGame);
+		}
+
+		private void UseNow(BoosterTypeDef type, Action<bool> result, LevelData levelData, bool isEndGame)
 		{
 			JCCustomEvents.BoosterFromScreenType screen = isEndGame ? JCCustomEvents.BoosterFromScreenType.ENDGAME : JCCustomEvents.BoosterFromScreenType.INGAME;
 			string giftKey;
