@@ -1958,20 +1958,23 @@ namespace v1
 		}
 
 		/// <summary>
-		/// Destroy-obstacle booster paid (or not): the cover, or else the obstacle, on the picked
-		/// tile goes.
+		/// Destroy-obstacle booster paid (or not): the picked tile's cover, or else its obstacle,
+		/// goes, and with it every cover or obstacle of that type on the board.
 		/// </summary>
 		private void ResultDestroyCastle(bool success)
 		{
-			if (success && PathList.Count > 0)
+			GenericCube picked = success && PathList.Count > 0 ? PathList[0].LayerCubeData[0] ?? PathList[0].LayerCubeData[1] : null;
+			if (picked != null)
 			{
-				GenericBoardTileData tile = PathList[0];
-				GenericCube target = tile.LayerCubeData[0] ?? tile.LayerCubeData[1];
-				if (target != null)
+				foreach (GenericBoardTileData tile in boardData.TileList.SelectMany(r => r))
 				{
-					SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMWHITE, tile.PositionInScene.x, tile.PositionInScene.y);
-					Score += (int)(CubeManager.inst.cubeConfigList[target.TypeId].CombineScore * scoreMultiplier);
-					target.Destroy();
+					GenericCube target = tile.LayerCubeData == null ? null : tile.LayerCubeData[0] ?? tile.LayerCubeData[1];
+					if (target != null && target.Type == picked.Type)
+					{
+						SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMWHITE, tile.PositionInScene.x, tile.PositionInScene.y);
+						Score += (int)(CubeManager.inst.cubeConfigList[target.TypeId].CombineScore * scoreMultiplier);
+						target.Destroy();
+					}
 				}
 			}
 			FinishBooster(success);
@@ -2061,6 +2064,7 @@ namespace v1
 			if (GUIManager.inst != null)
 			{
 				GUIManager.inst.UnSelectAllBooster();
+				GUIManager.inst.UpdateBoosterAmount();
 			}
 			ResetPathTileList();
 			CubeManager.inst.SetAllAnimState(ANIM_STATE.IDLE);
