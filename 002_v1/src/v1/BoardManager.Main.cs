@@ -859,7 +859,7 @@ namespace v1
 					{
 						continue;
 					}
-					SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMPARTICLE, tile.PositionInScene.x, tile.PositionInScene.y);
+					SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMPARTICLE, tile.TileSceneObject.position.x, tile.TileSceneObject.position.y);
 					Score += (int)(CubeManager.inst.cubeConfigList[cube.TypeId].CombineScore * scoreMultiplier);
 					if (Level != null && Level.objective == LevelData.OBJECTIVE.DropToBottom && GameTarget.Count > 0)
 					{
@@ -894,7 +894,7 @@ namespace v1
 					continue;
 				}
 				CubeManager.inst.SpawnCubeInTile(type, tile);
-				SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMWHITE, tile.PositionInScene.x, tile.PositionInScene.y);
+				SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMWHITE, tile.TileSceneObject.position.x, tile.TileSceneObject.position.y);
 			}
 			boardMessageData.Clear();
 		}
@@ -1499,8 +1499,8 @@ namespace v1
 		private void PlayBombEffect(IBombSequence sequence)
 		{
 			GenericBoardTileData origin = sequence.OriginateTile;
-			float x = origin != null ? origin.PositionInScene.x : 0f;
-			float y = origin != null ? origin.PositionInScene.y : 0f;
+			float x = origin != null ? origin.TileSceneObject.position.x : 0f;
+			float y = origin != null ? origin.TileSceneObject.position.y : 0f;
 			string name = sequence.Type.ToString();
 			STREAK_FX_TYPE streak = STREAK_FX_TYPE.COLOR;
 			if (name.Contains("SurroundBomb"))
@@ -1540,7 +1540,7 @@ namespace v1
 				{
 					if (cover.Type == CubeType.Cage)
 					{
-						SFXManager.inst.PlayIceBreak(ICE_FX_TYPE.ICE_CAGE, tile.PositionInScene.x, tile.PositionInScene.y);
+						SFXManager.inst.PlayIceBreak(ICE_FX_TYPE.ICE_CAGE, tile.TileSceneObject.position.x, tile.TileSceneObject.position.y);
 						AudioManager.inst.PlayBoardSfx(BOARD_SFX.FLAKE_CRACK, 0f);
 					}
 					Score += (int)(CubeManager.inst.cubeConfigList[cover.TypeId].CombineScore * scoreMultiplier);
@@ -1569,7 +1569,7 @@ namespace v1
 					isSpawnChocolateNextTurn = false;
 					chocolateMakerCount = chocolateMakerTurns;
 				}
-				SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOM, tile.PositionInScene.x, tile.PositionInScene.y);
+				SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOM, tile.TileSceneObject.position.x, tile.TileSceneObject.position.y);
 				Score += (int)(CubeManager.inst.cubeConfigList[mid.TypeId].CombineScore * scoreMultiplier);
 				if (OnCubeDestroy != null)
 				{
@@ -1604,7 +1604,7 @@ namespace v1
 			foreach (GenericCube bomb in bombs)
 			{
 				CubeManager.inst.SetAnimState(ANIM_STATE.BOMBSHAKE, bomb);
-				SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMTIMEBOMB, bomb.PositionInScene.x, bomb.PositionInScene.y);
+				SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMTIMEBOMB, bomb.SceneObject.position.x, bomb.SceneObject.position.y);
 				AudioManager.inst.PlayBoardSfx(BOARD_SFX.BOMB_EXPLODE, 0f);
 				yield return new WaitForSeconds(0.5f);
 			}
@@ -1841,7 +1841,7 @@ namespace v1
 				CubeType fruit = tile.LayerCubeData[1].Type;
 				string shape = Random.Range(0, 2) == 0 ? "HBomb" : "VBomb";
 				CubeManager.inst.SpawnCubeInTile((CubeType)Enum.Parse(typeof(CubeType), fruit + shape), tile);
-				SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMWHITE, tile.PositionInScene.x, tile.PositionInScene.y);
+				SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMWHITE, tile.TileSceneObject.position.x, tile.TileSceneObject.position.y);
 				AudioManager.inst.PlayBoardSfx(BOARD_SFX.COMBINE2, 0f);
 				yield return new WaitForSeconds(MAXRESET_CROSSCOUNT);
 			}
@@ -1971,7 +1971,7 @@ namespace v1
 					GenericCube target = tile.LayerCubeData == null ? null : tile.LayerCubeData[0] ?? tile.LayerCubeData[1];
 					if (target != null && target.Type == picked.Type)
 					{
-						SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMWHITE, tile.PositionInScene.x, tile.PositionInScene.y);
+						SFXManager.inst.PlaySpriteFX(SPRITE_FX_TYPE.BOOMWHITE, tile.TileSceneObject.position.x, tile.TileSceneObject.position.y);
 						Score += (int)(CubeManager.inst.cubeConfigList[target.TypeId].CombineScore * scoreMultiplier);
 						target.Destroy();
 					}
@@ -2035,7 +2035,7 @@ namespace v1
 				{
 					if (target.Type <= CubeType.CUBETYPE_NORMAL_GEM_6)
 					{
-						SFXManager.inst.PlayFruitFX((int)target.Type, tile.PositionInScene.x, tile.PositionInScene.y, true, true);
+						SFXManager.inst.PlayFruitFX((int)target.Type, tile.TileSceneObject.position.x, tile.TileSceneObject.position.y, true, true);
 					}
 					Score += (int)(CubeManager.inst.cubeConfigList[target.TypeId].CombineScore * scoreMultiplier);
 					if (tile is NormalBoardTile && target == tile.LayerCubeData[1] && CheckIsBombInside((NormalBoardTile)tile))

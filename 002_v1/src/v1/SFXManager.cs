@@ -47,7 +47,7 @@ namespace v1
 
 		public void PlaySparkEffect(NormalBoardTile from, NormalBoardTile to, CubeType fromType, CubeType toType)
 		{
-			Record("SparkFX " + fromType + " " + from.PositionInBoard + " -> " + toType + " " + to.PositionInBoard, to.PositionInScene.x, to.PositionInScene.y);
+			Record("SparkFX " + fromType + " " + from.PositionInBoard + " -> " + toType + " " + to.PositionInBoard, to.TileSceneObject.position.x, to.TileSceneObject.position.y);
 		}
 
 		public void PlaySpriteFX(SPRITE_FX_TYPE type, float x, float y)
@@ -88,7 +88,7 @@ namespace v1
 			{
 				switchCubeTiles.Remove(tile);
 			}
-			Record("SwitchCubeFX " + (show ? "on " : "off ") + tile.PositionInBoard, tile.PositionInScene.x, tile.PositionInScene.y);
+			Record("SwitchCubeFX " + (show ? "on " : "off ") + tile.PositionInBoard, tile.TileSceneObject.position.x, tile.TileSceneObject.position.y);
 		}
 
 		public void ClearSwitchCubeFx()
