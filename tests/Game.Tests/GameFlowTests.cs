@@ -1,3 +1,4 @@
+using System.Linq;
 using Host;
 using UnityEngine;
 using v1;
@@ -43,10 +44,12 @@ namespace Game.Tests
 		{
 			PlayFromTheBrief();
 			Assert.False(UserInfoManager.UserInfo.GetLevelUnlocked(Level + 1));
+			int logged = AnalyticsEventUtility.LoggedEvents.Count;
 
 			// The editor's win key.
 			GameHost.Run("key W", System.IO.TextWriter.Null);
 			GameHost.Wait(3f);
+			Assert.Contains(AnalyticsEventUtility.LoggedEvents.Skip(logged), e => e.Key == "101_LevelSuccess" && e.Value["LevelNumber"] == Level.ToString());
 
 			UserInfoManager.Load();
 			Assert.True(UserInfoManager.UserInfo.GetLevelUnlocked(Level + 1));

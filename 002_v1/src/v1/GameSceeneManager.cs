@@ -795,6 +795,7 @@ namespace v1
 
 
 			
+			JuiceCubesAnalytic.GetInstance().LevelSuccess(boardManager.Score, calculateStars(), getContstraintUsed(), getGoldUsedInThisLevel());
 			onSummaryPopup = true;
 
 			string hasBonus = hasScoreMultiplier ? "Bonus" : string.Empty;
