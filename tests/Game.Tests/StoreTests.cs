@@ -1,3 +1,4 @@
+using System.Linq;
 using Billing;
 using Host;
 using v1;
@@ -16,14 +17,18 @@ namespace Game.Tests
 			int gold = UserInfoManager.UserInfo.gold;
 			const string buy = "StorePopup(Clone)/TransformNode/SlotGrp/GoldStoreSlot(Clone)/buyButton/Anim/Sprite";
 
+			int logged = AnalyticsEventUtility.LoggedEvents.Count;
+
 			GameHost.Tap(buy);
 			GameHost.Wait(1f);
 			Assert.Equal(gold, UserInfoManager.UserInfo.gold);
+			Assert.DoesNotContain(AnalyticsEventUtility.LoggedEvents.Skip(logged), e => e.Key == "203_GetGold");
 
 			BillingStore.PayNextPurchaseForTest();
 			GameHost.Tap(buy);
 			GameHost.Wait(1f);
 			Assert.True(UserInfoManager.UserInfo.gold > gold);
+			Assert.Single(AnalyticsEventUtility.LoggedEvents.Skip(logged), e => e.Key == "203_GetGold");
 		}
 
 		[Fact]

@@ -25,6 +25,9 @@ namespace v1
 		private readonly List<GoldStoreSlot> offerSlots = new List<GoldStoreSlot>();
 		private readonly Dictionary<Button, GoldStoreSlot> slotButtons = new Dictionary<Button, GoldStoreSlot>();
 
+		// The gold pack being bought, logged as a gold purchase once it has succeeded.
+		private PurchaseItemData buying;
+
 		public override void Start()
 		{
 			base.Start();
@@ -135,6 +138,11 @@ namespace v1
 
 		public void OnPurchaseSuccess()
 		{
+			if (buying != null)
+			{
+				JuiceCubesAnalytic.GetInstance().GoldPurchase(buying, SceneStateManager.PreviousScene.ToString(), false);
+				buying = null;
+			}
 			purchaseStatus = PurchaseStatus.Purchased;
 			UpdateGold();
 			SetStatusText(string.Empty);
@@ -188,13 +196,13 @@ namespace v1
 
 		private void Buy(GoldStoreSlot slot)
 		{
-			if (offerSlots.Contains(slot))
+			buying = offerSlots.Contains(slot) ? null : slot.PurchaseItemData;
+			if (buying == null)
 			{
 				slot.OnOfferBuyButtonPressed(this);
 				return;
 			}
-			JuiceCubesAnalytic.GetInstance().GoldPurchase(slot.PurchaseItemData, SceneStateManager.PreviousScene.ToString(), false);
-			GoldStoreManager.Instance.OnGoldStoreBuy(slot.PurchaseItemData);
+			GoldStoreManager.Instance.OnGoldStoreBuy(buying);
 		}
 
 		protected override void CheckSceneStateMessage()
