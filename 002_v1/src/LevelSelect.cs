@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using v1;
 
@@ -74,6 +75,13 @@ public class LevelSelect : AbstractLevelSelect
 	void Update()
 	{
 		ProcessInput();
+		// The menu key opens the options (SceneStateManager.PressMenuButton: Open to 5).
+		List<MessageData> messages = SceneStateManager.GetMessageDataListForThisDestination(MessageDefinition.LEVELSELECT_MANAGER);
+		if (messages != null && messages.Exists(m => m.EventType == (int)SceneStateManager.SceneEvent.Open))
+		{
+			PopupManager.inst.SpawnSpecialPopup(POPUP_TYPE.OptionPopup);
+		}
+		SceneStateManager.ClearMessageDataFromDestination(MessageDefinition.LEVELSELECT_MANAGER);
 	}
 
 	public override bool ProcessInput(bool pressed, bool hold, bool released, Vector2 inputPosition, int fingerId)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using Host;
 using v1;
 using Xunit;
@@ -78,6 +79,29 @@ namespace Game.Tests
 				// The offer list lives as long as the process: no other test is offered the pack.
 				pack.AutomaticPopupMaximumTimesShown = 0;
 			}
+		}
+
+		[Fact]
+		public void TheMenuKeyOpensTheOptionsWhoseMusicSwitchSurvivesARestart()
+		{
+			const string options = "OptionPopup(Clone)/TransformNode/";
+			TestBoot.Boot();
+			GameHost.Wait(1f);
+			GameHost.Run("key Menu", TextWriter.Null);
+			GameHost.Wait(1f);
+			Assert.Contains(options + "Title  tk2dTextMesh text=\"OPTIONS\"", GameHost.Dump());
+			Assert.Contains(options + "ButtonQuit/Anim/Text  tk2dTextMesh text=\"LEAVE MAP\"", GameHost.Dump());
+			GameHost.Tap(options + "Music/Switch/Anim/Sprite");
+			GameHost.Wait(1f);
+
+			TestBoot.Boot(clean: false);
+			GameHost.Wait(1f);
+			GameHost.Run("key Menu", TextWriter.Null);
+			GameHost.Wait(1f);
+			string dump = GameHost.Dump();
+			Assert.Contains(options + "Music/Switch/Anim/Text  tk2dTextMesh text=\"OFF\"", dump);
+			Assert.Contains(options + "Sound/Switch/Anim/Text  tk2dTextMesh text=\"ON\"", dump);
+			Assert.False(AudioManager.inst.MusicOn);
 		}
 	}
 }

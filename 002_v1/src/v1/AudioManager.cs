@@ -6,6 +6,7 @@ namespace v1
 	/// <summary>
 	/// Sounds and music. Nothing is heard here: each sound is written to the log and the last
 	/// ones are kept in Played; looping environment sounds are kept in Playing until stopped.
+	/// The options switch music and sound effects off (MusicOn, SoundOn, kept in PlayerPrefs).
 	/// </summary>
 	public class AudioManager
 	{
@@ -35,14 +36,44 @@ namespace v1
 
 		public bool IsBGMPlaying { get; private set; }
 
+		public bool MusicOn
+		{
+			get { return PlayerPrefs.GetInt("Option/Music", 1) == 1; }
+			set
+			{
+				PlayerPrefs.SetInt("Option/Music", value ? 1 : 0);
+				if (value)
+				{
+					ResumeAmbient();
+				}
+				else
+				{
+					FadeOutBGM();
+				}
+			}
+		}
+
+		public bool SoundOn
+		{
+			get { return PlayerPrefs.GetInt("Option/Sound", 1) == 1; }
+			set
+			{
+				PlayerPrefs.SetInt("Option/Sound", value ? 1 : 0);
+				if (!value)
+				{
+					Playing.Clear();
+				}
+			}
+		}
+
 		public void PlayBoardSfx(BOARD_SFX sfx, float delay)
 		{
-			Record("board " + sfx + (delay > 0f ? " after " + delay + " s" : ""));
+			Sound("board " + sfx + (delay > 0f ? " after " + delay + " s" : ""));
 		}
 
 		public void PlayGUISfx(GUI_SFX sfx, float delay)
 		{
-			Record("gui " + sfx + (delay > 0f ? " after " + delay + " s" : ""));
+			Sound("gui " + sfx + (delay > 0f ? " after " + delay + " s" : ""));
 		}
 
 		/// <summary>
@@ -50,11 +81,15 @@ namespace v1
 		/// </summary>
 		public void PlayCrunchFruitSfx(CubeType type)
 		{
-			Record("crunch " + CubeManager.ChangeBombTypeToNormal(type));
+			Sound("crunch " + CubeManager.ChangeBombTypeToNormal(type));
 		}
 
 		public void PlayEnvironmentSound(string name)
 		{
+			if (!SoundOn)
+			{
+				return;
+			}
 			if (!Playing.Contains(name))
 			{
 				Playing.Add(name);
@@ -79,8 +114,19 @@ namespace v1
 		/// </summary>
 		public void ResumeAmbient()
 		{
-			IsBGMPlaying = true;
-			Record("resume music");
+			IsBGMPlaying = MusicOn;
+			if (IsBGMPlaying)
+			{
+				Record("resume music");
+			}
+		}
+
+		private void Sound(string sound)
+		{
+			if (SoundOn)
+			{
+				Record(sound);
+			}
 		}
 
 		private void Record(string sound)

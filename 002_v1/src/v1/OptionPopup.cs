@@ -6,12 +6,15 @@ namespace v1
 	/// <summary>
 	/// The options, which in a level are the pause screen: close (or the back key, or the second
 	/// close button, the HUD's pause button) resumes play (message To = 4, Ev = 1); quit asks
-	/// FailConfirmPopup ("Quit,...") whether to give the level up.
+	/// FailConfirmPopup ("Quit,...") whether to give the level up, and on the map leaves the game.
+	/// The music and sound switches turn AudioManager's music and sound effects on and off.
 	/// </summary>
 	public class OptionPopup : BaseMediumPopup
 	{
 		private Button buttonClose;
 		private Button buttonQuit;
+		private Switch switchMusic;
+		private Switch switchSound;
 		private Button secondCloseButton;
 		private bool inGame;
 
@@ -22,16 +25,27 @@ namespace v1
 
 			buttonClose = node.Find("ButtonClose").GetComponent<Button>();
 			buttonQuit = node.Find("ButtonQuit").GetComponent<Button>();
-			buttonQuit.gameObject.SetActive(inGame);
 			Localization.setLocalizeText(node, "Title", (inGame ? Localization.res.OptionTitleOnMGS : Localization.res.OptionTitle).ToUpper());
-			buttonQuit.SetText(Localization.res.OptionQuitOnMGS.ToUpper());
+			buttonQuit.SetText((inGame ? Localization.res.OptionQuitOnMGS : Localization.res.OptionQuitOnLevelSelect).ToUpper());
+			switchMusic = SetupSwitch("Music", Localization.res.OptionMusic, AudioManager.inst.MusicOn);
+			switchSound = SetupSwitch("Sound", Localization.res.OptionSound, AudioManager.inst.SoundOn);
 			btnList.Add(buttonClose);
-			if (inGame)
-			{
-				btnList.Add(buttonQuit);
-			}
+			btnList.Add(buttonQuit);
 
 			SceneStateManager.SetCurrentSceneState(SceneStateManager.SceneStateType.OptionScene);
+		}
+
+		/// <summary>
+		/// "Music" or "Sound": its title and its switch, showing whether it is on.
+		/// </summary>
+		private Switch SetupSwitch(string name, string title, bool on)
+		{
+			Transform group = node.Find(name);
+			Localization.setLocalizeText(group, "Title", title.ToUpper());
+			Switch button = group.Find("Switch").GetComponent<Switch>();
+			button.SetState(on ? SWITCH_STATE.ON : SWITCH_STATE.OFF);
+			btnList.Add(button);
+			return button;
 		}
 
 		/// <summary>
@@ -54,8 +68,23 @@ namespace v1
 				Close();
 				return true;
 			}
-			if (inGame && buttonQuit != null && buttonQuit.ProcessInput(pressed, hold, released, ray))
+			if (switchMusic != null && switchMusic.ProcessInput(pressed, hold, released, ray))
 			{
+				AudioManager.inst.MusicOn = switchMusic.State == SWITCH_STATE.ON;
+				return true;
+			}
+			if (switchSound != null && switchSound.ProcessInput(pressed, hold, released, ray))
+			{
+				AudioManager.inst.SoundOn = switchSound.State == SWITCH_STATE.ON;
+				return true;
+			}
+			if (buttonQuit != null && buttonQuit.ProcessInput(pressed, hold, released, ray))
+			{
+				if (!inGame)
+				{
+					Application.Quit();
+					return true;
+				}
 				PopupManager.inst.DespawnPopup(this);
 				PopupManager.inst.SpawnSpecialPopup(POPUP_TYPE.FailConfirmPopup, "Quit," + GameSceeneManager.GameTarget.Count + "," + GameSceeneManager.JellyMaxCount);
 				return true;
