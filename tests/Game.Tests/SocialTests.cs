@@ -233,5 +233,29 @@ namespace Game.Tests
 				AdsManager.OnReceiveReward -= onReward;
 			}
 		}
+
+		[Fact]
+		public void LogOutInTheOptionsSignsOut()
+		{
+			TestBoot.Boot();
+			GameHost.Wait(1f);
+			FB.LoginAllowed = true;
+			try
+			{
+				SignIn();
+				GameHost.Run("key Menu", System.IO.TextWriter.Null);
+				GameHost.Wait(1f);
+				GameHost.Tap("OptionPopup(Clone)/TransformNode/ButtonLogOut/Anim/Sprite");
+				GameHost.Wait(1f);
+
+				Assert.False(ServerUserManager.inst.IsLoggedIn);
+				Assert.False(ServerUserManager.inst.SocialHelper.IsLoggedIn);
+				Assert.Null(GameHost.FindActive("ButtonLogOut"));
+			}
+			finally
+			{
+				SignOut(FB.Me, FB.Friends);
+			}
+		}
 	}
 }

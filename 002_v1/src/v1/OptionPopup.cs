@@ -7,12 +7,14 @@ namespace v1
 	/// The options, which in a level are the pause screen: close (or the back key, or the second
 	/// close button, the HUD's pause button) resumes play (message To = 4, Ev = 1); quit asks
 	/// FailConfirmPopup ("Quit,...") whether to give the level up, and on the map leaves the game.
-	/// The music and sound switches turn AudioManager's music and sound effects on and off.
+	/// The music and sound switches turn AudioManager's music and sound effects on and off; log
+	/// out, shown while signed in, signs out of Facebook.
 	/// </summary>
 	public class OptionPopup : BaseMediumPopup
 	{
 		private Button buttonClose;
 		private Button buttonQuit;
+		private Button buttonLogOut;
 		private Switch switchMusic;
 		private Switch switchSound;
 		private Button secondCloseButton;
@@ -25,12 +27,16 @@ namespace v1
 
 			buttonClose = node.Find("ButtonClose").GetComponent<Button>();
 			buttonQuit = node.Find("ButtonQuit").GetComponent<Button>();
+			buttonLogOut = node.Find("ButtonLogOut").GetComponent<Button>();
+			buttonLogOut.gameObject.SetActive(ServerUserManager.inst.IsLoggedIn);
+			buttonLogOut.SetText(Localization.res.LogOut.ToUpper());
 			Localization.setLocalizeText(node, "Title", (inGame ? Localization.res.OptionTitleOnMGS : Localization.res.OptionTitle).ToUpper());
 			buttonQuit.SetText((inGame ? Localization.res.OptionQuitOnMGS : Localization.res.OptionQuitOnLevelSelect).ToUpper());
 			switchMusic = SetupSwitch("Music", Localization.res.OptionMusic, AudioManager.inst.MusicOn);
 			switchSound = SetupSwitch("Sound", Localization.res.OptionSound, AudioManager.inst.SoundOn);
 			btnList.Add(buttonClose);
 			btnList.Add(buttonQuit);
+			btnList.Add(buttonLogOut);
 
 			SceneStateManager.SetCurrentSceneState(SceneStateManager.SceneStateType.OptionScene);
 		}
@@ -76,6 +82,13 @@ namespace v1
 			if (switchSound != null && switchSound.ProcessInput(pressed, hold, released, ray))
 			{
 				AudioManager.inst.SoundOn = switchSound.State == SWITCH_STATE.ON;
+				return true;
+			}
+			if (buttonLogOut != null && buttonLogOut.ProcessInput(pressed, hold, released, ray))
+			{
+				ServerUserManager.inst.Logout();
+				JuiceCubesAnalytic.GetInstance().FacebookActivity(JuiceCubesAnalytic.FromScreen.OptionScreen);
+				buttonLogOut.gameObject.SetActive(false);
 				return true;
 			}
 			if (buttonQuit != null && buttonQuit.ProcessInput(pressed, hold, released, ray))

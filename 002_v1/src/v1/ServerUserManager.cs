@@ -227,6 +227,15 @@ namespace v1
 		}
 
 		/// <summary>
+		/// Signs out of Facebook, and so of the game's server.
+		/// </summary>
+		public void Logout()
+		{
+			SocialHelper.Logout();
+			IsLoggedIn = false;
+		}
+
+		/// <summary>
 		/// The friends a heart went to, with when it last went.
 		/// </summary>
 		public List<AlreadySentHeartList> GetAlreadySendHeartFriends()
