@@ -198,28 +198,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BoosterPackSpendsGoldForThreeGifts()
+		public void TheRemoveButtonWithNoStockSellsAPackOfThreeForGold()
 		{
-			TestBoot.Boot(level: Level);
-			GameHost.Wait(1f);
-			GameHost.Tap(Brief + "ButtonPlay/Anim/Sprite");
-			GameHost.Wait(5f);
+			BoardTests.PlayWithInGameBoosters(Level);
 			UserInfoManager.UserInfo.gold = 30;
-			int gifts = Gifts(BoosterTypeDef.RemoveOneFruit);
-			string reply = null;
-			PopupManager.inst.SpawnPopup(POPUP_TYPE.BuyBoosterPackPopup, BoosterTypeDef.RemoveOneFruit.ToString(), r => reply = r);
+			Assert.Equal(0, Gifts(BoosterTypeDef.RemoveOneFruit));
+			GameHost.Tap("BoosterPanel2/Button/Anim/Sprite");
 			GameHost.Wait(1f);
+			Assert.False(GameSceeneManager.IsRunning);
 
 			// The pack of three costs 24 gold.
 			GameHost.Tap("BuyBoosterPackPopup(Clone)/TransformNode/ButtonPay/Anim/Sprite");
 			GameHost.Wait(1f);
 
 			Assert.Equal(6, UserInfoManager.UserInfo.gold);
-			Assert.Equal(gifts + 3, Gifts(BoosterTypeDef.RemoveOneFruit));
+			Assert.Equal(3, Gifts(BoosterTypeDef.RemoveOneFruit));
 			Assert.Null(GameHost.FindActive("BuyBoosterPackPopup(Clone)"));
 			// Once the popup has gone, the bought booster is active on the board.
-			Assert.Equal("CloseAndActivate", reply);
+			Assert.True(GameSceeneManager.IsRunning);
 			Assert.True(GameSceeneManager.boardManager.isRemoveingCubeBooster);
+			Assert.NotNull(GameHost.FindActive("BoosterPanel2/Button/Anim/Selected"));
 		}
 
 		[Fact]

@@ -6,7 +6,9 @@ namespace v1
 	/// One in-game booster button of the HUD ("BoosterPanel{n}/Button"): its icon, how many the
 	/// player holds, a lock until the level after the booster's AvailableAfterLevel. A tap selects
 	/// the booster, which the board then aims (BoardManager.ActiveInGameBooster); a tap on the
-	/// selected one, or SwitchButton(true), puts it back.
+	/// selected one, or SwitchButton(true), puts it back. With none in stock, a tap on a booster
+	/// sold in packs of three opens BuyBoosterPackPopup, the game paused, and selects the booster
+	/// once a pack is bought.
 	/// </summary>
 	public class BoosterInGameButton : Button
 	{
@@ -45,6 +47,20 @@ namespace v1
 				return false;
 			}
 			GUIManager.inst.UnSelectAllBooster();
+			if (BoosterManager.inst.GiftCount(BoosterType) <= 0 && (BoosterType == BoosterTypeDef.RemoveOneFruit || BoosterType == BoosterTypeDef.SwitchTwoFruits))
+			{
+				GameSceeneManager.inst.Pause();
+				PopupManager.inst.SpawnSpecialPopup(POPUP_TYPE.BuyBoosterPackPopup, BoosterType.ToString(), result =>
+				{
+					GameSceeneManager.inst.Resume();
+					UpdateAmount();
+					if (result == "CloseAndActivate")
+					{
+						SwitchButton(false);
+					}
+				});
+				return false;
+			}
 			return true;
 		}
 
@@ -78,8 +94,7 @@ namespace v1
 		/// </summary>
 		public void UpdateAmount()
 		{
-			string giftKey;
-			int count = BoosterData.BoosterDict.TryGetValue(BoosterType, out giftKey) ? ServerUserManager.inst.giftManager.GetGiftCount(giftKey) : 0;
+			int count = BoosterManager.inst.GiftCount(BoosterType);
 			Booster booster = BoosterManager.inst.GetBooster(BoosterType);
 			Transform anim = transform.Find("Anim");
 			anim.Find("Amount").gameObject.SetActive(!IsLocked && count > 0);

@@ -116,10 +116,8 @@ namespace v1
 		/// </summary>
 		public void UseInGameBooster(BoosterTypeDef type, Action<bool> result, LevelData levelData, bool isEndGame = false)
 		{
-			string giftKey;
 			Booster booster = GetBooster(type);
-			if (booster != null && UserInfoManager.UserInfo.gold < booster.Cost
-				&& !(BoosterData.BoosterDict.TryGetValue(type, out giftKey) && ServerUserManager.inst.giftManager.GetGiftCount(giftKey) > 0))
+			if (booster != null && UserInfoManager.UserInfo.gold < booster.Cost && GiftCount(type) <= 0)
 			{
 				PopupManager.inst.SpawnSpecialPopup(POPUP_TYPE.StorePopup, type.ToString(), closed => UseNow(type, result, levelData, isEndGame));
 				return;
@@ -155,6 +153,15 @@ namespace v1
 			{
 				result(used);
 			}
+		}
+
+		/// <summary>
+		/// How many of the booster the player holds as gifts.
+		/// </summary>
+		public int GiftCount(BoosterTypeDef type)
+		{
+			string giftKey;
+			return BoosterData.BoosterDict.TryGetValue(type, out giftKey) ? ServerUserManager.inst.giftManager.GetGiftCount(giftKey) : 0;
 		}
 
 		/// <summary>
