@@ -36,7 +36,10 @@ namespace v1
 			switchSound = SetupSwitch("Sound", Localization.res.OptionSound, AudioManager.inst.SoundOn);
 			btnList.Add(buttonClose);
 			btnList.Add(buttonQuit);
-			btnList.Add(buttonLogOut);
+			if (ServerUserManager.inst.IsLoggedIn)
+			{
+				btnList.Add(buttonLogOut);
+			}
 
 			SceneStateManager.SetCurrentSceneState(SceneStateManager.SceneStateType.OptionScene);
 		}
