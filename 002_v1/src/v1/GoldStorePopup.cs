@@ -196,12 +196,13 @@ namespace v1
 
 		private void Buy(GoldStoreSlot slot)
 		{
-			buying = offerSlots.Contains(slot) ? null : slot.PurchaseItemData;
-			if (buying == null)
+			buying = null;
+			if (offerSlots.Contains(slot))
 			{
 				slot.OnOfferBuyButtonPressed(this);
 				return;
 			}
+			buying = slot.PurchaseItemData;
 			GoldStoreManager.Instance.OnGoldStoreBuy(buying);
 		}
 
