@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK for Unity (Facebook.Unity: FB, AccessToken, results), written for this project: nobody is logged in until a login is asked for and LoginAllowed is set; graph calls answer from a small friend list.
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity: FB, AccessToken, results), written for this project: nobody is logged in until a login is asked for; a login goes through for the stand-in's user unless the data folder's facebook.json says {"refuseLogin": true}; graph calls answer from a small friend list.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,8 +49,7 @@ namespace Facebook.Unity
 
 	public static class FB
 	{
-		// Stand-in settings, set by tests only: whether a login asked for succeeds, who logs in, and the friend list.
-		public static bool LoginAllowed = false;
+		// Who logs in and the friend list (tests may change them).
 		public static FakeUser Me = new FakeUser { Id = "100001", Name = "Alex Player", FirstName = "Alex", Installed = true };
 		public static List<FakeUser> Friends = new List<FakeUser>
 		{
@@ -60,6 +59,12 @@ namespace Facebook.Unity
 		};
 
 		static int s_NextId = 1;
+
+		// The user's setting in the data folder (facebook.json).
+		class Settings
+		{
+			public bool refuseLogin;
+		}
 
 		public static bool IsInitialized { get; private set; }
 
@@ -88,9 +93,11 @@ namespace Facebook.Unity
 
 		static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
-			Debug.Log("FB.LogIn allowed=" + LoginAllowed);
+			Settings settings = UserFiles.Read<Settings>("facebook.json");
+			bool allowed = settings == null || !settings.refuseLogin;
+			Debug.Log("FB.LogIn allowed=" + allowed);
 			Result result = new Result();
-			if (LoginAllowed)
+			if (allowed)
 			{
 				List<string> granted = AccessToken.CurrentAccessToken != null ? AccessToken.CurrentAccessToken.Permissions.ToList() : new List<string>();
 				if (permissions != null)

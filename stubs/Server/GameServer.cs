@@ -1,4 +1,4 @@
-// Stand-in for the game's server, written for this project: a small HTTP server on 127.0.0.1 that answers the game's backend client (v1.BackendHandler) from what earlier requests stored; every answer has a Date header.
+// Stand-in for the game's server, written for this project: a small HTTP server on 127.0.0.1 that answers the game's backend client (v1.BackendHandler) from what earlier requests stored and what the user gives in the data folder (scores.json, campaigns/<decisionPoint>.json, location.json); every answer has a Date header.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,8 +16,9 @@ using Newtonsoft.Json.Linq;
 /// POST /scores/friends {ids[]} -> {friendScoreList[{levelID, friendScores[{facebookID, score}]}]};
 /// POST /messages {type, to[], levelId} -> {sent[{facebookId, lastSendingTime}]};
 /// GET /messages/sent?type=T -> {sent[...]} (latest per friend); GET /messages/inbox -> {messages[{from, type, levelId, time}]};
-/// POST /json {address{...}} stores the location that GET /json answers (404 until one is stored);
-/// POST /engage {decisionPoint} -> the campaign reply a test set (404 while none).
+/// POST /json {address{...}} stores the location that GET /json answers (first the data folder's location.json; 404 while none);
+/// POST /engage {decisionPoint} -> the data folder's campaigns/{decisionPoint}.json ({"parameters":{}}, no campaign, while none).
+/// The players' best scores start from the data folder's scores.json ({"playerId": {"level": score}}).
 /// While Maintenance is set (the retry time text), every request answers 503 with {"error":"maintenance", "retryTime": ...}.
 /// </summary>
 public class GameServer
@@ -47,9 +48,6 @@ public class GameServer
 	// Set by tests: the server is down for maintenance with this message (null: up).
 	public string Maintenance;
 
-	// Set by tests: the campaign reply (JSON) POST /engage answers at every decision point (null: none, 404).
-	public string Campaign;
-
 	public int RequestCount { get; private set; }
 
 	readonly HttpListener listener = new HttpListener();
@@ -72,6 +70,9 @@ public class GameServer
 			Current.Stop();
 		GameServer server = new GameServer();
 		server.Port = port;
+		foreach (KeyValuePair<string, Dictionary<int, int>> scores in UserFiles.Read<Dictionary<string, Dictionary<int, int>>>("scores.json") ?? new Dictionary<string, Dictionary<int, int>>())
+			server.users[scores.Key] = new User { Id = scores.Key, ItemId = server.users.Count + 1, AccessToken = Guid.NewGuid().ToString("N"), BestScores = scores.Value };
+		server.location = UserFiles.Read<JObject>("location.json");
 		server.listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		server.listener.Start();
 		Current = server;
@@ -149,10 +150,7 @@ public class GameServer
 						Reply(context, 200, Login(json));
 					return;
 				case "POST /engage":
-					if (Campaign == null)
-						Reply(context, 404, new JObject { ["error"] = "no campaign" });
-					else
-						Reply(context, 200, JObject.Parse(Campaign));
+					Reply(context, 200, UserFiles.Read<JObject>(Path.Combine("campaigns", (string)json["decisionPoint"] + ".json")) ?? new JObject { ["parameters"] = new JObject() });
 					return;
 				case "GET /json":
 					if (location == null)

@@ -268,7 +268,6 @@ namespace Game.Tests
 			LevelSelect map = SceneManager.inst.currentScene.GetComponent<LevelSelect>();
 			map.ShowDailyRewardPopup("MAP");
 			GameHost.Wait(2f);
-			FB.LoginAllowed = true;
 			try
 			{
 				// The free spin asks for a login first.
@@ -296,7 +295,6 @@ namespace Game.Tests
 			}
 			finally
 			{
-				FB.LoginAllowed = false;
 				FB.LogOut();
 			}
 		}

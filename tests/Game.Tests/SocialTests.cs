@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Facebook.Unity;
 using Host;
@@ -38,33 +39,34 @@ namespace Game.Tests
 		private static void SignOut(FakeUser me, List<FakeUser> friends)
 		{
 			FB.LogOut();
-			FB.LoginAllowed = false;
 			FB.Me = me;
 			FB.Friends = friends;
 		}
 
 		[Fact]
-		public void ConnectInTheBriefSignsInAndLoadsTheFriendsFromTheServer()
+		public void ConnectInTheBriefSignsInAndLoadsTheFriendsScoresFromTheServer()
 		{
-			TestBoot.Boot(level: 4);
+			// The user's settings: logins are refused; the server holds the friends' best scores.
+			TestBoot.Boot(true, 4, ("facebook.json", "{\"refuseLogin\": true}"), ("scores.json", "{\"100002\": {\"4\": 5200}, \"100003\": {\"4\": 3100}}"));
 			GameHost.Wait(1f);
 			try
 			{
-				// The player refuses the Facebook login.
-				List<string> answers = new List<string>();
-				ServerUserManager.inst.LoadAllInitialServerUserData(m => answers.Add("signed in"), m => answers.Add("failed"));
-				Assert.Equal(new[] { "failed" }, answers);
+				GameHost.Tap(Connect);
+				GameHost.Wait(1f);
 				Assert.False(ServerUserManager.inst.IsLoggedIn);
+				GameHost.Tap("ErrorPopup(Clone)/TransformNode/ButtonOK/Anim/Sprite");
+				GameHost.Wait(1f);
 
-				FB.LoginAllowed = true;
+				// Without the setting, the login goes through.
+				File.Delete(Path.Combine(TestBoot.DataFolder, "facebook.json"));
 				GameHost.Tap(Connect);
 				WaitFor(() => ServerUserManager.inst.IsLoggedIn);
 				GameHost.Wait(1f);
 
-				Assert.True(ServerUserManager.inst.SocialHelper.IsLoggedIn);
 				Assert.Equal(FB.Me.Id, ServerUserManager.inst.fbUser.Id);
 				Assert.Equal(new[] { "100002", "100003" }, ServerUserManager.inst.fbFriendList.Select(f => f.Id));
-				Assert.NotNull(ServerUserManager.inst.serverFriendScoreList);
+				ServerFriendScore level = ServerUserManager.inst.serverFriendScoreList.friendScoreList.Single(l => l.levelID == 4);
+				Assert.Equal(new[] { "100002 5200", "100003 3100" }, level.friendScores.Select(f => f.facebookID + " " + f.score));
 			}
 			finally
 			{
@@ -117,7 +119,6 @@ namespace Game.Tests
 			TestBoot.Boot(level: 4);
 			try
 			{
-				FB.LoginAllowed = true;
 				SignIn();
 				GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
 				GameHost.Wait(5f);
@@ -152,7 +153,6 @@ namespace Game.Tests
 			TestBoot.Boot();
 			try
 			{
-				FB.LoginAllowed = true;
 				SignIn();
 				Assert.Empty(ServerUserManager.inst.GetAlreadySendHeartFriends());
 

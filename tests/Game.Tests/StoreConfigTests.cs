@@ -58,12 +58,11 @@ namespace Game.Tests
 		[Fact]
 		public void CampaignRepliesChangeTheHeartPriceRegisterASalePackAndReplaceAPack()
 		{
-			TestBoot.Boot();
+			// The user's campaign reply for the game's ask when out of hearts: a new price.
+			TestBoot.Boot(true, 0, ("campaigns/outOfHearts.json", "{\"parameters\":{\"responseType\":\"GoldPriceChange\",\"goldPriceChangeItem\":\"HeartRefill\",\"goldPrice\":3}}"));
 			int price = GameConfig.inst.HeartRefillPrice;
 			try
 			{
-				// Out of hearts, the game asks the campaign service, which answers a new price.
-				GameServer.Current.Campaign = "{\"parameters\":{\"responseType\":\"GoldPriceChange\",\"goldPriceChangeItem\":\"HeartRefill\",\"goldPrice\":3}}";
 				Campaign();
 				Assert.IsType<GoldPriceChangeResponse>(CampaignController.LastResponse);
 				Assert.IsType<SalePackResponse>(Reply("\"responseType\":\"SalePack\",\"packID\":\"TestPack\",\"productID\":\"jc.hardcurrency.15\",\"unlimitedHeartDuration\":3600,\"tntAmount\":2,\"goldAmount\":10,\"automaticPopupMaximumTimesShown\":0"));
@@ -87,20 +86,19 @@ namespace Game.Tests
 			}
 			finally
 			{
-				GameServer.Current.Campaign = null;
 				GameConfig.ChangeHeartRefillPrice(price);
 			}
 		}
 
 		[Fact]
-		public void ACampaignRequestOrReplyThatFailsAppliesNothing()
+		public void NoCampaignOrAReplyThatFailsAppliesNothing()
 		{
 			TestBoot.Boot();
 			int price = GameConfig.inst.HeartRefillPrice;
 
-			// The server has no campaign for the decision point: the request fails.
+			// The server has no campaign for the decision point: the reply has none.
 			Campaign();
-			Assert.IsType<ErrorCampaignResponse>(CampaignController.LastResponse);
+			Assert.Empty(((GameParametersResponse)CampaignController.LastResponse).Parameters);
 
 			Assert.IsType<ErrorCampaignResponse>(CampaignController.Apply("outOfHearts", null, "not json"));
 			Assert.IsType<GameParametersResponse>(Reply("\"responseType\":\"NoSuchReply\""));

@@ -15,11 +15,18 @@ namespace Game.Tests
 	{
 		public static readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
 
-		public static void Boot(bool clean = true, int level = 0)
+		/// <param name="files">What the user gives the stand-ins in the data folder: name and text.</param>
+		public static void Boot(bool clean = true, int level = 0, params (string Name, string Text)[] files)
 		{
 			if (clean && Directory.Exists(DataFolder))
 			{
 				Directory.Delete(DataFolder, true);
+			}
+			foreach (var file in files)
+			{
+				string path = Path.Combine(DataFolder, file.Name);
+				Directory.CreateDirectory(Path.GetDirectoryName(path));
+				File.WriteAllText(path, file.Text);
 			}
 			GameHost.Boot(DataFolder, level);
 		}
