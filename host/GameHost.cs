@@ -27,6 +27,7 @@ namespace Host
 			Camera.UnitsPerPixel = 1f / Main.APP_SCALE;
 			GameServer.Start(GameConfig.inst.ServerAddress);
 			new GameObject("MainLoader").AddComponent<MainLoader>();
+			new GameObject("SwrveComponent").AddComponent<SwrveComponent>().ResourcesUpdated = SwrvePluginHelper.GetInstance().UpdateResources;
 			new GameObject("SceneManager").AddComponent<SceneManager>();
 			PopupManager popupManager = new GameObject("PopupManager").AddComponent<PopupManager>();
 			popupManager.popupShadowPrefab = (Transform)Resources.Load("Popups/PopupShadow", typeof(Transform));

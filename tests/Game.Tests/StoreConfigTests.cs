@@ -173,21 +173,16 @@ namespace Game.Tests
 		[Fact]
 		public void AWeekendEventFromRemoteConfigStartsAndCountsAWonLevel()
 		{
-			TestBoot.Boot();
+			// The remote resources the user gives, which the remote-config SDK delivers at boot.
+			TestBoot.Boot(true, 0, ("remote-config.json", "{\"WeekendEvenConfig_V1\": {\"AvaliableRewardList\": \"Pack11\", \"CooldownDuration\": \"2\", \"IgnoreLevelList\": \"1,2,3\", \"StartEventAfterLevelID\": \"4\", "
+				+ "\"StartDate\": \"" + DateTime.UtcNow.AddDays(-1).ToString("dd-MM-yyyy") + "\", \"EndDate\": \"" + DateTime.UtcNow.AddDays(3).ToString("dd-MM-yyyy") + "\"}}"));
 			WeekendEventManager weekend = WeekendEventManager.GetInstance();
-			for (int id = 2; id <= 5; id++)
-				UserInfoManager.UserInfo.SetLevelUnlocked(id, true);
-			Assert.False(weekend.IsAvailable());
 			try
 			{
-				SetResources(new Dictionary<string, Dictionary<string, string>>
-				{
-					{ "WeekendEvenConfig_V1", new Dictionary<string, string>
-					{
-						{ "AvaliableRewardList", "Pack11" }, { "CooldownDuration", "2" }, { "IgnoreLevelList", "1,2,3" }, { "StartEventAfterLevelID", "4" },
-						{ "StartDate", DateTime.UtcNow.AddDays(-1).ToString("dd-MM-yyyy") }, { "EndDate", DateTime.UtcNow.AddDays(3).ToString("dd-MM-yyyy") },
-					} },
-				});
+				// Running, but open only to a player past its start level.
+				Assert.False(weekend.IsAvailable());
+				for (int id = 2; id <= 5; id++)
+					UserInfoManager.UserInfo.SetLevelUnlocked(id, true);
 				Assert.True(weekend.IsAvailable());
 
 				// Levels 1-3 are ignored and 5 is not yet won: the event plays level 4.
