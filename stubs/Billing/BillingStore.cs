@@ -1,7 +1,9 @@
 // Stands in for the app store's billing service (in-app purchases of gold packs), which the
-// game reaches through v2.PurchaseService and v2.Purchaser. No store is reachable here: the
-// product list never loads and every purchase answers unpaid (Failure). Only a test's own call
-// of PayNextPurchaseForTest makes the next purchase succeed; the game never calls it.
+// game reaches through v2.PurchaseService and v2.Purchaser. The products asked for are answered
+// with the prices the user gives in the data folder's store-prices.json ({"sku": {"price": 0.99,
+// "priceTag": "$0.99", "currencyCode": "USD"}}); a product without one is not in the answer. Every
+// purchase answers unpaid (Failure). Only a test's own call of PayNextPurchaseForTest makes the
+// next purchase succeed; the game never calls it.
 using System;
 using System.Collections.Generic;
 
@@ -67,12 +69,22 @@ namespace Billing
 		}
 
 		/// <summary>
-		/// Asks the store for its prices: it is not reachable, so the answer is null.
+		/// Asks the store for the prices of the products.
 		/// </summary>
 		public static void FetchProducts(IEnumerable<string> skus, Action<Dictionary<string, StoreProduct>> callback)
 		{
-			UnityEngine.Debug.Log("[Billing] FetchProducts: no store reachable");
-			callback(null);
+			Dictionary<string, StoreProduct> prices = UserFiles.Read<Dictionary<string, StoreProduct>>("store-prices.json") ?? new Dictionary<string, StoreProduct>();
+			Dictionary<string, StoreProduct> products = new Dictionary<string, StoreProduct>();
+			foreach (string sku in skus)
+			{
+				if (prices.ContainsKey(sku))
+				{
+					prices[sku].Sku = sku;
+					products[sku] = prices[sku];
+				}
+			}
+			UnityEngine.Debug.Log("[Billing] FetchProducts: " + products.Count + " products priced");
+			callback(products);
 		}
 
 		public static void Purchase(string sku, Action<Payment> callback)
