@@ -50,6 +50,8 @@ namespace v1 {
 			{
 			    inst = this;
 			}
+			// The country is looked up once at start; the answer sets IsCountryPass.
+			CheckGoogleLocation(delegate { });
 		}
 
 		private void Update()
