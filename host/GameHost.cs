@@ -26,6 +26,7 @@ namespace Host
 			EngineHost.Start(dataFolder);
 			Camera.UnitsPerPixel = 1f / Main.APP_SCALE;
 			GameServer.Start(GameConfig.inst.ServerAddress);
+			new GameObject("RaygunExceptionHandler").AddComponent<RaygunExceptionHandler>().WorkInEditor = true;
 			new GameObject("MainLoader").AddComponent<MainLoader>();
 			new GameObject("SwrveComponent").AddComponent<SwrveComponent>().ResourcesUpdated = SwrvePluginHelper.GetInstance().UpdateResources;
 			new GameObject("SceneManager").AddComponent<SceneManager>();
@@ -36,6 +37,7 @@ namespace Host
 			new GameObject("GoldStoreManager").AddComponent<v2.GoldStoreManager>();
 			new GameObject("RateUsService").AddComponent<v2.RateUsService>();
 			new GameObject("SupportFriendService").AddComponent<v2.SupportFriendService>();
+			AppsFlyerHelper.InitAndTrackAppLaunch("", "", UniqueIdentifiers.Inst.GetDeviceID());
 			new GameObject("Main").AddComponent<Main>();
 			Frames(2);
 			if (level > 0)
