@@ -177,8 +177,9 @@ namespace Game.Tests
 		[Fact]
 		public void TheServerClockSetsTheGamesTimeAndAServerDownLeavesIt()
 		{
+			// The clock's own first fetch at boot (not an earlier test's) is over before the test sets it.
+			GoogleTime.LocalGoogleTime = null;
 			TestBoot.Boot();
-			// The clock's own first fetch at boot is over before the test sets it.
 			WaitFor(() => GoogleTime.LocalGoogleTime != null);
 			DateTime wrong = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 			List<bool> answers = new List<bool>();
