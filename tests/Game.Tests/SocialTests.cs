@@ -240,7 +240,6 @@ namespace Game.Tests
 		{
 			TestBoot.Boot();
 			GameHost.Wait(1f);
-			FB.LoginAllowed = true;
 			try
 			{
 				SignIn();
