@@ -78,7 +78,8 @@ public class SceneManager : MonoBehaviour
 		Type sceneClass = FindSceneClass(sceneName);
 		if (sceneClass != null)
 		{
-			currentBaseScene = (BaseScene)currentScene.AddComponent(sceneClass);
+			// The scene carries its class, or gets it here; never twice.
+			currentBaseScene = (BaseScene)(currentScene.GetComponent(sceneClass) ?? currentScene.AddComponent(sceneClass));
 			StartCoroutine(InitScene(currentBaseScene));
 		}
 		Debug.Log("SceneManager.LoadScene " + sceneName);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The weekend event's gate: a GenericMessagePopup with an unlock button ("ButtonUnlock") that
-/// restarts the event. The close-event callback runs when the popup is left by the back key rather
+/// starts the event (or restarts it, when a lost level offers it). The close-event callback runs when the popup is left by the back key rather
 /// than by one of its buttons.
 /// </summary>
 public class WeekendGatePopup : GenericMessagePopup
@@ -17,6 +17,8 @@ public class WeekendGatePopup : GenericMessagePopup
 	protected override void Start()
 	{
 		base.Start();
+		// The map's gate: unlock starts the event.
+		unlockButtonCallback = unlockButtonCallback ?? (() => { WeekendEventManager.GetInstance().StartEvent(); return true; });
 		buttonUnlock = FindButton("ButtonUnlock");
 		if (buttonUnlock != null)
 		{

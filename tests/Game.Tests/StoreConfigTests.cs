@@ -171,10 +171,10 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AWeekendEventFromRemoteConfigStartsAndCountsAWonLevel()
+		public void AWeekendEventFromRemoteConfigOpensItsGateAfterALevelAndCountsAWonLevel()
 		{
 			// The remote resources the user gives, which the remote-config SDK delivers at boot.
-			TestBoot.Boot(true, 0, ("remote-config.json", "{\"WeekendEvenConfig_V1\": {\"AvaliableRewardList\": \"Pack11\", \"CooldownDuration\": \"2\", \"IgnoreLevelList\": \"1,2,3\", \"StartEventAfterLevelID\": \"4\", "
+			TestBoot.Boot(true, 4, ("remote-config.json", "{\"WeekendEvenConfig_V1\": {\"AvaliableRewardList\": \"Pack11\", \"CooldownDuration\": \"2\", \"IgnoreLevelList\": \"1,2,4\", \"StartEventAfterLevelID\": \"4\", "
 				+ "\"StartDate\": \"" + DateTime.UtcNow.AddDays(-1).ToString("dd-MM-yyyy") + "\", \"EndDate\": \"" + DateTime.UtcNow.AddDays(3).ToString("dd-MM-yyyy") + "\"}}"));
 			WeekendEventManager weekend = WeekendEventManager.GetInstance();
 			try
@@ -185,10 +185,18 @@ namespace Game.Tests
 					UserInfoManager.UserInfo.SetLevelUnlocked(id, true);
 				Assert.True(weekend.IsAvailable());
 
-				// Levels 1-3 are ignored and 5 is not yet won: the event plays level 4.
-				weekend.StartEvent();
+				// Level 4 won: the map shows the event's gate, whose unlock starts the event on
+				// level 3 (1, 2 and 4 are ignored, 5 is not yet won).
 				GameHost.Wait(1f);
-				Assert.Equal(4, UserInfoManager.UserInfo.levelId);
+				GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
+				GameHost.Wait(5f);
+				GameHost.Run("key W", System.IO.TextWriter.Null);
+				GameHost.Wait(4f);
+				GameHost.Tap("WinPopup(Clone)/TransformNode/ButtonNext/Anim/Sprite");
+				GameHost.Wait(4f);
+				GameHost.Tap("WeekendGatePopup(Clone)/TransformNode/ButtonUnlock/Anim/Sprite");
+				GameHost.Wait(1f);
+				Assert.Equal(3, UserInfoManager.UserInfo.levelId);
 				GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
 				GameHost.Wait(5f);
 				GameHost.Run("key W", System.IO.TextWriter.Null);
@@ -196,7 +204,7 @@ namespace Game.Tests
 
 				Assert.True(weekend.IsUserInEvent);
 				Assert.Equal(1, weekend.LevelsWon);
-				Assert.Equal(0, UserInfoManager.UserInfo.GetLevelHighScore(4));
+				Assert.Equal(0, UserInfoManager.UserInfo.GetLevelHighScore(3));
 			}
 			finally
 			{
