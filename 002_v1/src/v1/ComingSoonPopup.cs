@@ -7,7 +7,7 @@ namespace v1
     /// A "coming soon" notice. One button opens the configured Facebook page, and a tappable text
     /// opens a feedback mail.
     /// </summary>
-    public class CommingSoonPopup : BaseBigPopup
+    public class ComingSoonPopup : BaseBigPopup
     {
         private Transform mail;
 
