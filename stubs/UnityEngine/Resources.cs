@@ -60,6 +60,8 @@ namespace UnityEngine
 		static Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 		static Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
 		static Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+		// Popup prefabs that carry no script of their own.
+		static readonly string[] s_PlainPopupPrefabs = { "Popups/PopupShadow" };
 
 		// Text files are read from <app folder>/Resources/<path>.<ext>.
 		static string Folder
@@ -147,6 +149,8 @@ namespace UnityEngine
 			Type t = FindType(name, typeof(MonoBehaviour));
 			if (t != null)
 				FillInspectorFields(go.AddComponent(t));
+			else if (path.StartsWith("Popups/") && Array.IndexOf(s_PlainPopupPrefabs, path) < 0)
+				Debug.LogError("Resources: no class " + name + " for the popup prefab " + path);
 			s_Prefabs[path] = go;
 			return go;
 		}

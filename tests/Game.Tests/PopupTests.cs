@@ -47,5 +47,43 @@ namespace Game.Tests
 			Assert.True(popup == null);
 			Assert.False(PopupManager.inst.AreActivePopups());
 		}
+
+		/// <summary>
+		/// Shows the popup's text, then taps its button and checks that it has closed.
+		/// </summary>
+		private static void ShownAndClosed(string popup, string text, string button)
+		{
+			GameHost.Wait(1f);
+			Assert.Contains(popup + "(Clone)/TransformNode/Text  tk2dTextMesh text=\"" + text.ToUpper() + "\"", GameHost.Dump());
+			GameHost.Tap(popup + "(Clone)/TransformNode/" + button + "/Anim/Sprite");
+			GameHost.Wait(1f);
+			Assert.Null(GameHost.FindActive(popup + "(Clone)"));
+		}
+
+		[Fact]
+		public void ThePopupsOpenedByNameShowTheirOwnClassesTextsAndClose()
+		{
+			// The menu key on a brief: how to play the level.
+			TestBoot.Boot(level: 4);
+			GameHost.Wait(1f);
+			GameHost.Run("key Menu", System.IO.TextWriter.Null);
+			ShownAndClosed("InfoPopup", BriefMessagePopup.ObjectiveText(Main.inst.currentLevelData), "ButtonClose");
+			Assert.Equal(SceneStateManager.SceneStateType.BriefingScene, SceneStateManager.CurrentScene);
+
+			// The privacy policy's back opens the credits.
+			PopupManager.inst.SpawnPopup(POPUP_TYPE.PrivacyPolicyPopup);
+			GameHost.Wait(1f);
+			GameHost.Tap("PrivacyPolicyPopup(Clone)/TransformNode/Plank/ButtonBack/Anim/Sprite");
+			ShownAndClosed("CreditsPopup", Localization.res.GameDevelopByLorriRix, "ButtonBack");
+
+			// The server's maintenance answer.
+			BackendPopupChecker.CheckForMaintenanceMode("{\"error\":\"maintenance\",\"retryTime\":\"10 min\"}");
+			GameHost.Wait(1f);
+			Assert.Contains("MaintenancePopup(Clone)/TransformNode/Time  tk2dTextMesh text=\"" + Localization.res.MaintenanceRemainingTime.ToUpper() + ": 10 min\"", GameHost.Dump());
+			ShownAndClosed("MaintenancePopup", Localization.res.MaintenanceModeText, "ButtonOK");
+
+			PopupManager.inst.SpawnPopup(POPUP_TYPE.ComingSoonPopup);
+			ShownAndClosed("ComingSoonPopup", Localization.res.ComingSoonBody, "ButtonClose");
+		}
 	}
 }
