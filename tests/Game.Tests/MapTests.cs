@@ -26,6 +26,22 @@ namespace Game.Tests
 			GameHost.Wait(1f);
 		}
 
+		/// <summary>
+		/// Plays the level from its brief (with the moves given), wins it (the editor's key) and
+		/// goes back to the map.
+		/// </summary>
+		internal static void WinAndGoBackToTheMap(Action play = null)
+		{
+			GameHost.Wait(1f);
+			GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
+			GameHost.Wait(5f);
+			play?.Invoke();
+			GameHost.Run("key W", System.IO.TextWriter.Null);
+			GameHost.Wait(4f);
+			GameHost.Tap("WinPopup(Clone)/TransformNode/ButtonNext/Anim/Sprite");
+			GameHost.Wait(3f);
+		}
+
 		private static void LastFreeSpin(DateTime when)
 		{
 			PersistentStorage.SetString(DailyRewardController.LAST_FREE_SPIN_KEY, when.ToString("o", CultureInfo.InvariantCulture));
@@ -78,6 +94,43 @@ namespace Game.Tests
 				// The offer list lives as long as the process: no other test is offered the pack.
 				pack.AutomaticPopupMaximumTimesShown = 0;
 			}
+		}
+
+		[Fact]
+		public void TheChaptersLastLevelUnlocksItsGateAndPassportsBoughtWithGoldOpenTheNextChapter()
+		{
+			// Level 5 ends the first chapter; its first win gives 5 gold, enough for the passports.
+			TestBoot.Boot(level: 5);
+			WinAndGoBackToTheMap();
+			Assert.True(UserInfoManager.UserInfo.GetLevelUnlocked(10001));
+			Assert.False(UserInfoManager.UserInfo.GetLevelUnlocked(6));
+
+			// A tap on the gate.
+			PopupManager.inst.SpawnPopup(POPUP_TYPE.AskPassportPopup);
+			GameHost.Wait(1f);
+			int gold = UserInfoManager.UserInfo.gold;
+			GameHost.Tap("AskPassportPopup(Clone)/TransformNode/ButtonBuy/Anim/Sprite");
+			GameHost.Wait(1f);
+
+			Assert.Equal(gold - GameConfig.inst.PassportSale[0], UserInfoManager.UserInfo.gold);
+			Assert.True(UserInfoManager.UserInfo.GetLevelUnlocked(6));
+			Assert.Equal(6, Main.inst.currentLevelData.id);
+			string dump = GameHost.Dump();
+			Assert.Contains("BriefPopup(Clone)/TransformNode/Title  tk2dTextMesh text=\"LEVEL 6\"", dump);
+			Assert.Contains("ShareEventPopup(Clone)/TransformNode/Text  tk2dTextMesh text=\"" + Localization.res.ShareEventPopupText1.ToUpper() + "\"", dump);
+		}
+
+		[Fact]
+		public void TheLevelsTheRateUsAndSupportDataNameOpenTheirPromptsWhenUnlocked()
+		{
+			TestBoot.Boot();
+			PersistentStorage.SetInt("RateUsLevel", 5);
+			PersistentStorage.SetInt("SupportFriendAtLevel", 5);
+			TestBoot.Boot(clean: false, level: 4);
+			WinAndGoBackToTheMap();
+
+			Assert.NotNull(GameHost.FindActive("RateUsPopup(Clone)"));
+			Assert.Contains("SupportFriendPopup(Clone)/TransformNode/Title  tk2dTextMesh text=\"" + Localization.res.SupportFriendsTitle.ToUpper() + "\"", GameHost.Dump());
 		}
 	}
 }

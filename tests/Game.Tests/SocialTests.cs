@@ -34,6 +34,14 @@ namespace Game.Tests
 			WaitFor(() => answered);
 		}
 
+		private static void SignInAs(FakeUser user, List<FakeUser> friends)
+		{
+			FB.LogOut();
+			FB.Me = user;
+			FB.Friends = friends;
+			SignIn();
+		}
+
 		// The stand-in's settings as the other tests expect them.
 		private static void SignOut(FakeUser me, List<FakeUser> friends)
 		{
@@ -58,8 +66,10 @@ namespace Game.Tests
 
 				FB.LoginAllowed = true;
 				GameHost.Tap(Connect);
+				Assert.NotNull(GameHost.FindActive("CircleLoaderPopup(Clone)"));
 				WaitFor(() => ServerUserManager.inst.IsLoggedIn);
 				GameHost.Wait(1f);
+				Assert.Null(GameHost.FindActive("CircleLoaderPopup(Clone)"));
 
 				Assert.True(ServerUserManager.inst.SocialHelper.IsLoggedIn);
 				Assert.Equal(FB.Me.Id, ServerUserManager.inst.fbUser.Id);
@@ -110,30 +120,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AWonLevelsScorePostedToTheServerIsSeenByAFriend()
+		public void AWonLevelsScorePassingAFriendsShowsOnTheMapAndReachesTheFriend()
 		{
 			FakeUser me = FB.Me;
 			List<FakeUser> friends = FB.Friends;
 			TestBoot.Boot(level: 4);
 			try
 			{
+				// The friend has played the level for a score of 1.
 				FB.LoginAllowed = true;
-				SignIn();
-				GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
-				GameHost.Wait(5f);
-				ClearThreeInARow();
-				GameHost.Run("key W", System.IO.TextWriter.Null);
-				GameHost.Wait(3f);
-				int score = GameSceeneManager.boardManager.Score;
+				SignInAs(friends[0], new List<FakeUser> { me });
+				ServerUserManager.inst.AddServerActivity(ActivityType.finishLevel, new[] { "4", "1" });
+				System.Threading.Thread.Sleep(1500);
+				SignInAs(me, friends);
+
+				MapTests.WinAndGoBackToTheMap(ClearThreeInARow);
+				int score = GameSceeneManager.Score;
 				Assert.True(score > 0);
+				string dump = GameHost.Dump();
+				Assert.Contains("ScorePassedPopup(Clone)/friendNode/Name  tk2dTextMesh text=\"" + friends[0].Name.ToUpper() + "\"", dump);
+				Assert.Contains("ScorePassedPopup(Clone)/friendScore  tk2dTextMesh text=\"1\"", dump);
 				// The post reaches the server in real time.
 				System.Threading.Thread.Sleep(1500);
 
 				// The friend signs in on this device.
-				FB.LogOut();
-				FB.Me = friends[0];
-				FB.Friends = new List<FakeUser> { me };
-				SignIn();
+				SignInAs(friends[0], new List<FakeUser> { me });
 				ServerFriendScore level = ServerUserManager.inst.serverFriendScoreList.friendScoreList.Single(l => l.levelID == 4);
 				Assert.Equal(me.Id, level.friendScores.Single().facebookID);
 				Assert.Equal(score, level.friendScores.Single().score);
@@ -141,6 +152,29 @@ namespace Game.Tests
 			finally
 			{
 				SignOut(me, friends);
+			}
+		}
+
+		[Fact]
+		public void SupportingFriendsSendsAHeartToEachFriendChecked()
+		{
+			TestBoot.Boot();
+			try
+			{
+				FB.LoginAllowed = true;
+				SignIn();
+				// As the map opens it.
+				PopupManager.inst.SpawnPopup(POPUP_TYPE.SupportFriendPopup);
+				GameHost.Wait(1f);
+				GameHost.Tap("SupportFriendPopup(Clone)/TransformNode/Friend1/CheckBox/Anim/Sprite");
+				GameHost.Tap("SupportFriendPopup(Clone)/TransformNode/ButtonOK/Anim/Sprite");
+				WaitFor(() => ServerUserManager.inst.GetAlreadySendHeartFriends().Count > 0);
+
+				Assert.Equal(FB.Friends[1].Id, ServerUserManager.inst.GetAlreadySendHeartFriends().Single().facebookId);
+			}
+			finally
+			{
+				SignOut(FB.Me, FB.Friends);
 			}
 		}
 

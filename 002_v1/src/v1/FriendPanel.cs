@@ -403,6 +403,8 @@ namespace v1 {
 				if (buttonConnect != null) {
 					if (buttonConnect.ProcessInput(pressed, hold, released, ray)) {
 						IsLoggingIn = true;
+						// The loader shows while the login and the friends' requests run.
+						PopupManager.inst.SpawnPopup(POPUP_TYPE.CircleLoaderPopup);
 						ServerUserManager.inst.LoadAllInitialServerUserData(LoginSuccess, LoginFail);
 						return true;
 					}
@@ -539,6 +541,7 @@ namespace v1 {
 		}
 
 		public void LoginFail(string message) {
+			PopupManager.inst.DespawnCircleLoadingPopup();
 			IsLoggingIn = false;
 			if (message.Contains ("server")) {
 				PopupManager.inst.SpawnPopup(POPUP_TYPE.ServerDownPopup);
