@@ -190,6 +190,11 @@ namespace v1
 			{
 				OnUnauthorizedRequest();
 			}
+			// The server's version check refuses the VERSION sent: the game must be updated.
+			if (result.StatusCode == HttpStatusCode.UpgradeRequired)
+			{
+				PopupManager.inst.OpenForceUpdateWindow();
+			}
 			if (callback != null && generation == callbackGeneration)
 			{
 				callback(result);
