@@ -18,5 +18,16 @@ namespace Game.Tests
 			Assert.NotNull(SceneManager.inst.currentScene);
 			Assert.Contains(Main.FIRST_SCENE, GameHost.Dump());
 		}
+
+		[Fact]
+		public void ALoadingScreensTipsPanelLoadsItsShippedSettings()
+		{
+			TestBoot.Boot();
+			// As the loading scene carries it.
+			v1.AdsLoaderManager loader = new GameObject("Loading").AddComponent<v1.AdsLoaderManager>();
+			GameHost.Frames(1);
+			Assert.True(loader.IsShowTipOfTheDay(1));
+			Assert.False(loader.IsShowTipOfTheDay(2));
+		}
 	}
 }
