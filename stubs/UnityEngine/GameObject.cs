@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal bool m_ActiveState;      // active in hierarchy, as last announced to the scripts
 		internal bool m_InScene;          // false for prefab sources (Resources placeholders)
 		internal bool m_AutoFill;         // placeholder behaviour: Find / GetComponent make what is missing
+		internal bool m_SpotPending;      // made on demand, not yet moved to a spot of its own
 		internal bool m_DontDestroyOnLoad;
 		string m_Tag = "Untagged";
 
@@ -97,11 +98,21 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
+			return AddComponent(componentType, null);
+		}
+
+		// beforeAwake: what the scene holds for the component (its inspector fields), given before it wakes.
+		internal Component AddComponent(Type componentType, Action<Component> beforeAwake)
+		{
 			if (componentType == typeof(Transform))
 				return m_Transform;
 			Component c = (Component)Activator.CreateInstance(Concrete(componentType), true);
 			c.m_GameObject = this;
 			m_Components.Add(c);
+			if (beforeAwake != null)
+				beforeAwake(c);
+			if (m_SpotPending && c is Collider)
+				m_Transform.GiveOwnSpot();
 			if (m_ActiveState)
 				EngineHost.AwakeAndEnable(c);
 			return c;
