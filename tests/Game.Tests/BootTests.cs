@@ -24,10 +24,10 @@ namespace Game.Tests
 		{
 			TestBoot.Boot();
 			// As the loading scene carries it.
-			v1.AdsLoaderManager loader = new GameObject("Loading").AddComponent<v1.AdsLoaderManager>();
+			GameHost.Run("add Loading AdsLoaderManager", System.IO.TextWriter.Null);
 			GameHost.Frames(1);
-			Assert.True(loader.IsShowTipOfTheDay(1));
-			Assert.False(loader.IsShowTipOfTheDay(2));
+			Assert.True(v1.AdsLoaderManager.inst.IsShowTipOfTheDay(1));
+			Assert.False(v1.AdsLoaderManager.inst.IsShowTipOfTheDay(2));
 		}
 	}
 }

@@ -106,7 +106,7 @@ namespace Game.Tests
 			Assert.False(UserInfoManager.UserInfo.GetLevelUnlocked(6));
 
 			// A tap on the gate.
-			PopupManager.inst.SpawnPopup(POPUP_TYPE.AskPassportPopup);
+			GameHost.Run("popup AskPassportPopup", System.IO.TextWriter.Null);
 			GameHost.Wait(1f);
 			int gold = UserInfoManager.UserInfo.gold;
 			GameHost.Tap("AskPassportPopup(Clone)/TransformNode/ButtonBuy/Anim/Sprite");

@@ -71,7 +71,7 @@ namespace Game.Tests
 			Assert.Equal(SceneStateManager.SceneStateType.BriefingScene, SceneStateManager.CurrentScene);
 
 			// The privacy policy's back opens the credits.
-			PopupManager.inst.SpawnPopup(POPUP_TYPE.PrivacyPolicyPopup);
+			GameHost.Run("popup PrivacyPolicyPopup", System.IO.TextWriter.Null);
 			GameHost.Wait(1f);
 			GameHost.Tap("PrivacyPolicyPopup(Clone)/TransformNode/Plank/ButtonBack/Anim/Sprite");
 			ShownAndClosed("CreditsPopup", Localization.res.GameDevelopByLorriRix, "ButtonBack");
@@ -82,7 +82,7 @@ namespace Game.Tests
 			Assert.Contains("MaintenancePopup(Clone)/TransformNode/Time  tk2dTextMesh text=\"" + Localization.res.MaintenanceRemainingTime.ToUpper() + ": 10 min\"", GameHost.Dump());
 			ShownAndClosed("MaintenancePopup", Localization.res.MaintenanceModeText, "ButtonOK");
 
-			PopupManager.inst.SpawnPopup(POPUP_TYPE.ComingSoonPopup);
+			GameHost.Run("popup ComingSoonPopup", System.IO.TextWriter.Null);
 			ShownAndClosed("ComingSoonPopup", Localization.res.ComingSoonBody, "ButtonClose");
 		}
 	}
