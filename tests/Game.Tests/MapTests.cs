@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using Host;
 using v1;
 using Xunit;
@@ -36,7 +37,7 @@ namespace Game.Tests
 			GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
 			GameHost.Wait(5f);
 			play?.Invoke();
-			GameHost.Run("key W", System.IO.TextWriter.Null);
+			GameHost.Run("key W", TextWriter.Null);
 			GameHost.Wait(4f);
 			GameHost.Tap("WinPopup(Clone)/TransformNode/ButtonNext/Anim/Sprite");
 			GameHost.Wait(3f);
@@ -106,7 +107,7 @@ namespace Game.Tests
 			Assert.False(UserInfoManager.UserInfo.GetLevelUnlocked(6));
 
 			// A tap on the gate.
-			GameHost.Run("popup AskPassportPopup", System.IO.TextWriter.Null);
+			GameHost.Run("popup AskPassportPopup", TextWriter.Null);
 			GameHost.Wait(1f);
 			int gold = UserInfoManager.UserInfo.gold;
 			GameHost.Tap("AskPassportPopup(Clone)/TransformNode/ButtonBuy/Anim/Sprite");
@@ -131,6 +132,29 @@ namespace Game.Tests
 
 			Assert.NotNull(GameHost.FindActive("RateUsPopup(Clone)"));
 			Assert.Contains("SupportFriendPopup(Clone)/TransformNode/Title  tk2dTextMesh text=\"" + Localization.res.SupportFriendsTitle.ToUpper() + "\"", GameHost.Dump());
+		}
+
+		[Fact]
+		public void TheMenuKeyOpensTheOptionsWhoseMusicSwitchSurvivesARestart()
+		{
+			const string options = "OptionPopup(Clone)/TransformNode/";
+			TestBoot.Boot();
+			GameHost.Wait(1f);
+			GameHost.Run("key Menu", TextWriter.Null);
+			GameHost.Wait(1f);
+			Assert.Contains(options + "Title  tk2dTextMesh text=\"OPTIONS\"", GameHost.Dump());
+			Assert.Contains(options + "ButtonQuit/Anim/Text  tk2dTextMesh text=\"LEAVE MAP\"", GameHost.Dump());
+			GameHost.Tap(options + "Music/Switch/Anim/Sprite");
+			GameHost.Wait(1f);
+
+			TestBoot.Boot(clean: false);
+			GameHost.Wait(1f);
+			GameHost.Run("key Menu", TextWriter.Null);
+			GameHost.Wait(1f);
+			string dump = GameHost.Dump();
+			Assert.Contains(options + "Music/Switch/Anim/Text  tk2dTextMesh text=\"OFF\"", dump);
+			Assert.Contains(options + "Sound/Switch/Anim/Text  tk2dTextMesh text=\"ON\"", dump);
+			Assert.False(AudioManager.inst.MusicOn);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Facebook.Unity;
 using Host;
@@ -34,47 +35,40 @@ namespace Game.Tests
 			WaitFor(() => answered);
 		}
 
-		private static void SignInAs(FakeUser user, List<FakeUser> friends)
-		{
-			FB.LogOut();
-			FB.Me = user;
-			FB.Friends = friends;
-			SignIn();
-		}
-
 		// The stand-in's settings as the other tests expect them.
 		private static void SignOut(FakeUser me, List<FakeUser> friends)
 		{
 			FB.LogOut();
-			FB.LoginAllowed = false;
 			FB.Me = me;
 			FB.Friends = friends;
 		}
 
 		[Fact]
-		public void ConnectInTheBriefSignsInAndLoadsTheFriendsFromTheServer()
+		public void ConnectInTheBriefSignsInAndLoadsTheFriendsScoresFromTheServer()
 		{
-			TestBoot.Boot(level: 4);
+			// The user's settings: logins are refused; the server holds the friends' best scores.
+			TestBoot.Boot(true, 4, ("facebook.json", "{\"refuseLogin\": true}"), ("scores.json", "{\"100002\": {\"4\": 5200}, \"100003\": {\"4\": 3100}}"));
 			GameHost.Wait(1f);
 			try
 			{
-				// The player refuses the Facebook login.
-				List<string> answers = new List<string>();
-				ServerUserManager.inst.LoadAllInitialServerUserData(m => answers.Add("signed in"), m => answers.Add("failed"));
-				Assert.Equal(new[] { "failed" }, answers);
+				GameHost.Tap(Connect);
+				GameHost.Wait(1f);
 				Assert.False(ServerUserManager.inst.IsLoggedIn);
+				GameHost.Tap("ErrorPopup(Clone)/TransformNode/ButtonOK/Anim/Sprite");
+				GameHost.Wait(1f);
 
-				FB.LoginAllowed = true;
+				// Without the setting, the login goes through.
+				File.Delete(Path.Combine(TestBoot.DataFolder, "facebook.json"));
 				GameHost.Tap(Connect);
 				Assert.NotNull(GameHost.FindActive("CircleLoaderPopup(Clone)"));
 				WaitFor(() => ServerUserManager.inst.IsLoggedIn);
 				GameHost.Wait(1f);
 				Assert.Null(GameHost.FindActive("CircleLoaderPopup(Clone)"));
 
-				Assert.True(ServerUserManager.inst.SocialHelper.IsLoggedIn);
 				Assert.Equal(FB.Me.Id, ServerUserManager.inst.fbUser.Id);
 				Assert.Equal(new[] { "100002", "100003" }, ServerUserManager.inst.fbFriendList.Select(f => f.Id));
-				Assert.NotNull(ServerUserManager.inst.serverFriendScoreList);
+				ServerFriendScore level = ServerUserManager.inst.serverFriendScoreList.friendScoreList.Single(l => l.levelID == 4);
+				Assert.Equal(new[] { "100002 5200", "100003 3100" }, level.friendScores.Select(f => f.facebookID + " " + f.score));
 			}
 			finally
 			{
@@ -120,31 +114,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AWonLevelsScorePassingAFriendsShowsOnTheMapAndReachesTheFriend()
+		public void AWonLevelsScorePostedToTheServerIsSeenByAFriend()
 		{
 			FakeUser me = FB.Me;
 			List<FakeUser> friends = FB.Friends;
 			TestBoot.Boot(level: 4);
 			try
 			{
-				// The friend has played the level for a score of 1.
-				FB.LoginAllowed = true;
-				SignInAs(friends[0], new List<FakeUser> { me });
-				ServerUserManager.inst.AddServerActivity(ActivityType.finishLevel, new[] { "4", "1" });
-				System.Threading.Thread.Sleep(1500);
-				SignInAs(me, friends);
-
-				MapTests.WinAndGoBackToTheMap(ClearThreeInARow);
-				int score = GameSceeneManager.Score;
+				SignIn();
+				GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
+				GameHost.Wait(5f);
+				ClearThreeInARow();
+				GameHost.Run("key W", System.IO.TextWriter.Null);
+				GameHost.Wait(3f);
+				int score = GameSceeneManager.boardManager.Score;
 				Assert.True(score > 0);
-				string dump = GameHost.Dump();
-				Assert.Contains("ScorePassedPopup(Clone)/friendNode/Name  tk2dTextMesh text=\"" + friends[0].Name.ToUpper() + "\"", dump);
-				Assert.Contains("ScorePassedPopup(Clone)/friendScore  tk2dTextMesh text=\"1\"", dump);
 				// The post reaches the server in real time.
 				System.Threading.Thread.Sleep(1500);
 
 				// The friend signs in on this device.
-				SignInAs(friends[0], new List<FakeUser> { me });
+				FB.LogOut();
+				FB.Me = friends[0];
+				FB.Friends = new List<FakeUser> { me };
+				SignIn();
 				ServerFriendScore level = ServerUserManager.inst.serverFriendScoreList.friendScoreList.Single(l => l.levelID == 4);
 				Assert.Equal(me.Id, level.friendScores.Single().facebookID);
 				Assert.Equal(score, level.friendScores.Single().score);
@@ -156,12 +148,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWonLevelWhoseScorePassesAFriendsShowsBothScoresOnTheMap()
+		{
+			// The server holds a friend's score of 1 on the level.
+			TestBoot.Boot(true, 4, ("scores.json", "{\"100002\": {\"4\": 1}}"));
+			try
+			{
+				SignIn();
+				MapTests.WinAndGoBackToTheMap(ClearThreeInARow);
+				string dump = GameHost.Dump();
+				Assert.Contains("ScorePassedPopup(Clone)/friendNode/Name  tk2dTextMesh text=\"" + FB.Friends[0].Name.ToUpper() + "\"", dump);
+				Assert.Contains("ScorePassedPopup(Clone)/friendScore  tk2dTextMesh text=\"1\"", dump);
+			}
+			finally
+			{
+				SignOut(FB.Me, FB.Friends);
+			}
+		}
+
+		[Fact]
 		public void SupportingFriendsSendsAHeartToEachFriendChecked()
 		{
 			TestBoot.Boot();
 			try
 			{
-				FB.LoginAllowed = true;
 				SignIn();
 				// As the map opens it.
 				PopupManager.inst.SpawnPopup(POPUP_TYPE.SupportFriendPopup);
@@ -186,7 +196,6 @@ namespace Game.Tests
 			TestBoot.Boot();
 			try
 			{
-				FB.LoginAllowed = true;
 				SignIn();
 				Assert.Empty(ServerUserManager.inst.GetAlreadySendHeartFriends());
 
@@ -211,8 +220,9 @@ namespace Game.Tests
 		[Fact]
 		public void TheServerClockSetsTheGamesTimeAndAServerDownLeavesIt()
 		{
+			// The clock's own first fetch at boot (not an earlier test's) is over before the test sets it.
+			GoogleTime.LocalGoogleTime = null;
 			TestBoot.Boot();
-			// The clock's own first fetch at boot is over before the test sets it.
 			WaitFor(() => GoogleTime.LocalGoogleTime != null);
 			DateTime wrong = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 			List<bool> answers = new List<bool>();
@@ -265,6 +275,29 @@ namespace Game.Tests
 			{
 				ChartboostSDK.Chartboost.WatchToEnd = true;
 				AdsManager.OnReceiveReward -= onReward;
+			}
+		}
+
+		[Fact]
+		public void LogOutInTheOptionsSignsOut()
+		{
+			TestBoot.Boot();
+			GameHost.Wait(1f);
+			try
+			{
+				SignIn();
+				GameHost.Run("key Menu", System.IO.TextWriter.Null);
+				GameHost.Wait(1f);
+				GameHost.Tap("OptionPopup(Clone)/TransformNode/ButtonLogOut/Anim/Sprite");
+				GameHost.Wait(1f);
+
+				Assert.False(ServerUserManager.inst.IsLoggedIn);
+				Assert.False(ServerUserManager.inst.SocialHelper.IsLoggedIn);
+				Assert.Null(GameHost.FindActive("ButtonLogOut"));
+			}
+			finally
+			{
+				SignOut(FB.Me, FB.Friends);
 			}
 		}
 	}
