@@ -140,9 +140,20 @@ namespace UnityEngine
 			foreach (Component c in m_Components)
 				if (IsAlive(c) && type.IsInstanceOfType(c))
 					return c;
-			if (m_AutoFill && !m_Destroyed && CanAutoAdd(type))
+			if (m_AutoFill && !m_Destroyed && CanAutoAdd(type) && !HasSiblingOf(type))
 				return AddComponent(type);
 			return null;
+		}
+
+		// An object holds one script of a kind: a popup asked for another popup's class (a sibling
+		// under a base class of the game's) does not get it, as in Unity.
+		bool HasSiblingOf(Type type)
+		{
+			for (Type b = type.BaseType; b != null && b != typeof(MonoBehaviour) && b.Assembly != typeof(GameObject).Assembly; b = b.BaseType)
+				foreach (Component c in m_Components)
+					if (IsAlive(c) && b.IsInstanceOfType(c) && !c.GetType().IsAssignableFrom(type))
+						return true;
+			return false;
 		}
 
 		public T GetComponent<T>()

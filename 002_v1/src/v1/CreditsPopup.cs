@@ -22,7 +22,7 @@ namespace v1
 
 		public override bool ProcessInput(bool pressed, bool hold, bool released, Ray ray)
 		{
-			if (toDestroy || !buttonPrivacy.ProcessInput(pressed, hold, released, ray))
+			if (toDestroy || buttonPrivacy == null || !buttonPrivacy.ProcessInput(pressed, hold, released, ray))
 			{
 				return base.ProcessInput(pressed, hold, released, ray);
 			}

@@ -54,7 +54,7 @@ namespace v2
 					return true;
 				}
 			}
-			if (!buttonOK.ProcessInput(pressed, hold, released, ray))
+			if (buttonOK == null || !buttonOK.ProcessInput(pressed, hold, released, ray))
 			{
 				return base.ProcessInput(pressed, hold, released, ray);
 			}
