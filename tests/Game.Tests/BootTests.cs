@@ -18,5 +18,16 @@ namespace Game.Tests
 			Assert.NotNull(SceneManager.inst.currentScene);
 			Assert.Contains(Main.FIRST_SCENE, GameHost.Dump());
 		}
+
+		[Fact]
+		public void ALoadingScreensTipsPanelLoadsItsShippedSettings()
+		{
+			TestBoot.Boot();
+			// As the loading scene carries it.
+			GameHost.Run("add Loading AdsLoaderManager", System.IO.TextWriter.Null);
+			GameHost.Frames(1);
+			Assert.True(v1.AdsLoaderManager.inst.IsShowTipOfTheDay(1));
+			Assert.False(v1.AdsLoaderManager.inst.IsShowTipOfTheDay(2));
+		}
 	}
 }

@@ -60,8 +60,10 @@ namespace Game.Tests
 				// Without the setting, the login goes through.
 				File.Delete(Path.Combine(TestBoot.DataFolder, "facebook.json"));
 				GameHost.Tap(Connect);
+				Assert.NotNull(GameHost.FindActive("CircleLoaderPopup(Clone)"));
 				WaitFor(() => ServerUserManager.inst.IsLoggedIn);
 				GameHost.Wait(1f);
+				Assert.Null(GameHost.FindActive("CircleLoaderPopup(Clone)"));
 
 				Assert.Equal(FB.Me.Id, ServerUserManager.inst.fbUser.Id);
 				Assert.Equal(new[] { "100002", "100003" }, ServerUserManager.inst.fbFriendList.Select(f => f.Id));
@@ -142,6 +144,47 @@ namespace Game.Tests
 			finally
 			{
 				SignOut(me, friends);
+			}
+		}
+
+		[Fact]
+		public void AWonLevelWhoseScorePassesAFriendsShowsBothScoresOnTheMap()
+		{
+			// The server holds a friend's score of 1 on the level.
+			TestBoot.Boot(true, 4, ("scores.json", "{\"100002\": {\"4\": 1}}"));
+			try
+			{
+				SignIn();
+				MapTests.WinAndGoBackToTheMap(ClearThreeInARow);
+				string dump = GameHost.Dump();
+				Assert.Contains("ScorePassedPopup(Clone)/friendNode/Name  tk2dTextMesh text=\"" + FB.Friends[0].Name.ToUpper() + "\"", dump);
+				Assert.Contains("ScorePassedPopup(Clone)/friendScore  tk2dTextMesh text=\"1\"", dump);
+			}
+			finally
+			{
+				SignOut(FB.Me, FB.Friends);
+			}
+		}
+
+		[Fact]
+		public void SupportingFriendsSendsAHeartToEachFriendChecked()
+		{
+			TestBoot.Boot();
+			try
+			{
+				SignIn();
+				// As the map opens it.
+				PopupManager.inst.SpawnPopup(POPUP_TYPE.SupportFriendPopup);
+				GameHost.Wait(1f);
+				GameHost.Tap("SupportFriendPopup(Clone)/TransformNode/Friend1/CheckBox/Anim/Sprite");
+				GameHost.Tap("SupportFriendPopup(Clone)/TransformNode/ButtonOK/Anim/Sprite");
+				WaitFor(() => ServerUserManager.inst.GetAlreadySendHeartFriends().Count > 0);
+
+				Assert.Equal(FB.Friends[1].Id, ServerUserManager.inst.GetAlreadySendHeartFriends().Single().facebookId);
+			}
+			finally
+			{
+				SignOut(FB.Me, FB.Friends);
 			}
 		}
 
