@@ -1,4 +1,4 @@
-// Stand-in for the game's server, written for this project: a small HTTP server on 127.0.0.1 that answers the game's backend client (v1.BackendHandler) from what earlier requests stored and what the user gives in the data folder (scores.json, campaigns/<decisionPoint>.json, location.json); every answer has a Date header.
+// Stand-in for the game's server, written for this project: a small HTTP server on 127.0.0.1 that answers the game's backend client (v1.BackendHandler) from what earlier requests stored and what the user gives in the data folder (scores.json, campaigns/<decisionPoint>.json, location.json, server.json); every answer has a Date header.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,7 +19,8 @@ using Newtonsoft.Json.Linq;
 /// POST /json {address{...}} stores the location that GET /json answers (first the data folder's location.json; 404 while none);
 /// POST /engage {decisionPoint} -> the data folder's campaigns/{decisionPoint}.json ({"parameters":{}}, no campaign, while none).
 /// The players' best scores start from the data folder's scores.json ({"playerId": {"level": score}}).
-/// While Maintenance is set (the retry time text), every request answers 503 with {"error":"maintenance", "retryTime": ...}.
+/// The data folder's server.json, read at each request: while it holds "maintenance" (the retry time text), every request
+/// answers 503 with {"error":"maintenance", "retryTime": ...}; a request whose VERSION header is below its "minimumVersion" answers 426.
 /// </summary>
 public class GameServer
 {
@@ -44,9 +45,6 @@ public class GameServer
 	}
 
 	public static GameServer Current { get; private set; }
-
-	// Set by tests: the server is down for maintenance with this message (null: up).
-	public string Maintenance;
 
 	public int RequestCount { get; private set; }
 
@@ -132,9 +130,16 @@ public class GameServer
 		lock (gate)
 		{
 			RequestCount++;
-			if (Maintenance != null)
+			JObject settings = UserFiles.Read<JObject>("server.json") ?? new JObject();
+			if (settings["maintenance"] != null)
 			{
-				Reply(context, 503, new JObject { ["error"] = "maintenance", ["retryTime"] = Maintenance });
+				Reply(context, 503, new JObject { ["error"] = "maintenance", ["retryTime"] = settings["maintenance"] });
+				return;
+			}
+			Version least, sent;
+			if (Version.TryParse((string)settings["minimumVersion"], out least) && Version.TryParse(request.Headers["VERSION"], out sent) && sent < least)
+			{
+				Reply(context, 426, new JObject { ["error"] = "upgrade required", ["minimumVersion"] = least.ToString() });
 				return;
 			}
 			User user = userId != null && users.ContainsKey(userId) ? users[userId] : null;

@@ -216,7 +216,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheRemoveButtonWithNoStockSellsAPackOfThreeForGold()
 		{
-			BoardTests.PlayWithInGameBoosters(Level);
+			// Level 8 comes after the in-game boosters' unlock.
+			BoardTests.Play(8);
 			UserInfoManager.UserInfo.gold = 30;
 			Assert.Equal(0, Gifts(BoosterTypeDef.RemoveOneFruit));
 			GameHost.Tap("BoosterPanel2/Button/Anim/Sprite");

@@ -76,14 +76,20 @@ namespace Game.Tests
 			GameHost.Tap("PrivacyPolicyPopup(Clone)/TransformNode/Plank/ButtonBack/Anim/Sprite");
 			ShownAndClosed("CreditsPopup", Localization.res.GameDevelopByLorriRix, "ButtonBack");
 
-			// The server's maintenance answer.
-			BackendPopupChecker.CheckForMaintenanceMode("{\"error\":\"maintenance\",\"retryTime\":\"10 min\"}");
-			GameHost.Wait(1f);
-			Assert.Contains("MaintenancePopup(Clone)/TransformNode/Time  tk2dTextMesh text=\"" + Localization.res.MaintenanceRemainingTime.ToUpper() + ": 10 min\"", GameHost.Dump());
-			ShownAndClosed("MaintenancePopup", Localization.res.MaintenanceModeText, "ButtonOK");
-
 			GameHost.Run("popup ComingSoonPopup", System.IO.TextWriter.Null);
 			ShownAndClosed("ComingSoonPopup", Localization.res.ComingSoonBody, "ButtonClose");
+
+			// The server the user set down for maintenance, then refusing this version: the login's answers.
+			string settings = System.IO.Path.Combine(TestBoot.DataFolder, "server.json");
+			System.IO.File.WriteAllText(settings, "{\"maintenance\": \"10 min\"}");
+			GameHost.Tap("ButtonConnect");
+			GameHost.Wait(2f);
+			Assert.Contains("MaintenancePopup(Clone)/TransformNode/Time  tk2dTextMesh text=\"" + Localization.res.MaintenanceRemainingTime.ToUpper() + ": 10 min\"", GameHost.Dump());
+			ShownAndClosed("MaintenancePopup", Localization.res.MaintenanceModeText, "ButtonOK");
+			System.IO.File.WriteAllText(settings, "{\"minimumVersion\": \"99.0\"}");
+			GameHost.Tap("ButtonConnect");
+			GameHost.Wait(2f);
+			Assert.NotNull(GameHost.FindActive("ForceUpdatePopup(Clone)"));
 		}
 	}
 }

@@ -16,6 +16,9 @@ namespace Game.Tests
 	/// </summary>
 	public class SocialTests
 	{
+		// The server's settings that the user gives in the data folder.
+		private static readonly string ServerSettings = Path.Combine(TestBoot.DataFolder, "server.json");
+
 		private const string Connect = "FriendPanelNode/ConnectPanel/ButtonConnectContainer/ButtonConnect";
 
 		// Frames until the server has answered (it answers in real time, not in frames).
@@ -228,13 +231,13 @@ namespace Game.Tests
 			List<bool> answers = new List<bool>();
 			try
 			{
-				GameServer.Current.Maintenance = "soon";
+				File.WriteAllText(ServerSettings, "{\"maintenance\": \"soon\"}");
 				GoogleTime.LocalGoogleTime = wrong;
 				GoogleTime.inst.CheckServerTime(answers.Add);
 				WaitFor(() => answers.Count > 0);
 				Assert.True(GoogleTime.LocalGoogleTime < wrong.AddHours(1));
 
-				GameServer.Current.Maintenance = null;
+				File.Delete(ServerSettings);
 				GoogleTime.inst.CheckServerTime(answers.Add);
 				WaitFor(() => answers.Count > 1);
 				Assert.Equal(new[] { false, true }, answers);
@@ -242,7 +245,7 @@ namespace Game.Tests
 			}
 			finally
 			{
-				GameServer.Current.Maintenance = null;
+				File.Delete(ServerSettings);
 			}
 		}
 
