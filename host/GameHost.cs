@@ -41,11 +41,12 @@ namespace Host
 			AppsFlyerHelper.InitAndTrackAppLaunch("", "", UniqueIdentifiers.Inst.GetDeviceID());
 			new GameObject("Main").AddComponent<Main>();
 			Frames(2);
-			if (level > 0)
+			// What a tap on a level of the map does: the level is chosen and its brief opens.
+			LevelData levelData = level > 0 ? LevelDataManager.GetLevelData(level) : null;
+			if (levelData != null)
 			{
-				// What a tap on the map does: the level is chosen and its brief opens.
 				UserInfoManager.UserInfo.levelId = level;
-				Main.inst.currentLevelData = LevelDataManager.GetLevelData(level);
+				Main.inst.currentLevelData = levelData;
 				PopupManager.inst.SpawnPopup(POPUP_TYPE.BriefPopup);
 				Frames(1);
 			}
