@@ -181,21 +181,25 @@ namespace UnityEngine
 		// empty string or other array is empty, as Unity loads them.
 		internal static T FillInspectorFields<T>(T owner, Transform at, string prefix = "")
 		{
-			foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			// A base class of the game's gives its [SerializeField] fields too, as Unity keeps them.
+			for (Type type = owner.GetType(); type != null && type.Assembly != typeof(Object).Assembly; type = type.BaseType)
 			{
-				bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-				if (!serialized || f.GetValue(owner) != null)
-					continue;
-				Type element = f.FieldType.GetElementType();
-				if (element != null)
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					Array array = Array.CreateInstance(element, prefix != "" || IsSceneObject(element) || IsRecord(element) ? ArrayLength : 0);
-					for (int i = 0; i < array.Length && !element.IsValueType; i++)
-						array.SetValue(Slot(element, at, prefix + f.Name + i), i);
-					f.SetValue(owner, array);
+					bool serialized = f.IsPublic && type == owner.GetType() || f.IsDefined(typeof(SerializeField), false);
+					if (!serialized || f.GetValue(owner) != null)
+						continue;
+					Type element = f.FieldType.GetElementType();
+					if (element != null)
+					{
+						Array array = Array.CreateInstance(element, prefix != "" || IsSceneObject(element) || IsRecord(element) ? ArrayLength : 0);
+						for (int i = 0; i < array.Length && !element.IsValueType; i++)
+							array.SetValue(Slot(element, at, prefix + f.Name + i), i);
+						f.SetValue(owner, array);
+					}
+					else
+						f.SetValue(owner, Slot(f.FieldType, at, prefix + f.Name));
 				}
-				else
-					f.SetValue(owner, Slot(f.FieldType, at, prefix + f.Name));
 			}
 			return owner;
 		}

@@ -264,15 +264,6 @@ namespace Game.Tests
 				+ Gifts(BoosterTypeDef.SwitchTwoFruits) + Gifts(BoosterTypeDef.ShuffleGameBoard) + Gifts(BoosterTypeDef.DestroyCastle);
 		}
 
-		// Frames until the server has answered (it answers in real time, not in frames).
-		private static void WaitFor(System.Func<bool> done)
-		{
-			for (int i = 0; i < 500 && !done(); i++)
-			{
-				GameHost.Frames(1);
-				System.Threading.Thread.Sleep(10);
-			}
-		}
 
 		[Fact]
 		public void RouletteFreeSpinGivesOneRewardPerCooldown()
@@ -288,7 +279,7 @@ namespace Game.Tests
 				// The free spin asks for a login first.
 				GameHost.Tap("RoulettePopup(Clone)/ButtonConnect/Anim/Sprite");
 				Button free = GameHost.FindActive("RoulettePopup(Clone)/ButtonStop_Free").GetComponent<Button>();
-				WaitFor(() => !free.disabled);
+				TestBoot.WaitFor(() => !free.disabled);
 				int before = Belongings();
 
 				GameHost.Tap("RoulettePopup(Clone)/ButtonStop_Free/Anim/Sprite");

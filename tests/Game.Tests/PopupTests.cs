@@ -83,12 +83,13 @@ namespace Game.Tests
 			string settings = System.IO.Path.Combine(TestBoot.DataFolder, "server.json");
 			System.IO.File.WriteAllText(settings, "{\"maintenance\": \"10 min\"}");
 			GameHost.Tap("ButtonConnect");
-			GameHost.Wait(2f);
+			TestBoot.WaitFor(() => GameHost.FindActive("MaintenancePopup(Clone)") != null);
+			GameHost.Wait(1f);
 			Assert.Contains("MaintenancePopup(Clone)/TransformNode/Time  tk2dTextMesh text=\"" + Localization.res.MaintenanceRemainingTime.ToUpper() + ": 10 min\"", GameHost.Dump());
 			ShownAndClosed("MaintenancePopup", Localization.res.MaintenanceModeText, "ButtonOK");
 			System.IO.File.WriteAllText(settings, "{\"minimumVersion\": \"99.0\"}");
 			GameHost.Tap("ButtonConnect");
-			GameHost.Wait(2f);
+			TestBoot.WaitFor(() => GameHost.FindActive("ForceUpdatePopup(Clone)") != null);
 			Assert.NotNull(GameHost.FindActive("ForceUpdatePopup(Clone)"));
 		}
 	}

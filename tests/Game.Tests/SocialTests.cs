@@ -21,21 +21,12 @@ namespace Game.Tests
 
 		private const string Connect = "FriendPanelNode/ConnectPanel/ButtonConnectContainer/ButtonConnect";
 
-		// Frames until the server has answered (it answers in real time, not in frames).
-		private static void WaitFor(Func<bool> done)
-		{
-			for (int i = 0; i < 500 && !done(); i++)
-			{
-				GameHost.Frames(1);
-				System.Threading.Thread.Sleep(10);
-			}
-		}
 
 		private static void SignIn()
 		{
 			bool answered = false;
 			ServerUserManager.inst.LoadAllInitialServerUserData(m => answered = true, m => answered = true);
-			WaitFor(() => answered);
+			TestBoot.WaitFor(() => answered);
 		}
 
 		// The stand-in's settings as the other tests expect them.
@@ -64,7 +55,7 @@ namespace Game.Tests
 				File.Delete(Path.Combine(TestBoot.DataFolder, "facebook.json"));
 				GameHost.Tap(Connect);
 				Assert.NotNull(GameHost.FindActive("CircleLoaderPopup(Clone)"));
-				WaitFor(() => ServerUserManager.inst.IsLoggedIn);
+				TestBoot.WaitFor(() => ServerUserManager.inst.IsLoggedIn);
 				GameHost.Wait(1f);
 				Assert.Null(GameHost.FindActive("CircleLoaderPopup(Clone)"));
 
@@ -181,7 +172,7 @@ namespace Game.Tests
 				GameHost.Wait(1f);
 				GameHost.Tap("SupportFriendPopup(Clone)/TransformNode/Friend1/CheckBox/Anim/Sprite");
 				GameHost.Tap("SupportFriendPopup(Clone)/TransformNode/ButtonOK/Anim/Sprite");
-				WaitFor(() => ServerUserManager.inst.GetAlreadySendHeartFriends().Count > 0);
+				TestBoot.WaitFor(() => ServerUserManager.inst.GetAlreadySendHeartFriends().Count > 0);
 
 				Assert.Equal(FB.Friends[1].Id, ServerUserManager.inst.GetAlreadySendHeartFriends().Single().facebookId);
 			}
@@ -204,7 +195,7 @@ namespace Game.Tests
 
 				string request = null;
 				ServerUserManager.inst.MakeFacebookSendHeartRequest("100002", id => request = id);
-				WaitFor(() => request != null);
+				TestBoot.WaitFor(() => request != null);
 				Assert.Equal("100002", ServerUserManager.inst.GetAlreadySendHeartFriends().Single().facebookId);
 
 				// Signed in again (on a new session), the list comes from the server.
@@ -226,7 +217,7 @@ namespace Game.Tests
 			// The clock's own first fetch at boot (not an earlier test's) is over before the test sets it.
 			GoogleTime.LocalGoogleTime = null;
 			TestBoot.Boot();
-			WaitFor(() => GoogleTime.LocalGoogleTime != null);
+			TestBoot.WaitFor(() => GoogleTime.LocalGoogleTime != null);
 			DateTime wrong = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 			List<bool> answers = new List<bool>();
 			try
@@ -234,12 +225,12 @@ namespace Game.Tests
 				File.WriteAllText(ServerSettings, "{\"maintenance\": \"soon\"}");
 				GoogleTime.LocalGoogleTime = wrong;
 				GoogleTime.inst.CheckServerTime(answers.Add);
-				WaitFor(() => answers.Count > 0);
+				TestBoot.WaitFor(() => answers.Count > 0);
 				Assert.True(GoogleTime.LocalGoogleTime < wrong.AddHours(1));
 
 				File.Delete(ServerSettings);
 				GoogleTime.inst.CheckServerTime(answers.Add);
-				WaitFor(() => answers.Count > 1);
+				TestBoot.WaitFor(() => answers.Count > 1);
 				Assert.Equal(new[] { false, true }, answers);
 				Assert.True(Math.Abs((GoogleTime.LocalGoogleTime.Value - DateTime.UtcNow).TotalSeconds) < 60);
 			}

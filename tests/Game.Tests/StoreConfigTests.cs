@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Host;
+using UnityEngine;
 using v1;
 using Xunit;
 
@@ -25,7 +26,7 @@ namespace Game.Tests
 		{
 			CampaignResponse last = CampaignController.LastResponse;
 			CampaignController.RequestCampaign(DecisionPoint.outOfHearts);
-			WaitFor(() => CampaignController.LastResponse != last);
+			TestBoot.WaitFor(() => CampaignController.LastResponse != last);
 		}
 
 		private static string OpenStore()
@@ -35,15 +36,6 @@ namespace Game.Tests
 			return GameHost.Dump();
 		}
 
-		// Frames until the server has answered (it answers in real time, not in frames).
-		private static void WaitFor(Func<bool> done)
-		{
-			for (int i = 0; i < 500 && !done(); i++)
-			{
-				GameHost.Frames(1);
-				System.Threading.Thread.Sleep(10);
-			}
-		}
 
 		private static int Count(string dump, string text)
 		{
@@ -212,6 +204,33 @@ namespace Game.Tests
 				SetResources(new Dictionary<string, Dictionary<string, string>>());
 			}
 			Assert.False(weekend.IsAvailable());
+		}
+
+		[Fact]
+		public void ACollectingContestShowsOnTheMapTheRewardsALevelEarned()
+		{
+			BoardManager board = BoardTests.Play(4);
+			Reply("\"responseType\": \"CollectingContest\", \"eventName\": \"Contest\", \"startSpecialEventAfterLevel\": \"0\", \"specialEventEndDate\": \""
+				+ DateTime.UtcNow.AddDays(3).ToString("dd-MM-yyyy") + "\", \"rewardSettings\": \"[{\\\"tierName\\\": \\\"Tier1\\\"}]\"");
+			try
+			{
+				// One cube short of the contest's first reward, then a path of three and the level lost.
+				PlayerPrefs.SetInt("CollectingContestCollected_Contest", CollectingContestManager.COLLECT_STEP - 1);
+				BoardTests.Draw(BoardTests.FindPath(board, 3));
+				GameHost.Run("key L", System.IO.TextWriter.Null);
+				GameHost.Wait(3f);
+				GameHost.Tap("FailConfirmPopup(Clone)/TransformNode/Panel1/ButtonEnd/Anim/Sprite");
+				GameHost.Wait(6f);
+				GameHost.Tap("FailPopup(Clone)/TransformNode/ButtonQuit/Anim/Sprite");
+				GameHost.Wait(3f);
+
+				Assert.NotEmpty(GameHost.FindActive("DailyChallengePopup(Clone)/summaryRewards0").GetComponent<tk2dSpriteAnimator>().clipName);
+				Assert.Empty(CollectingContestManager.GetInstance().GetCurrentReward());
+			}
+			finally
+			{
+				CollectingContestManager.GetInstance().CurrentCollectingContestEvent = null;
+			}
 		}
 	}
 }

@@ -30,5 +30,17 @@ namespace Game.Tests
 			}
 			GameHost.Boot(DataFolder, level);
 		}
+
+		/// <summary>
+		/// Frames until done, for what answers in real time (the server), not in frames.
+		/// </summary>
+		public static void WaitFor(Func<bool> done)
+		{
+			for (int i = 0; i < 500 && !done(); i++)
+			{
+				GameHost.Frames(1);
+				System.Threading.Thread.Sleep(10);
+			}
+		}
 	}
 }
