@@ -1,4 +1,3 @@
-using UnityEngine;
 using v1;
 
 /// <summary>
@@ -6,7 +5,7 @@ using v1;
 /// called right after the spawn and shows the panel of the mode ("InProgress" or "Completed").
 /// OK, Close and the back key close it. (Starting a daily level is not in the code.)
 /// </summary>
-public class DailyGatePopup : BaseBigPopup
+public class DailyGatePopup : DailyEventPopup
 {
 	public enum PopupMode
 	{
@@ -15,10 +14,6 @@ public class DailyGatePopup : BaseBigPopup
 	}
 
 	private PopupMode mode;
-
-	private Button buttonOK;
-
-	private Button buttonClose;
 
 	public PopupMode Mode
 	{
@@ -47,47 +42,6 @@ public class DailyGatePopup : BaseBigPopup
 	public override void Start()
 	{
 		base.Start();
-		buttonOK = node.Find("ButtonOK").GetComponent<Button>();
-		buttonClose = node.Find("ButtonClose").GetComponent<Button>();
-		buttonOK.SetText(Localization.res.OK.ToUpper());
-		btnList.Add(buttonClose);
-		btnList.Add(buttonOK);
-		SceneStateManager.SetCurrentSceneState(SceneStateManager.SceneStateType.DailyGatePopup);
-	}
-
-	public override bool ProcessInput(bool pressed, bool hold, bool released, Ray ray)
-	{
-		if (toDestroy)
-			return false;
-
-		if ((buttonOK != null && buttonOK.ProcessInput(pressed, hold, released, ray)) ||
-			(buttonClose != null && buttonClose.ProcessInput(pressed, hold, released, ray)))
-		{
-			Close();
-			return true;
-		}
-		return false;
-	}
-
-	private void Close()
-	{
-		PopupManager.inst.DespawnPopup(this);
-		SceneStateManager.SwitchToPreviousScene();
-	}
-
-	protected override void CheckSceneStateMessage()
-	{
-		var messages = SceneStateManager.GetMessageDataListForThisDestination(MessageDefinition.DAILY_GATE_POPUP);
-		if (messages != null && messages.Count > 0)
-		{
-			foreach (MessageData message in messages)
-			{
-				if (message.EventType == (int)SceneStateManager.SceneEvent.Close && !toDestroy)
-				{
-					Close();
-				}
-			}
-			SceneStateManager.ClearMessageDataFromDestination(MessageDefinition.DAILY_GATE_POPUP);
-		}
+		SetupButtons(SceneStateManager.SceneStateType.DailyGatePopup, MessageDefinition.DAILY_GATE_POPUP);
 	}
 }

@@ -163,27 +163,9 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 	}
 
-	public class GUIText : Behaviour
+	// A text drawn over the screen in the material of its renderer.
+	public class GUIText : Renderer
 	{
-		Material m_Material;
-
 		public string text { get; set; } = "";
-
-		public Material material
-		{
-			get
-			{
-				if (m_Material == null)
-					m_Material = new Material();
-				return m_Material;
-			}
-			set { m_Material = value; }
-		}
-
-		internal override void AfterClone()
-		{
-			if (m_Material != null)
-				m_Material = new Material(m_Material);
-		}
 	}
 }

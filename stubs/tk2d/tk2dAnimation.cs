@@ -55,27 +55,18 @@ public class tk2dSpriteAnimation : MonoBehaviour
 	}
 }
 
-// Clip timing shared by the two tk2d animator kinds.
+// A clip played: which one, and since when.
 internal class tk2dClipPlayer
 {
 	public tk2dSpriteAnimationClip clip;
-	public float fps;
 	float m_StartTime;
 	int m_StartFrame;
-	bool m_Playing;
 
 	public void Play(tk2dSpriteAnimationClip c)
 	{
 		clip = c;
-		fps = c.fps;
 		m_StartTime = Time.time;
 		m_StartFrame = Time.frameCount;
-		m_Playing = true;
-	}
-
-	public void Stop()
-	{
-		m_Playing = false;
 	}
 
 	// A clip that plays once stops after its frames have shown (never in the frame it started).
@@ -83,11 +74,11 @@ internal class tk2dClipPlayer
 	{
 		get
 		{
-			if (!m_Playing || clip == null)
+			if (clip == null)
 				return false;
 			if (clip.Loops || Time.frameCount == m_StartFrame)
 				return true;
-			return fps > 0f && Time.time - m_StartTime < clip.frameCount / fps;
+			return clip.fps > 0f && Time.time - m_StartTime < clip.frameCount / clip.fps;
 		}
 	}
 }
@@ -115,21 +106,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		get { return GetComponent<tk2dBaseSprite>(); }
 	}
 
-	public tk2dSpriteAnimationClip CurrentClip
-	{
-		get { return m_Player.clip; }
-	}
-
 	// Stand-in only: the name of the clip played (for the host's dump).
 	public string clipName
 	{
 		get { return m_Player.clip == null ? null : m_Player.clip.name; }
-	}
-
-	public float ClipFps
-	{
-		get { return m_Player.fps; }
-		set { m_Player.fps = value; }
 	}
 
 	public bool Playing
@@ -157,92 +137,24 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		if (s != null)
 			s.SetSprite(clip.name);
 	}
-
-	public void Stop()
-	{
-		m_Player.Stop();
-	}
-
-	public bool IsPlaying(string name)
-	{
-		return Playing && m_Player.clip.name == name;
-	}
-
-	public bool IsPlaying(tk2dSpriteAnimationClip clip)
-	{
-		return Playing && m_Player.clip == clip;
-	}
 }
 
-// The older tk2d animated sprite: a sprite that is also its own animator.
+// The older tk2d animated sprite: a sprite that is also its own animator. Its clips play on an
+// animator of its object, which shows them on this sprite.
 public class tk2dAnimatedSprite : tk2dSprite
 {
-	public tk2dSpriteAnimation anim;
-
-	tk2dClipPlayer m_Player = new tk2dClipPlayer();
-
-	tk2dSpriteAnimation Library
+	tk2dSpriteAnimator Animator
 	{
-		get
-		{
-			if (anim == null)
-				anim = tk2dSpriteAnimation.Shared;
-			return anim;
-		}
-	}
-
-	public tk2dSpriteAnimationClip CurrentClip
-	{
-		get { return m_Player.clip; }
-	}
-
-	// Stand-in only: the name of the clip played (for the host's dump).
-	public string clipName
-	{
-		get { return m_Player.clip == null ? null : m_Player.clip.name; }
-	}
-
-	public float ClipFps
-	{
-		get { return m_Player.fps; }
-		set { m_Player.fps = value; }
-	}
-
-	public bool Playing
-	{
-		get { return m_Player.Playing; }
-	}
-
-	internal override void AfterClone()
-	{
-		m_Player = new tk2dClipPlayer();
+		get { return GetComponent<tk2dSpriteAnimator>() ?? gameObject.AddComponent<tk2dSpriteAnimator>(); }
 	}
 
 	public void Play(string name)
 	{
-		Play(Library.Learn(name));
-	}
-
-	public void Play(tk2dSpriteAnimationClip clip)
-	{
-		if (clip == null)
-			return;
-		m_Player.Play(clip);
-		SetSprite(clip.name);
-	}
-
-	public void Stop()
-	{
-		m_Player.Stop();
+		Animator.Play(name);
 	}
 
 	public bool IsPlaying(string name)
 	{
-		return Playing && m_Player.clip.name == name;
-	}
-
-	public bool IsPlaying(tk2dSpriteAnimationClip clip)
-	{
-		return Playing && m_Player.clip == clip;
+		return Animator.Playing && Animator.clipName == name;
 	}
 }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace v1
 {
 	/// <summary>
@@ -8,13 +6,15 @@ namespace v1
 	/// showDuration it goes and opens the summary: WinPopup, or FailPopup ("Quit" after a quit,
 	/// "Boom" after a bomb).
 	/// </summary>
-	public class DebriefMessagePopup : BasePopup
+	public class DebriefMessagePopup : TimedMessagePopup
 	{
-		public float showDuration = 2f;
-
-		private float shownTime;
 		private bool isWin;
 		private bool hasBonus;
+
+		public DebriefMessagePopup()
+		{
+			showDuration = 2f;
+		}
 
 		public override void Init(string param)
 		{
@@ -25,34 +25,23 @@ namespace v1
 
 		public override void Start()
 		{
-			node = transform.Find("TransformNode");
-			Localization.setLocalizeText(node, "Text", (isWin ? Localization.res.DebriefingWin : Localization.res.DebriefingLose).ToUpper());
+			ShowText(isWin ? Localization.res.DebriefingWin : Localization.res.DebriefingLose);
 			node.Find("Bonus").gameObject.SetActive(hasBonus);
 			if (hasBonus)
 			{
 				Localization.setLocalizeText(node, "Bonus", Localization.res.GENERIC_Bonus_Score.ToUpper());
 			}
-			toShow = true;
 		}
 
-		public override void Update()
+		protected override void TimeUp()
 		{
-			base.Update();
-			if (!toDestroy)
+			if (isWin)
 			{
-				shownTime += Time.deltaTime;
-				if (shownTime >= showDuration)
-				{
-					PopupManager.inst.DespawnPopup(this);
-					if (isWin)
-					{
-						PopupManager.inst.SpawnPopup(POPUP_TYPE.WinPopup, param);
-					}
-					else
-					{
-						PopupManager.inst.SpawnPopup(POPUP_TYPE.FailPopup, param == "QUIT" ? "Quit" : param == "BOMB" ? "Boom" : "");
-					}
-				}
+				PopupManager.inst.SpawnPopup(POPUP_TYPE.WinPopup, param);
+			}
+			else
+			{
+				PopupManager.inst.SpawnPopup(POPUP_TYPE.FailPopup, param == "QUIT" ? "Quit" : param == "BOMB" ? "Boom" : "");
 			}
 		}
 	}
