@@ -49,16 +49,7 @@ namespace v1
 
 		private BoosterManager()
 		{
-			TextAsset text = Resources.Load(BoosterData.RESOURCE_NAME, typeof(TextAsset)) as TextAsset;
-			if (text == null)
-			{
-				Debug.LogError("BoosterManager: Resources/" + BoosterData.RESOURCE_NAME + " is missing");
-				data = new BoosterData();
-			}
-			else
-			{
-				data = XML.DeserializeObject<BoosterData>(text.text);
-			}
+			data = XML.LoadResource<BoosterData>(BoosterData.RESOURCE_NAME, "BoosterManager") ?? new BoosterData();
 		}
 
 		public Booster GetBooster(BoosterTypeDef type)

@@ -17,16 +17,7 @@ namespace v1
 
 		public DailyRewardController()
 		{
-			TextAsset text = Resources.Load(DailyReward.RESOURCE_NAME, typeof(TextAsset)) as TextAsset;
-			if (text == null)
-			{
-				Debug.LogError("DailyRewardController: Resources/" + DailyReward.RESOURCE_NAME + " is missing");
-				data = new DailyReward();
-			}
-			else
-			{
-				data = XML.DeserializeObject<DailyReward>(text.text);
-			}
+			data = XML.LoadResource<DailyReward>(DailyReward.RESOURCE_NAME, "DailyRewardController") ?? new DailyReward();
 		}
 
 		public List<DailyReward.RandomRewardData> GetRewardListByTrigger(RandomRewardTrigger trigger)

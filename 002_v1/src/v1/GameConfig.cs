@@ -20,13 +20,7 @@ namespace v1
 			{
 				if (instance == null)
 				{
-					TextAsset text = Resources.Load(RESOURCE_NAME, typeof(TextAsset)) as TextAsset;
-					if (text == null)
-					{
-						Debug.LogError("GameConfig: Resources/" + RESOURCE_NAME + " is missing");
-						return null;
-					}
-					instance = XML.DeserializeObject<GameConfig>(text.text);
+					instance = XML.LoadResource<GameConfig>(RESOURCE_NAME, "GameConfig");
 				}
 				return instance;
 			}

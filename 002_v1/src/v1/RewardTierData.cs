@@ -22,13 +22,11 @@ namespace v1
 		/// </summary>
 		public RewardTier GetTierByName(string tierName)
 		{
-			TextAsset text = Resources.Load(RESOURCE_NAME, typeof(TextAsset)) as TextAsset;
-			if (text == null)
+			RewardTierData data = XML.LoadResource<RewardTierData>(RESOURCE_NAME, "RewardTierData");
+			if (data == null)
 			{
-				Debug.LogError("RewardTierData: Resources/" + RESOURCE_NAME + " is missing");
 				return new RewardTier { name = tierName };
 			}
-			RewardTierData data = XML.DeserializeObject<RewardTierData>(text.text);
 			RewardTier tier = data.tiers.Find(t => t.name == tierName);
 			if (tier == null)
 			{

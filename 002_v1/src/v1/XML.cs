@@ -60,6 +60,21 @@ namespace v1
 		}
 
 		/// <summary>
+		/// The object of a bundled Resources text; default, and an error in the log naming the
+		/// reader, when the text is missing.
+		/// </summary>
+		public static T LoadResource<T>(string resourceName, string reader)
+		{
+			TextAsset text = Resources.Load(resourceName, typeof(TextAsset)) as TextAsset;
+			if (text == null)
+			{
+				Debug.LogError(reader + ": Resources/" + resourceName + " is missing");
+				return default(T);
+			}
+			return DeserializeObject<T>(text.text);
+		}
+
+		/// <summary>
 		/// UTF-8 text starting "&lt;?xml", without a byte order mark.
 		/// </summary>
 		private static string Serialize(object obj, Type type)

@@ -27,16 +27,7 @@ namespace v2
 
 		public Purchaser()
 		{
-			LocalProductList = new List<PurchaseItemData>();
-			TextAsset text = Resources.Load(RESOURCE_NAME, typeof(TextAsset)) as TextAsset;
-			if (text == null)
-			{
-				Debug.LogError("Purchaser: Resources/" + RESOURCE_NAME + " is missing");
-			}
-			else
-			{
-				LocalProductList = XML.DeserializeObject<List<PurchaseItemData>>(text.text);
-			}
+			LocalProductList = XML.LoadResource<List<PurchaseItemData>>(RESOURCE_NAME, "Purchaser") ?? new List<PurchaseItemData>();
 			LocalProductDictionary = new Dictionary<string, PurchaseItemData>();
 			foreach (PurchaseItemData item in LocalProductList)
 			{
