@@ -37,12 +37,25 @@ namespace Host
 			new GameObject("FyberAdsManager").AddComponent<FyberAdsManager>();
 			new GameObject("GoldStoreManager").AddComponent<v2.GoldStoreManager>();
 			new GameObject("RateUsService").AddComponent<v2.RateUsService>();
-			new GameObject("SupportFriendService").AddComponent<v2.SupportFriendService>();
+			// The scene's values, as its comment names them.
+			v2.SupportFriendService supportFriend = new GameObject("SupportFriendService").AddComponent<v2.SupportFriendService>();
+			supportFriend.FirstLevelToUnlock = 5;
+			supportFriend.NextLevelIncrement = 10;
 			AppsFlyerHelper.InitAndTrackAppLaunch("", "", UniqueIdentifiers.Inst.GetDeviceID());
 			new GameObject("Main").AddComponent<Main>();
 			Frames(2);
-			// What a tap on a level of the map does: the level is chosen and its brief opens.
-			LevelData levelData = level > 0 ? LevelDataManager.GetLevelData(level) : null;
+			if (level > 0)
+			{
+				ChooseLevel(level);
+			}
+		}
+
+		/// <summary>
+		/// What a tap on a level of the map does: the level is chosen and its brief opens.
+		/// </summary>
+		public static void ChooseLevel(int level)
+		{
+			LevelData levelData = LevelDataManager.GetLevelData(level);
 			if (levelData != null)
 			{
 				UserInfoManager.UserInfo.levelId = level;
@@ -111,7 +124,10 @@ namespace Host
 					}
 					break;
 				case "send":
-					Send(arg);
+					Send(arg, output);
+					break;
+				case "level":
+					ChooseLevel(int.Parse(arg));
 					break;
 				case "quit":
 					return false;
@@ -174,26 +190,79 @@ namespace Host
 		}
 
 		/// <summary>
-		/// What a button wired in the editor does: calls the method on the components of the
-		/// object, with the optional argument taken as the type of the method's parameter.
+		/// What a button or a scene wired in the editor does: calls the method on the components of
+		/// the object, each argument taken as the type of the method's parameter: the path of an
+		/// active object passes that object (its Transform, or its component of that type), "-"
+		/// null. A value the method returns is printed.
 		/// </summary>
-		private static void Send(string arg)
+		private static void Send(string arg, TextWriter output)
 		{
-			string[] words = arg.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			string[] words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			GameObject target = Need(words[0]);
-			object value = words.Length > 2 ? words[2] : null;
-			Type parameter = target.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				.Where(m => m.Name == words[1] && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault();
-			if (value != null && parameter != null)
+			if (target == null)
 			{
-				value = parameter.IsEnum ? Enum.Parse(parameter, words[2]) : Convert.ChangeType(value, parameter, CultureInfo.InvariantCulture);
+				return;
 			}
-			target.SendMessage(words[1], value);
+			bool received = false;
+			foreach (MonoBehaviour c in target.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo method = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					.FirstOrDefault(m => m.Name == words[1] && m.GetParameters().Length == words.Length - 2);
+				if (method == null)
+				{
+					continue;
+				}
+				received = true;
+				object[] values = method.GetParameters().Select((p, i) => Argument(words[i + 2], p.ParameterType)).ToArray();
+				try
+				{
+					object result = method.Invoke(c, values);
+					if (result is System.Collections.IEnumerator routine)
+					{
+						c.StartCoroutine(routine);
+					}
+					else if (method.ReturnType != typeof(void))
+					{
+						output.WriteLine(result ?? "null");
+					}
+				}
+				catch (TargetInvocationException e)
+				{
+					Debug.LogException(e.InnerException, c);
+				}
+			}
+			if (!received)
+			{
+				Debug.LogError("SendMessage " + words[1] + " has no receiver!");
+			}
 		}
 
+		private static object Argument(string word, Type type)
+		{
+			if (word == "-")
+			{
+				return null;
+			}
+			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			{
+				GameObject named = Need(word);
+				return named == null || type == typeof(GameObject) ? named : (object)named.GetComponent(type);
+			}
+			return type.IsEnum ? Enum.Parse(type, word) : Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// The active object at the path; a path that matches nothing is an error in the log, as a
+		/// click on nothing does nothing.
+		/// </summary>
 		private static GameObject Need(string path)
 		{
-			return FindActive(path) ?? throw new ArgumentException("no active object " + path);
+			GameObject found = FindActive(path);
+			if (found == null)
+			{
+				Debug.LogError("no active object " + path);
+			}
+			return found;
 		}
 
 		/// <summary>
@@ -202,6 +271,10 @@ namespace Host
 		public static void Tap(string path)
 		{
 			GameObject target = Need(path);
+			if (target == null)
+			{
+				return;
+			}
 			Collider collider = target.GetComponentInChildren<Collider>();
 			Vector3 centre = collider != null ? collider.bounds.center : target.transform.position;
 			Vector2 screen = new Vector2(centre.x / Camera.UnitsPerPixel, centre.y / Camera.UnitsPerPixel);

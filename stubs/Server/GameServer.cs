@@ -16,7 +16,7 @@ using Newtonsoft.Json.Linq;
 /// POST /scores/friends {ids[]} -> {friendScoreList[{levelID, friendScores[{facebookID, score}]}]};
 /// POST /messages {type, to[], levelId} -> {sent[{facebookId, lastSendingTime}]};
 /// GET /messages/sent?type=T -> {sent[...]} (latest per friend); GET /messages/inbox -> {messages[{from, type, levelId, time}]};
-/// POST /json {address{...}} stores the location that GET /json answers (first the data folder's location.json; 404 while none);
+/// GET /json -> the location in the data folder's location.json (404 while none);
 /// POST /engage {decisionPoint} -> the data folder's campaigns/{decisionPoint}.json ({"parameters":{}}, no campaign, while none).
 /// The players' best scores start from the data folder's scores.json ({"playerId": {"level": score}}).
 /// The data folder's server.json, read at each request: while it holds "maintenance" (the retry time text), every request
@@ -162,11 +162,6 @@ public class GameServer
 						Reply(context, 404, new JObject { ["error"] = "no location stored" });
 					else
 						Reply(context, 200, location);
-					return;
-				case "POST /json":
-				case "PUT /json":
-					location = json;
-					Reply(context, 200, location);
 					return;
 			}
 			if (user == null)

@@ -87,10 +87,12 @@ namespace UnityEngine
 
 		// Stand-in only: what a scene carrying a component holds: the component of that class name (the
 		// game's or the stand-in's) on the object, its empty inspector fields filled as a prefab's are
-		// before it wakes. Null when no such class is known.
+		// before it wakes; what else the object carries (its renderer, its children) is made on demand, as
+		// a placeholder's. Null when no such class is known.
 		public static Component AddSceneComponent(GameObject go, string className)
 		{
 			Type type = Resources.FindType(className, typeof(Component));
+			go.m_AutoFill |= type != null;
 			return type == null ? null : go.AddComponent(type, c => Resources.FillInspectorFields(c, c.transform));
 		}
 

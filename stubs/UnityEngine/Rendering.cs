@@ -146,8 +146,9 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		// A field, as a scene's renderer holds its sprite: a renderer a scene carries gets one (EngineHost.AddSceneComponent).
-		public Sprite sprite;
+		// A field, as a scene's renderer holds its sprite: blank until one is set, as a renderer that a
+		// scene or prefab (not written) carries, or that is made on demand, shows one.
+		public Sprite sprite = new Sprite();
 	}
 
 	public class TrailRenderer : Renderer

@@ -20,14 +20,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ALoadingScreensTipsPanelLoadsItsShippedSettings()
+		public void ALoadingScreensTipsPanelShowsItsShippedTip()
 		{
 			TestBoot.Boot();
-			// As the loading scene carries it.
-			GameHost.Run("add Loading AdsLoaderManager", System.IO.TextWriter.Null);
-			GameHost.Frames(1);
-			Assert.True(v1.AdsLoaderManager.inst.IsShowTipOfTheDay(1));
-			Assert.False(v1.AdsLoaderManager.inst.IsShowTipOfTheDay(2));
+			// As the loading scene carries the panel and asks for level 1's tip.
+			System.IO.StringWriter output = new System.IO.StringWriter();
+			foreach (string line in new[] { "add Loading AdsLoaderManager", "wait 0.1", "send Loading InitializeAds 1 Loading -", "send Loading IsShowTipOfTheDay 1", "send Loading IsShowTipOfTheDay 2" })
+				GameHost.Run(line, output);
+			Assert.Equal("True\nFalse\n", output.ToString().Replace("\r", ""));
+			Assert.Contains("Loading/ContentGrp/Ads/TopPlank/Text  tk2dTextMesh text=\"TIP OF THE DAY\"", GameHost.Dump());
 		}
 	}
 }

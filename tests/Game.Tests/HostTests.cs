@@ -29,5 +29,24 @@ namespace Game.Tests
 			Assert.Contains("turned", before);
 			Assert.NotEqual(before, Shown(slot));
 		}
+
+		[Fact]
+		public void ACommandOnAPathThatMatchesNothingIsAnErrorAndTheRunGoesOn()
+		{
+			TestBoot.Boot();
+			string logged = null;
+			UnityEngine.Application.LogCallback log = (text, trace, type) => logged = type + " " + text;
+			UnityEngine.Application.logMessageReceived += log;
+			try
+			{
+				Assert.True(GameHost.Run("tap Nowhere/Anim/Sprite", TextWriter.Null));
+				Assert.Equal("Error no active object Nowhere/Anim/Sprite", logged);
+				Assert.True(GameHost.Run("send Nowhere Show", TextWriter.Null));
+			}
+			finally
+			{
+				UnityEngine.Application.logMessageReceived -= log;
+			}
+		}
 	}
 }

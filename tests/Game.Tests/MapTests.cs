@@ -122,11 +122,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheGateLevelLostAndRetriedCountsTheRetryAndReopensItsBrief()
+		{
+			TestBoot.Boot(level: 5);
+			WinAndGoBackToTheMap();
+			// The gate is now the map's level: a tap on it.
+			GameHost.Run("level 10001", TextWriter.Null);
+			GameHost.Wait(1f);
+			GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
+			GameHost.Wait(5f);
+			GameHost.Run("key L", TextWriter.Null);
+			GameHost.Wait(3f);
+			GameHost.Tap("FailConfirmPopup(Clone)/TransformNode/Panel1/ButtonEnd/Anim/Sprite");
+			GameHost.Wait(6f);
+			int retries = JCGenericEvents.Inst().UserFurthestLevelRetry;
+
+			GameHost.Tap("FailPopup(Clone)/TransformNode/ButtonRetry/Anim/Sprite");
+			GameHost.Wait(1f);
+			Assert.Equal(retries + 1, JCGenericEvents.Inst().UserFurthestLevelRetry);
+			Assert.Equal(10001, Main.inst.currentLevelData.id);
+			Assert.NotNull(GameHost.FindActive("GameScreen/BriefPopup(Clone)"));
+		}
+
+		[Fact]
 		public void TheLevelsTheRateUsAndSupportDataNameOpenTheirPromptsWhenUnlocked()
 		{
+			// The support prompt's first level (5) is the boot object's, as its scene gives it.
 			TestBoot.Boot();
 			PersistentStorage.SetInt("RateUsLevel", 5);
-			PersistentStorage.SetInt("SupportFriendAtLevel", 5);
 			TestBoot.Boot(clean: false, level: 4);
 			WinAndGoBackToTheMap();
 

@@ -163,7 +163,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AWeekendEventFromRemoteConfigOpensItsGateAfterALevelAndCountsAWonLevel()
+		public void AWeekendEventFromRemoteConfigStartsFromItsGateAndCountsAWonLevel()
 		{
 			// The remote resources the user gives, which the remote-config SDK delivers at boot.
 			TestBoot.Boot(true, 4, ("remote-config.json", "{\"WeekendEvenConfig_V1\": {\"AvaliableRewardList\": \"Pack11\", \"CooldownDuration\": \"2\", \"IgnoreLevelList\": \"1,2,4\", \"StartEventAfterLevelID\": \"4\", "
@@ -177,8 +177,8 @@ namespace Game.Tests
 					UserInfoManager.UserInfo.SetLevelUnlocked(id, true);
 				Assert.True(weekend.IsAvailable());
 
-				// Level 4 won: the map shows the event's gate, whose unlock starts the event on
-				// level 3 (1, 2 and 4 are ignored, 5 is not yet won).
+				// Level 4 won: the map shows no gate of its own; the event's button opens it, whose
+				// unlock starts the event on level 3 (1, 2 and 4 are ignored, 5 is not yet won).
 				GameHost.Wait(1f);
 				GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
 				GameHost.Wait(5f);
@@ -186,6 +186,9 @@ namespace Game.Tests
 				GameHost.Wait(4f);
 				GameHost.Tap("WinPopup(Clone)/TransformNode/ButtonNext/Anim/Sprite");
 				GameHost.Wait(4f);
+				Assert.Null(GameHost.FindActive("WeekendGatePopup(Clone)"));
+				GameHost.Run("popup WeekendGatePopup", System.IO.TextWriter.Null);
+				GameHost.Wait(1f);
 				GameHost.Tap("WeekendGatePopup(Clone)/TransformNode/ButtonUnlock/Anim/Sprite");
 				GameHost.Wait(1f);
 				Assert.Equal(3, UserInfoManager.UserInfo.levelId);

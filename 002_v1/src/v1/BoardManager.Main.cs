@@ -35,8 +35,6 @@ namespace v1
 		public const float HINT_DELAY = 5f;
 		/// <summary>Shuffles in a row that find no move before the level gives up.</summary>
 		public const int MAX_SHUFFLE_IN_ROW = 3;
-		/// <summary>Score per second left on a time level that is won.</summary>
-		public const int TIME_BONUS_SCORE = 50;
 
 		public BoardState CurrentState = BoardState.PlayState;
 		public BoardState PrevioustState = BoardState.PlayState;
@@ -1805,8 +1803,8 @@ namespace v1
 
 		/// <summary>
 		/// After a win, each move left turns a fruit into a line bomb, one per short wait (the
-		/// bombs then go off through ExplodeAllExistingBombs); the seconds left of a time level
-		/// are paid out as score. True while the moves are being turned.
+		/// bombs then go off through ExplodeAllExistingBombs); a time level's bonus ends with its
+		/// time at 0. True while the moves are being turned.
 		/// </summary>
 		public bool ProcessMoveCompensation()
 		{
@@ -1820,7 +1818,6 @@ namespace v1
 			}
 			if (Level == null || Level.constraint != LevelData.LEVEL_CONSTRAINT.MOVES)
 			{
-				Score += (int)(Mathf.Ceil(GameConstraint) * TIME_BONUS_SCORE * scoreMultiplier);
 				GameConstraint = 0f;
 				return false;
 			}

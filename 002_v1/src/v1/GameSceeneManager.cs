@@ -700,8 +700,6 @@ namespace v1
 			} else if (DailyEventManager.GetInstance().IsPlayingLevel) {
 				DailyEventManager.GetInstance().FinishCurrentLevel(true);
 			} else {
-				// The map shows the weekend event's gate after a level won while the event is open.
-				WeekendEventManager.GetInstance().IsJustComplete |= WeekendEventManager.GetInstance().IsAvailable();
 				if (UserInfoManager.UserInfo.levelId > 10000) {
 					newHiScore = UserInfoManager.UserInfo.SetLevelHiscore(UserInfoManager.UserInfo.GetLastUnlockedLevel(false, false), 3);
 					MessageData data = new MessageData();

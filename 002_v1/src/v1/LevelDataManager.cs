@@ -52,10 +52,15 @@ namespace v1
 		}
 
 		/// <summary>
-		/// The border that closes the chapter the level is in; null past the last border.
+		/// The border that closes the chapter the level is in (for a gate, 10000 + the chapter it
+		/// closes, that chapter's border); null past the last border.
 		/// </summary>
 		public static BorderLevel GetChapterBorder(int level)
 		{
+			if (level > UserInfo.GATE_LEVEL_ID && level - UserInfo.GATE_LEVEL_ID <= Chapters.borderLevelList.Count)
+			{
+				return Chapters.borderLevelList[level - UserInfo.GATE_LEVEL_ID - 1];
+			}
 			foreach (BorderLevel border in Chapters.borderLevelList)
 			{
 				if (border.level >= level)
