@@ -35,6 +35,12 @@ namespace UnityEngine
 
 		public static void Start(string dataFolder)
 		{
+			// What an earlier start made goes as at the player's quit: each script that woke gets
+			// OnDestroy (and lets go of the SDKs' events), then every object is gone.
+			foreach (GameObject go in s_Objects.ToArray())
+				foreach (Component script in go.m_Components.ToArray())
+					if (script.m_Awoken && !script.m_Destroyed)
+						Messages.Send(script, "OnDestroy");
 			foreach (GameObject go in s_Objects.ToArray())
 				MarkDestroyed(go);
 			s_Objects.Clear();
