@@ -98,8 +98,10 @@ namespace UnityEngine
 		public static Component AddSceneComponent(GameObject go, string className)
 		{
 			Type type = Resources.FindType(className, typeof(Component));
-			go.m_AutoFill |= type != null;
-			return type == null ? null : go.AddComponent(type, c => Resources.FillInspectorFields(c, c.transform));
+			if (type == null)
+				return null;
+			go.m_AutoFill = true;
+			return go.AddComponent(type, c => Resources.FillInspectorFields(c, c.transform));
 		}
 
 		internal static void Register(GameObject go)
