@@ -7,8 +7,8 @@ using v1;
 /// The weekend challenge: the event a campaign set, else the remote config's. While it runs, a
 /// player past its start level and out of cooldown may start it (StartEvent): levels picked from
 /// those already unlocked (less the ignored ones) are played in a row; winning LEVELS_TO_WIN of
-/// them completes it and gives a reward drawn from its reward settings. Leaving it (ExitEvent)
-/// or completing it starts the cooldown (CooldownDurationInHour).
+/// them completes it and gives a reward drawn from its reward settings and the packs it lists.
+/// Leaving it (ExitEvent) or completing it starts the cooldown (CooldownDurationInHour).
 /// </summary>
 public class WeekendEventManager
 {
@@ -98,13 +98,23 @@ public class WeekendEventManager
 		{
 			return;
 		}
-		// Completed: one reward drawn from each reward setting.
+		// Completed: one reward drawn from each reward setting, and each listed pack its times.
 		WeekendEventConfigData data = CurrentWeekendEvent;
 		if (data != null && data.AvaliableRewardList != null)
 		{
 			foreach (RewardSetting setting in data.AvaliableRewardList)
 			{
 				RewardManager.inst.GiveRewards(new WeekendEventRewardData(setting).GetReward().rewards);
+			}
+		}
+		if (data != null)
+		{
+			foreach (KeyValuePair<string, int> pack in data.Rewards)
+			{
+				for (int i = 0; i < pack.Value; i++)
+				{
+					RewardManager.inst.GiveRewards(new RewardPackData { RewardType = pack.Key }.GetRewardData());
+				}
 			}
 		}
 		IsJustComplete = true;

@@ -163,7 +163,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AWeekendEventFromRemoteConfigStartsFromItsGateAndCountsAWonLevel()
+		public void AWeekendEventFromRemoteConfigStartsFromItsGateAndGivesItsPackWhenCompleted()
 		{
 			// The remote resources the user gives, which the remote-config SDK delivers at boot.
 			TestBoot.Boot(true, 4, ("remote-config.json", "{\"WeekendEvenConfig_V1\": {\"AvaliableRewardList\": \"Pack11\", \"CooldownDuration\": \"2\", \"IgnoreLevelList\": \"1,2,4\", \"StartEventAfterLevelID\": \"4\", "
@@ -200,10 +200,26 @@ namespace Game.Tests
 				Assert.True(weekend.IsUserInEvent);
 				Assert.Equal(1, weekend.LevelsWon);
 				Assert.Equal(0, UserInfoManager.UserInfo.GetLevelHighScore(3));
+
+				// The third won level completes it: its listed pack (Pack11, five swaps) is given.
+				for (int won = 2; won <= WeekendEventManager.LEVELS_TO_WIN; won++)
+				{
+					GameHost.Tap("WinPopup(Clone)/TransformNode/ButtonNext/Anim/Sprite");
+					GameHost.Wait(4f);
+					GameHost.Run("level 3", System.IO.TextWriter.Null);
+					GameHost.Wait(1f);
+					GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
+					GameHost.Wait(5f);
+					GameHost.Run("key W", System.IO.TextWriter.Null);
+					GameHost.Wait(3f);
+				}
+				Assert.False(weekend.IsUserInEvent);
+				Assert.Equal(5, ServerUserManager.inst.giftManager.GetGiftCount(RewardType.switchTwoFruits.ToString()));
 			}
 			finally
 			{
 				weekend.ExitEvent();
+				weekend.IsJustComplete = false;
 				SetResources(new Dictionary<string, Dictionary<string, string>>());
 			}
 			Assert.False(weekend.IsAvailable());
