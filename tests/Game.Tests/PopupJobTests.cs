@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Billing;
 using Facebook.Unity;
 using Host;
@@ -163,6 +165,7 @@ namespace Game.Tests
 		public void FailQuitGoesToTheMap()
 		{
 			LoseALevel();
+			FailPopup popup = GameHost.FindActive("FailPopup(Clone)").GetComponent<FailPopup>();
 
 			GameHost.Tap("FailPopup(Clone)/TransformNode/ButtonQuit/Anim/Sprite");
 			GameHost.Wait(2f);
@@ -170,6 +173,9 @@ namespace Game.Tests
 			Assert.Equal("LevelSelect", SceneManager.inst.currentSceneName);
 			Assert.Null(GameHost.FindActive("FailPopup(Clone)"));
 			Assert.False(PopupManager.inst.AreActivePopups());
+			// Gone with the game screen, it no longer hears the next level's ask for a video.
+			Action<bool> asks = (Action<bool>)typeof(v2.ads.AdsManager).GetField("OnVideoAvailability", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			Assert.True(asks == null || Array.TrueForAll(asks.GetInvocationList(), handler => handler.Target != (object)popup));
 		}
 
 		[Fact]

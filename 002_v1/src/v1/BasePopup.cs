@@ -82,8 +82,16 @@ namespace v1
 			}
 		}
 
+		/// <summary>
+		/// Despawns without waiting for the exit animation; the popup's own despawn still runs
+		/// first, so it drops the handlers it registered.
+		/// </summary>
 		public void ForceDespawnPopup()
 		{
+			if (!toDestroy)
+			{
+				DespawnPopup();
+			}
 			toDestroy = true;
 			forceDestroy = true;
 		}
