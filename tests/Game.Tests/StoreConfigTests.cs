@@ -179,13 +179,7 @@ namespace Game.Tests
 
 				// Level 4 won: the map shows no gate of its own; the event's button opens it, whose
 				// unlock starts the event on level 3 (1, 2 and 4 are ignored, 5 is not yet won).
-				GameHost.Wait(1f);
-				GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
-				GameHost.Wait(5f);
-				GameHost.Run("key W", System.IO.TextWriter.Null);
-				GameHost.Wait(4f);
-				GameHost.Tap("WinPopup(Clone)/TransformNode/ButtonNext/Anim/Sprite");
-				GameHost.Wait(4f);
+				MapTests.WinAndGoBackToTheMap();
 				Assert.Null(GameHost.FindActive("WeekendGatePopup(Clone)"));
 				GameHost.Run("popup WeekendGatePopup", System.IO.TextWriter.Null);
 				GameHost.Wait(1f);
@@ -202,16 +196,12 @@ namespace Game.Tests
 				Assert.Equal(0, UserInfoManager.UserInfo.GetLevelHighScore(3));
 
 				// The third won level completes it: its listed pack (Pack11, five swaps) is given.
+				GameHost.Tap("WinPopup(Clone)/TransformNode/ButtonNext/Anim/Sprite");
+				GameHost.Wait(3f);
 				for (int won = 2; won <= WeekendEventManager.LEVELS_TO_WIN; won++)
 				{
-					GameHost.Tap("WinPopup(Clone)/TransformNode/ButtonNext/Anim/Sprite");
-					GameHost.Wait(4f);
 					GameHost.Run("level 3", System.IO.TextWriter.Null);
-					GameHost.Wait(1f);
-					GameHost.Tap("BriefPopup(Clone)/TransformNode/ButtonPlay/Anim/Sprite");
-					GameHost.Wait(5f);
-					GameHost.Run("key W", System.IO.TextWriter.Null);
-					GameHost.Wait(3f);
+					MapTests.WinAndGoBackToTheMap();
 				}
 				Assert.False(weekend.IsUserInEvent);
 				Assert.Equal(5, ServerUserManager.inst.giftManager.GetGiftCount(RewardType.switchTwoFruits.ToString()));
