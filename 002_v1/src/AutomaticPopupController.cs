@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using v1;
 
@@ -343,10 +344,10 @@ public class DailyRewardAutomaticPopup : AutomaticPopup
 				
 				string result = PlayerPrefs.GetString("LastShowedDailyReward");
 				
-				// The saved value was written with DateTime.Now.ToString(), so it is parsed back
-				// with the current culture. If the culture has changed since it was saved,
-				// Convert.ToDateTime can throw.
-				double days = (DateTime.Now - Convert.ToDateTime(result)).TotalDays;
+				// The saved value is written in the invariant culture and read back in it. One that
+				// does not parse, written in a device culture, counts as a day ago.
+				DateTime lastShowed;
+				double days = DateTime.TryParse(result, CultureInfo.InvariantCulture, DateTimeStyles.None, out lastShowed) ? (DateTime.Now - lastShowed).TotalDays : 1;
 				
 				//make automatic on cooldown
 				if(days >= 1)
@@ -370,7 +371,7 @@ public class DailyRewardAutomaticPopup : AutomaticPopup
 		
 		controller.LevelSelect.ShowDailyRewardPopup("POPUP");
 		// The display time is recorded so the next check can measure the 24-hour gap from it.
-		PlayerPrefs.SetString("LastShowedDailyReward", DateTime.Now.ToString());
+		PlayerPrefs.SetString("LastShowedDailyReward", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 	}
 
 }

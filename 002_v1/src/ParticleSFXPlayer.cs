@@ -30,13 +30,14 @@ public class ParticleSFXPlayer : MonoBehaviour {
 		
 		for (int i = 0; i < numberParticlesAlive; i++)
 		{
-			// Each particle in its last 0.016 s of life plays the sound, so several in one frame
-			// each play it.
+			// The first particle in its last 0.016 s of life plays the sound, once a frame, and
+			// starts the pause.
 			if (m_Particles[i].remainingLifetime <= 0.016f)
 			{
 				isSoundPlaying = true;
 				playingSoundTime = 0f;
 				AudioManager.inst.PlayEnvironmentSound("drops");
+				break;
 			}
 		}
 		

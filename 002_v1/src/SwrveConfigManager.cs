@@ -376,6 +376,11 @@ public class SwrveConfigManager
             var levelDataList = new Dictionary<string, string>();
 
             levelDataList = SwrvePluginHelper.GetInstance().GetResourceAttributes(name);
+            // A missing resource gives no level slots.
+            if (levelDataList == null)
+            {
+                return retVal;
+            }
 
             // The slot count is the number of keys containing "_ID". Slots must run from 1 to that
             // count without gaps. With IDs for levels 1 to 15 the loop reads slots 1 to 15, and a
@@ -513,6 +518,11 @@ public class SwrveConfigManager
                 var shopItemOffer = new DynamicStoreConfigData.ShopItemOffer();
                 var resourceName = dynamicStoreAttributesData[string.Format("Slot{0}", i)];
                 var slotData = SwrvePluginHelper.GetInstance().GetResourceAttributes(resourceName);
+                // A slot whose offer resource is missing is left out.
+                if (slotData == null)
+                {
+                    continue;
+                }
 
                 shopItemOffer.storeIAP = slotData["StoreIAP"];
                 shopItemOffer.replaceIAP = slotData["ReplaceStoreIAP"];

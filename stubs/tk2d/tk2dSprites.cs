@@ -104,6 +104,12 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 		spriteId = newSpriteId;
 	}
 
+	public void SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId)
+	{
+		Collection = newCollection;
+		spriteId = newSpriteId;
+	}
+
 	public bool SetSprite(string spriteName)
 	{
 		spriteId = Collection.IdFor(spriteName);

@@ -132,6 +132,10 @@ namespace Game.Tests
 			Assert.Equal(reports + 1, ServerDebugLogManager.GetInstance().logs.Count);
 			Assert.Equal(ServerDebugLogManager.LogType.CANT_DESERIALIZE, last.type);
 			Assert.Contains("broken.dat", last.message);
+
+			// A save cut down to a few characters.
+			File.WriteAllText(UserFile("broken.dat"), "<?x");
+			Assert.Equal("NoId", IOManager.Instance.LoadUserXMLFile<AccountData>("broken.dat", true).AccountId);
 		}
 
 		[Fact]

@@ -77,6 +77,15 @@ namespace Game.Tests
 
 			ReopenPastLevel16(() => LastFreeSpin(DateTime.UtcNow.AddDays(-2)));
 			Assert.NotNull(GameHost.FindActive("RoulettePopup(Clone)"));
+
+			// Last shown while the device wrote its dates day first.
+			ReopenPastLevel16(() =>
+			{
+				LastFreeSpin(DateTime.UtcNow.AddDays(-2));
+				UnityEngine.PlayerPrefs.SetString("LastShowedDailyReward", "28.11.2026 10:00:00");
+				UnityEngine.PlayerPrefs.Save();
+			});
+			Assert.NotNull(GameHost.FindActive("RoulettePopup(Clone)"));
 		}
 
 		[Fact]

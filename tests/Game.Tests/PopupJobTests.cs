@@ -162,6 +162,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FailVideoAfterASignInFromTheFriendPanelRewardsOnce()
+		{
+			LoseALevel(gold: 0);
+			// The level is unlocked, so the sign-in rebuilds the popup in place.
+			UserInfoManager.UserInfo.SetLevelUnlocked(Level, true);
+			try
+			{
+				GameHost.Tap("FailPopup(Clone)/BotNode/FriendPanelPrefab(Clone)/FriendPanelNode/ConnectPanel/ButtonConnectContainer/ButtonConnect");
+				TestBoot.WaitFor(() => ServerUserManager.inst.IsLoggedIn && ServerUserManager.inst.fbFriendNotInstallList != null);
+				GameHost.Wait(1f);
+
+				// Out of hearts as well: a second reward would be a heart.
+				UserInfoManager.UserInfo.ticket = 0;
+				UserInfoManager.UserInfo.lastPlayTime = System.DateTime.Now.ToFileTime();
+				GameHost.Tap("FailPopup(Clone)/TransformNode/ButtonVideoAds/Anim/Sprite");
+				GameHost.Wait(2f);
+				Assert.Equal(2, UserInfoManager.UserInfo.gold);
+				Assert.Equal(0, UserInfoManager.UserInfo.Ticket);
+			}
+			finally
+			{
+				FB.LogOut();
+			}
+		}
+
+		[Fact]
 		public void FailQuitGoesToTheMap()
 		{
 			LoseALevel();
@@ -258,6 +284,27 @@ namespace Game.Tests
 
 			Assert.Equal(3, UserInfoManager.UserInfo.passport);
 			Assert.Equal(100 - price, UserInfoManager.UserInfo.gold);
+			Assert.Null(GameHost.FindActive("AskPassportPopup(Clone)"));
+		}
+
+		[Fact]
+		public void AskPassportWithEveryPassportCollectedTakesOnlyItsClose()
+		{
+			TestBoot.Boot();
+			UserInfoManager.UserInfo.gold = 100;
+			UserInfoManager.UserInfo.levelId = UserInfo.GATE_LEVEL_ID + 1;
+			UserInfoManager.UserInfo.SetLevelUnlocked(UserInfo.GATE_LEVEL_ID + 1, true);
+			// A count above 3, as a server sync can store.
+			UserInfoManager.UserInfo.SetLevelHiscore(UserInfo.GATE_LEVEL_ID + 1, 4);
+			PopupManager.inst.SpawnPopup(POPUP_TYPE.AskPassportPopup);
+			GameHost.Wait(1f);
+			Assert.Single(GameHost.FindActive("AskPassportPopup(Clone)").GetComponent<AskPassportPopup>().btnList);
+
+			GameHost.Tap("AskPassportPopup(Clone)/TransformNode/ButtonBuy/Anim/Sprite");
+			GameHost.Tap("AskPassportPopup(Clone)/TransformNode/ButtonClose/Anim/Sprite");
+			GameHost.Wait(1f);
+
+			Assert.Equal(100, UserInfoManager.UserInfo.gold);
 			Assert.Null(GameHost.FindActive("AskPassportPopup(Clone)"));
 		}
 

@@ -233,9 +233,22 @@ namespace Game.Tests
 				TestBoot.WaitFor(() => answers.Count > 1);
 				Assert.Equal(new[] { false, true }, answers);
 				Assert.True(Math.Abs((GoogleTime.LocalGoogleTime.Value - DateTime.UtcNow).TotalSeconds) < 60);
+
+				// Offline, the clock and the country lookup each answer false once, and fetch nothing.
+				UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.NotReachable;
+				List<bool> offline = new List<bool>();
+				List<bool> located = new List<bool>();
+				GoogleTime.inst.CheckServerTime(offline.Add);
+				GoogleTime.inst.CheckGoogleLocation(located.Add);
+				GameHost.Wait(1f);
+				System.Threading.Thread.Sleep(500);
+				GameHost.Wait(1f);
+				Assert.Equal(new[] { false }, offline);
+				Assert.Equal(new[] { false }, located);
 			}
 			finally
 			{
+				UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
 				File.Delete(ServerSettings);
 			}
 		}

@@ -145,6 +145,11 @@ namespace Game.Tests
 					{ "VideoAdControlConfig_V1", new Dictionary<string, string> { { "SlotCount", "2" }, { "TotalTriggerAmountPerday", "5" }, { "Slot1", "Fail" }, { "Slot2", "Daily" } } },
 					{ "Fail", VideoSlot("FailPopup", "0") },
 					{ "Daily", VideoSlot("DailyRewardPopup", "3") },
+					// A store slot and a special event's level rewards that name resources the server does not give.
+					{ "DynamicShopConfig_V1", new Dictionary<string, string> { { "IsActive", "True" }, { "SlotCount", "1" }, { "Slot1", "NoOffer" } } },
+					{ "SpecialEvenConfig_V6", new Dictionary<string, string> { { "VersionID", "6" }, { "SpecialEvenData_1", "Summer" } } },
+					{ "Summer", new Dictionary<string, string> { { "EventID", "1" }, { "EventName", "Summer" }, { "IconName", "Sun" }, { "StartEventAfterLevelID", "4" }, { "SceneName", "Summer" },
+						{ "StartDate", "01-06-2025" }, { "EndDate", "04-06-2025" }, { "SpecialEventConfig", "NoLevels" } } },
 				});
 				Assert.False(ads.IsVideoAdReady("FailPopup", "0"));
 				Assert.True(ads.IsVideoAdReady("DailyRewardPopup", "0"));

@@ -87,8 +87,8 @@ namespace io
 			string data = XMLThreadSafe.LoadUserXML(fileName);
 			if (!string.IsNullOrEmpty(data))
 			{
-				// Files shorter than five characters make Substring throw outside the try.
-				string text = data.Substring(0, 5);
+				// The header is the first five characters, or the whole of a shorter file.
+				string text = data.Substring(0, Math.Min(5, data.Length));
 				try
 				{
 					// A header without "xml" is taken as encrypted text.

@@ -109,8 +109,9 @@ namespace v1
 
 		public virtual void Stop()
 		{
-			if (sprite != null) {
-				sprite.GetComponent<Animation> ().Stop ();
+			Animation anim = (sprite) ? sprite.GetComponent<Animation>() : null;
+			if (anim != null) {
+				anim.Stop ();
 			}
 		}
 
@@ -133,6 +134,8 @@ namespace v1
 		public virtual void Fade(float alpha, float duration = 1f)
 		{
 			t = 0f;
+			// A later fade cancels a pending destroy; FadeOutAndDestroy sets it again after this.
+			destroyWhenReady = false;
 			startAlpha = sprite.color.a;
 			targetAlpha = alpha;
 			// Duration must be nonzero; 0.5 gives a scale of 2, finishing in half a second.

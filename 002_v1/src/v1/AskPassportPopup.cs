@@ -374,9 +374,10 @@ namespace v1
 					timerNode.Find("Anim").GetComponent<Animation>().Play("ScaleIN");
 				}
 				
-				// One is added to the seconds, so the last part of a second shows as 01 and not as
+				// The seconds are rounded up, so the last part of a second shows as 01 and not as
 				// 00.
-				timeLottoText.text = ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + (ts.Seconds + 1).ToString("00");
+				TimeSpan shown = TimeSpan.FromSeconds(Math.Ceiling(ts.TotalSeconds));
+				timeLottoText.text = shown.Hours.ToString("00") + ":" + shown.Minutes.ToString("00") + ":" + shown.Seconds.ToString("00");
 				timeLottoText.Commit();
 			}
 			else if (UserInfoManager.UserInfo.startPassportTime != 0)
@@ -387,7 +388,8 @@ namespace v1
 				timeLottoText.Commit();
 			}
 			
-			int idMapA = UserInfoManager.UserInfo.GetLevelHighScore(UserInfoManager.UserInfo.levelId);
+			// Bounded by 3 as mapPiece is, so a stored count above 3 does not restart the popup.
+			int idMapA = Math.Min(UserInfoManager.UserInfo.GetLevelHighScore(UserInfoManager.UserInfo.levelId), 3);
 			//Do the double check to make sure the 3 stars has been achieve when the popup is still active
 			//We will close the previous popup and open a new one
 			if (idMapA != mapPiece)
@@ -435,7 +437,7 @@ namespace v1
 					
 					return true;
 				}
-				else if (buttonBuy != null && buttonBuy.ProcessInput(pressed, hold, released, ray))
+				else if (mapPiece < 3 && buttonBuy != null && buttonBuy.ProcessInput(pressed, hold, released, ray))
 				{
 					JuiceCubesAnalytic.GetInstance().GateButton(buttonBuy.name);
 					JuiceCubesAnalytic.GetInstance().PassportAction(UserInfoManager.UserInfo.GetLastUnlockedLevel(false, false), UserInfoManager.UserInfo.GetPassportTime(), true);
@@ -539,10 +541,10 @@ namespace v1
 		public void LoginSuccessCallback(string param)
 		{
 			isLoggingIn = false;
-			// If the gate level is still at or past the last unlocked level from the server, the
-			// popup is rebuilt with the new pass count. Otherwise the player is already past this
-			// gate.
-			if (currentLevel <= UserInfoManager.UserInfo.GetLastUnlockedLevel(true, false))
+			// If the gate level is still the last unlocked level from the server, the popup is
+			// rebuilt with the new pass count. Otherwise the player is already past this gate (gate
+			// ids sit above the level ids, so past it is a lower or a later gate's id).
+			if (currentLevel == UserInfoManager.UserInfo.GetLastUnlockedLevel(true, false))
 			{	
 				//update the mapPiece once the level detail is called from the server
 				Start();

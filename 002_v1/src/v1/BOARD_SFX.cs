@@ -2,7 +2,7 @@ namespace v1
 {
 	/// <summary>
 	/// Board sounds. PATH2CUBE is followed by one entry per path length: the path sound is
-	/// PATH2CUBE + length - 1, up to a path of NoOfCubeComboColorBomb tiles.
+	/// PATH2CUBE + length - 2, up to a path of NoOfCubeComboColorBomb tiles.
 	/// </summary>
 	public enum BOARD_SFX
 	{

@@ -588,7 +588,9 @@ namespace v1
 
 
         StartTileBlast = TempStartTileBlast;
-        StartTileBlast = new BombNoneSequenceData();
+        // An empty sequence only where the drawing prepared no start blast.
+        if (StartTileBlast == null)
+          StartTileBlast = new BombNoneSequenceData();
         BombSequencePool = TempBombSequencePool;
 
         // The blast list is copied, so the later reset of TileBlastList does not empty this

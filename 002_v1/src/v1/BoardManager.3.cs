@@ -696,9 +696,9 @@ namespace v1
                         {
 
                             // This needs BOARD_SFX values for path lengths to be consecutive from
-                            // PATH2CUBE. For example, a length of 4 plays PATH2CUBE + 3. Lengths
-                            // above NoOfCubeComboColorBomb play PATHCOMBOBOMB.
-                            int soundEnum = (int)BOARD_SFX.PATH2CUBE + PathList.Count - 1;
+                            // PATH2CUBE. For example, a length of 4 plays PATH2CUBE + 2, PATH4CUBE.
+                            // Lengths above NoOfCubeComboColorBomb play PATHCOMBOBOMB.
+                            int soundEnum = (int)BOARD_SFX.PATH2CUBE + PathList.Count - 2;
                             if (PathList.Count > NoOfCubeComboColorBomb)
                             {
                                 soundEnum = (int)BOARD_SFX.PATHCOMBOBOMB;

@@ -329,6 +329,8 @@ namespace v1
             {
                 if (AdsManager.HasVideoAd || IsEditor())
                 {
+                    // Once however often Start runs; DespawnPopup removes it.
+                    AdsManager.OnReceiveReward -= this.onVideoComplete;
                     AdsManager.OnReceiveReward += this.onVideoComplete;
                     node.Find("Bg").gameObject.GetComponent<Transform>().localPosition = new Vector3(0, 110.2f, 1);
                     node.Find("Bg").gameObject.GetComponent<tk2dSprite>().scale = new Vector3(1.12f, 1.30f, 1);
@@ -388,7 +390,7 @@ namespace v1
 
         private void updateGoldText(int balance, int addition, Wallet.GoldChangeReason reason)
         {
-            gold = getGold();
+            UpdateCost();
         }
 
         public override bool ProcessInput(bool pressed, bool hold, bool released, Ray ray)

@@ -356,9 +356,9 @@ namespace v1
 
 		public void PostActivityFeed(string actionString, Dictionary<string, string> parameters)
 		{
-			// Login asks only for read permissions, so the post goes out only when the current
-			// token already has publish_actions. Otherwise nothing is sent.
-			if (Facebook.Unity.AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
+			// Login asks only for read permissions, so the post goes out only when there is a
+			// current token and it already has publish_actions. Otherwise nothing is sent.
+			if (Facebook.Unity.AccessToken.CurrentAccessToken != null && Facebook.Unity.AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
 			{
 				APICall(string.Format("me/" + FacebookURL.AppName() + ":{0}", actionString), Facebook.Unity.HttpMethod.POST, null, parameters);
 			}

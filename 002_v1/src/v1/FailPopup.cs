@@ -162,8 +162,10 @@ namespace v1
 			JCGenericEvents.Inst().CustEvents.LevelPlayedWeeklyEvent(Main.inst.currentLevelData.name, false, getParameterForFailLevelSweve(Main.inst.currentLevelData));
 
 			// These AdsManager events outlive the popup, so the matching removals in DespawnPopup
-			// are required.
+			// are required; removed first, so a Start run again subscribes once.
+			AdsManager.OnVideoAvailability -= SetVideoButtons;
 			AdsManager.OnVideoAvailability += SetVideoButtons;
+			AdsManager.OnReceiveReward -= onVideoComplete;
 			AdsManager.OnReceiveReward += onVideoComplete;
 
 			if (this.layoutAnim != null)
@@ -681,10 +683,12 @@ namespace v1
 				return true;
 			}
 
-			// The button processes the input before the flag is checked.
+			// The button processes the input before the flag is checked. The flag holds until the
+			// ad has answered, earned or not.
 			if (this.btnWatchVideo != null && this.btnWatchVideo.ProcessInput(pressed, hold, released, ray) && !this.isPressVideoAdsAlready)
 			{
-				AdsManager.ShowVideoAds("FailPopup", null);
+				this.isPressVideoAdsAlready = true;
+				AdsManager.ShowVideoAds("FailPopup", (earned, rewardData) => { this.isPressVideoAdsAlready = false; });
 				return true;
 			}
 

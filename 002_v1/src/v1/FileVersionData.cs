@@ -94,8 +94,8 @@ namespace v1
 
 		public static void Save()
 		{	
-			// With no bundled copy, a default instance is written instead of local.
-			string xml = (asset != null) ? XML.SerializeObject (local, "v1.FileVersionData") : XML.SerializeObject (new FileVersionData (), "v1.FileVersionData");
+			// With no copy loaded, a default instance is written instead of local.
+			string xml = (local != null) ? XML.SerializeObject (local, "v1.FileVersionData") : XML.SerializeObject (new FileVersionData (), "v1.FileVersionData");
 			XML.CreateUserXML ("FileVersionData.xml", xml);
 			PrintDebug ();
 		}

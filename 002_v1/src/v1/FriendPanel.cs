@@ -52,7 +52,8 @@ namespace v1 {
 			inviteBtnList = new List<Button>();
 
 			LevelData data = Main.inst.currentLevelData;
-			currentLevel = data.id;
+			if (data != null)
+				currentLevel = data.id;
 			// Rows 1 to 6 are re-enabled first, because a rebuild after login may find them hidden
 			// by an earlier pass.
 			for (int i = 1; i <= 6; ++i) {
@@ -431,6 +432,7 @@ namespace v1 {
 						currentSendHeartBtn = sendBtn;
 						if(!NetworkChecker.inst.IsInternetReachable()) {
 							PopupManager.inst.SpawnSpecialPopup(POPUP_TYPE.ErrorPopup);
+							sendBtn.disabled = false;
 							return true;
 						}
 						ServerUserManager.inst.CheckServerStatus(delegate (bool success, BackendResult result) {
@@ -455,6 +457,8 @@ namespace v1 {
 					if (pressed) {
 						touch = true;
 						startTouchPosition = ray.origin;
+						// A new touch starts with no drag, so a tap does not fling.
+						diffX = 0;
 					}
 					else if (hold) {
 						// Drag delta is measured since the previous hold frame, not since the
@@ -467,7 +471,7 @@ namespace v1 {
 						friendPanelObject.Translate(temp, 0.0f, 0.0f);
 						// Small deltas are swapped for the last real delta for up to five frames,
 						// so a brief pause before release still flings.
-						if (temp < 10 && dragStopCount < 5) {
+						if (Mathf.Abs(temp) < 10 && dragStopCount < 5) {
 							temp = diffX;
 							dragStopCount++;
 						}
@@ -487,16 +491,16 @@ namespace v1 {
 
 		public void LoginSuccess(string param) {
 			PopupManager.inst.DespawnCircleLoadingPopup();
-			sendFacebookConnectEvent();
 			IsLoggingIn = false;
 			// When the not-installed friend list is still missing, it is fetched first and this
-			// method runs again as its callback.
+			// method runs again as its callback, which sends the connect event once.
 			if(ServerUserManager.inst.fbFriendNotInstallList == null) {
 				ServerUserManager.inst.successEventCallBack = LoginSuccess;
 				ServerUserManager.inst.failedEventCallBack = LoginFail;
 				ServerUserManager.inst.GetFriendNotInstallApp();
 				return;
 			}
+			sendFacebookConnectEvent();
 			// When the current level is unlocked, the panel rebuilds itself in place; otherwise
 			// the level map is reloaded.
 			if(currentLevel <= UserInfoManager.UserInfo.GetLastUnlockedLevel()) {

@@ -192,7 +192,7 @@ namespace v1
 				GUIShowing = true;
 				StartCoroutine(SetShowGUI(true, 0.5f));
 			}
-			else
+			else if (!show)
 			{
 				GUIShowing = false;
 				StartCoroutine(SetShowGUI(false, 0f));
@@ -1063,6 +1063,7 @@ namespace v1
 				objectivesCount = 1;
 				break;
 			case LevelData.OBJECTIVE.DestroyCube:
+			case LevelData.OBJECTIVE.DefeatBoss:
 				objectivesCount = Main.inst.currentLevelData.targetType.Count;
 				break;
 			case LevelData.OBJECTIVE.ChainLink:

@@ -239,8 +239,7 @@ namespace v1
             MessageData message = new MessageData();
             message.From = (int)MessageTypeEnum.GameObjectClass.Cube;
             message.To = (int)MessageTypeEnum.GameObjectClass.Move;
-            // Reports the same event type as a direct destroy.
-            message.EventType = (int)CubeEventType.DirectDestroyCube;
+            message.EventType = (int)CubeEventType.InDirectDestroy;
 
             List<object> obj = new List<object>();
             obj.Add(0); // Score

@@ -20,10 +20,9 @@ namespace v1
         }
 
         /// <summary>
-        /// This overload leaves OutputMessageList null, so adding messages before a clear would
-        /// throw.
+        /// Starts, as the other constructor does, with an empty OutputMessageList.
         /// </summary>
-        public GenericMineFactory(string mineFactoryName, int number)
+        public GenericMineFactory(string mineFactoryName, int number) : this()
         {
             this.MineFactoryName = mineFactoryName;
             this.MineFactoryNumber = number;

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using JsonFx.Json;
 namespace v1 {
 	/// <summary>
@@ -105,9 +106,8 @@ namespace v1 {
 				{
 					callback(false);
 				}
+				return;
 			}
-			// This runs even when the network check above failed, so the callback can be called
-			// twice: false now, then the fetch result.
 			isChecking = true;
 			CheckServerTime();
 			// Set after the fetch starts; this works only because the fetch callback runs later,
@@ -119,11 +119,11 @@ namespace v1 {
 		{
 			if (!paused)
 			{
-				// DateTime.Now is local time while lastCheckTime is stored in UTC, so this
-				// difference includes the device's UTC offset.
-				if ((DateTime.Now - lastCheckTime).TotalSeconds > TIME_EXPIRE_SECONDS)
+				// Both times are UTC. An expired clock is fetched again on the next Update, as the
+				// check time is moved back by the expiry.
+				if ((DateTime.UtcNow - lastCheckTime).TotalSeconds > TIME_EXPIRE_SECONDS)
 				{
-					lastCheckTime = lastCheckTime.AddSeconds(TIME_EXPIRE_SECONDS);
+					lastCheckTime = lastCheckTime.AddSeconds(-TIME_EXPIRE_SECONDS);
 				}
 			}
 		}
@@ -132,12 +132,13 @@ namespace v1 {
 		{
 			StartCoroutine(CheckingLocation());
 			ServerUserManager.inst.CheckServerStatus((success,result) => {
-				if (success)
+				string date;
+				DateTime newTime;
+				// The Date header is parsed and turned into UTC; an answer without one that parses
+				// counts as a failed fetch.
+				if (success && result.ResponseHeaders.TryGetValue("DATE", out date) && DateTime.TryParse(date, CultureInfo.InvariantCulture, DateTimeStyles.None, out newTime))
 				{
-					// The Date header is parsed and turned into UTC; a missing header or one that
-					// does not parse throws inside this callback.
-					var newTime = DateTime.Parse(result.ResponseHeaders["DATE"]).ToUniversalTime();
-					LocalGoogleTime = newTime;
+					LocalGoogleTime = newTime.ToUniversalTime();
 					lastCheckTime = DateTime.UtcNow;
 					isChecking = false;
 					if (successEventCallBack != null)
@@ -162,8 +163,8 @@ namespace v1 {
 
 		private IEnumerator CheckingLocation()
 		{
-			// This flag is cleared only inside the branch below, so once the fail count reaches
-			// zero or the network is down it stays set and Update starts no more lookups.
+			// This flag stays set once the fail count reaches zero, so Update starts no more
+			// lookups; offline it is cleared at once, and Update looks up again once online.
 			isCountryChecking = true;
 			if(NetworkChecker.inst.IsInternetReachable() && numOfFailConnect > 0)
 			{
@@ -194,18 +195,18 @@ namespace v1 {
 					var IOS_LAUNCH_COUNTRY = "US,CA,LATAM,HK,TW,GB,GR,DE,ES,IT,RU,FR,LU,AU,NZ,IE,AT,CH,BE,ZA,NL,PT,NO,FI,DK,IL,EE(CZ/PL/HU/SK/RO),";
 					CountryCode = json.address.country_code;
 
-					// The event gets the old country value, read before it is overwritten below.
+					// The event gets the new country value.
 					if(country == string.Empty || country != json.address.country)
 					{
 						if (this.UpdateLocation != null)
-						this.UpdateLocation(country);
+						this.UpdateLocation(json.address.country);
 					}
 					country = json.address.country;
 
 					if(this.successEventLocationCallBack != null)
 					{
-						// A substring test: any code found anywhere in the list string passes.
-						if(IOS_LAUNCH_COUNTRY.Contains(CountryCode))
+						// The code must be one of the list's codes, those in brackets included.
+						if(Array.IndexOf(IOS_LAUNCH_COUNTRY.Split(new[] { ',', '(', '/', ')' }, StringSplitOptions.RemoveEmptyEntries), CountryCode) >= 0)
 						{
 							IsCountryPass = true;
 							this.successEventLocationCallBack(true);
@@ -220,14 +221,22 @@ namespace v1 {
 					if(this.successEventLocationCallBack != null)
 						this.successEventLocationCallBack(false);
 				}
+				// Ends a request that timed out.
+				www.Dispose();
 				isCountryChecking = false;
+			}
+			else if (!NetworkChecker.inst.IsInternetReachable())
+			{
+				isCountryChecking = false;
+				if(this.successEventLocationCallBack != null)
+					this.successEventLocationCallBack(false);
 			}
 		}
 
 		public string GetLocation ( )
 		{
 			// Returns at once; the lookup result comes only on a later frame.
-			if (country == string.Empty)
+			if (string.IsNullOrEmpty(country))
 			{
 				StartCoroutine(CheckingLocation ());
 			}
@@ -236,9 +245,10 @@ namespace v1 {
 
 		public void CheckGoogleLocation(System.Action<bool> callback)
 		{
-			StartCoroutine(CheckingLocation ());
+			// Set before the lookup starts, as an offline lookup ends within this call.
 			isCountryChecking = true;
 			this.successEventLocationCallBack = callback;
+			StartCoroutine(CheckingLocation ());
 		}
 	}
 }

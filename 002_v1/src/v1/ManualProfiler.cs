@@ -15,6 +15,7 @@ namespace v1
             public Stopwatch stopwatch;
             private long[] elapsedTimes;
             private int elapsedTimeIndex;
+            private int sampleCount;
 
             public Timer()
             {
@@ -37,6 +38,10 @@ namespace v1
                 this.elapsedTimes[this.elapsedTimeIndex] = stopwatch.ElapsedMilliseconds;
                 this.stopwatch.Reset();
 
+                if( this.sampleCount < ELAPSED_TIME_HISTORY_COUNT )
+                {
+                    this.sampleCount++;
+                }
                 this.elapsedTimeIndex++;
                 if( this.elapsedTimeIndex == ELAPSED_TIME_HISTORY_COUNT )
                 {
@@ -52,9 +57,9 @@ namespace v1
                     totalTime += elapsedTime;
                 }
 
-                // Always divides by 30, so before 30 samples the unfilled zero slots pull the
-                // average down; e.g. 3 samples of 10 ms give 1 ms.
-                float averageElapsedTime = (float) totalTime / (float) ELAPSED_TIME_HISTORY_COUNT;
+                // Divides by the samples taken, up to 30, so the unfilled zero slots do not pull the
+                // average down; e.g. 3 samples of 10 ms give 10 ms.
+                float averageElapsedTime = (float) totalTime / (float) System.Math.Max( this.sampleCount, 1 );
 
                 return averageElapsedTime;
             }

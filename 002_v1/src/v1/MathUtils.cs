@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 namespace v1 {
 	/// <summary>
@@ -30,10 +31,10 @@ namespace v1 {
 		/// Eg. 12.34,56.78
 		/// </summary>
 		public static Vector2 ParseVector2(string str) {
-			// float.Parse follows the current culture, so in a culture that uses a comma as the
-			// decimal mark "12.34" does not parse as 12.34. Fewer than two parts throws.
+			// The values are read with a dot as the decimal mark, whatever the culture. Fewer than
+			// two parts throws.
 			var strs = str.Split(',');
-			return new Vector2(float.Parse(strs[0]), float.Parse(strs[1]));
+			return new Vector2(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture));
 		}
 		
 		/// <summary>
@@ -42,7 +43,7 @@ namespace v1 {
 		/// </summary>
 		public static Vector4 ParseVector3(string str) {
 			var strs = str.Split(',');
-			return new Vector3(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]));
+			return new Vector3(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture));
 		}
 		
 		/// <summary>
@@ -51,7 +52,7 @@ namespace v1 {
 		/// </summary>
 		public static Vector4 ParseVector4(string str) {
 			var strs = str.Split(',');
-			return new Vector4(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]), float.Parse(strs[3]));
+			return new Vector4(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture), float.Parse(strs[3], CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>
@@ -63,16 +64,15 @@ namespace v1 {
 			// Three values give alpha 1; any other count reads four, so fewer than three parts
 			// throw.
 			if (strs.Length == 3) {
-				return new Color(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]));
+				return new Color(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture));
 			}
 			else {
-				return new Color(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]), float.Parse(strs[3]));
+				return new Color(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture), float.Parse(strs[3], CultureInfo.InvariantCulture));
 			}
 		}		
 
 		/// <summary>
-		/// Unknown names, "EaseInQuart" among them, fall back to Mathf.Lerp, which clamps t to
-		/// 0..1. debugMsg is not used.
+		/// Unknown names fall back to Mathf.Lerp, which clamps t to 0..1. debugMsg is not used.
 		/// </summary>
 		public static EaseEquation GetEaseEquationByName(string name, string debugMsg)
 		{
@@ -83,6 +83,7 @@ namespace v1 {
 				case "EaseInCubic": 			return EaseInCubic;
 				case "EaseOutCubic": 			return EaseOutCubic;
 				case "EaseInOutCubic": 			return EaseInOutCubic;
+				case "EaseInQuart": 			return EaseInQuart;
 				case "EaseOutQuart": 			return EaseOutQuart;
 				case "EaseInOutQuart": 			return EaseInOutQuart;
 				case "EaseInQuint": 			return EaseInQuint;

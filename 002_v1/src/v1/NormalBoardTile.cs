@@ -27,13 +27,13 @@ namespace v1
         public Vector2 Position { get; set; }
 
         /// <summary>
-        /// Hides the base TypeName, so the constructor value goes to this property, not the base
-        /// one reached through GenericBoardTileData.
+        /// The base TypeName, so the constructor value is read the same through
+        /// GenericBoardTileData.
         /// </summary>
-        public string TypeName
+        public new string TypeName
         {
-            get;
-            protected set;
+            get { return base.TypeName; }
+            protected set { base.TypeName = value; }
         }
     }
 }

@@ -20,16 +20,18 @@ namespace v1
         {
         }
 
-        public Vector2 Position { get; set; }
+        /// <summary>
+        /// The one Position of NormalBoardTile, whichever type it is reached through.
+        /// </summary>
+        public new Vector2 Position { get { return base.Position; } set { base.Position = value; } }
 
         /// <summary>
-        /// Hides the inherited TypeName again; code reading through a base type sees a different
-        /// value.
+        /// The one TypeName of the base types, whichever type it is read through.
         /// </summary>
-        public string TypeName
+        public new string TypeName
         {
-            get;
-            protected set;
+            get { return base.TypeName; }
+            protected set { base.TypeName = value; }
         }
     }
 }

@@ -92,6 +92,7 @@ namespace v1
                             Destroy(shadows[i]);
 
                         shadows.Clear();
+                        shadowPopups.Clear();
                     }
                     MessageData newData = new MessageData();
                     newData.EventType = 0;
@@ -161,6 +162,11 @@ namespace v1
         /// </summary>
         public BasePopup SpawnPopup(POPUP_TYPE type, string param = "", System.Action<string> callback = null, JCCustomEvents.DisplayType? displayType = null)
         {
+            // A blocked spawn leaves the type's status as it was.
+            if (blockNewPopups)
+            {
+                return null;
+            }
             string popupPrefab = type.ToString();
             if (!loadedPopups.ContainsKey(type))
             {
@@ -195,6 +201,10 @@ namespace v1
         /// </summary>
         public BasePopup ForceSpawnPopup(POPUP_TYPE type, string param = "", System.Action<string> callback = null)
         {
+            if (blockNewPopups)
+            {
+                return null;
+            }
             string popupPrefab = type.ToString();
             if (!loadedPopups.ContainsKey(type))
             {
@@ -263,6 +273,11 @@ namespace v1
         /// </summary>
         public BasePopup SpawnSpecialPopup(POPUP_TYPE type, string param = "", System.Action<string> callback = null, bool masking = false)
         {
+            // A blocked spawn makes no shadow either.
+            if (blockNewPopups)
+            {
+                return null;
+            }
             Vector3 worldPoint = new Vector3(Screen.width / 2 / Main.APP_SCALE, Screen.height / 2 / Main.APP_SCALE, (POPUP_Z_START + 10) + popups.FindAll(m => !m.toDestroy).Count * POPUP_Z_GAP);
 
             string popupPrefab = type.ToString();
@@ -281,8 +296,7 @@ namespace v1
                     shadows.Add(shadow.gameObject);
                     popup = SpawnPopup(type, param, callback);
                     // The shadow is linked to its popup so DespawnPopup removes exactly that
-                    // shadow. If the inner spawn returns null because popups are blocked, a null
-                    // key here throws.
+                    // shadow.
                     shadowPopups.Add(popup, shadow.gameObject);
 
                     shadow.localPosition = worldPoint;
@@ -312,6 +326,10 @@ namespace v1
         /// </summary>
         public void ForceSpawnSpecialPopup(POPUP_TYPE type, string param = "", System.Action<string> callback = null, bool masking = false)
         {
+            if (blockNewPopups)
+            {
+                return;
+            }
             Vector3 worldPoint = new Vector3(Screen.width / 2 / Main.APP_SCALE, Screen.height / 2 / Main.APP_SCALE, POPUP_Z_START + popups.FindAll(m => !m.toDestroy).Count * POPUP_Z_GAP);
 
             string popupPrefab = type.ToString();
@@ -438,6 +456,7 @@ namespace v1
                     Destroy(s);
                 }
                 shadows.Clear();
+                shadowPopups.Clear();
             }
         }
 
@@ -456,6 +475,7 @@ namespace v1
                     Destroy(s);
                 }
                 shadows.Clear();
+                shadowPopups.Clear();
             }
         }
 

@@ -115,6 +115,8 @@ namespace v1
                         {
                             SceneManager.inst.LoadScene("LevelSelect");
                         }
+                        // One refresh closes the popup and loads the map once.
+                        break;
                     }
                 }
                 SceneStateManager.ClearMessageDataFromDestination(SceneStateManager.List_SceneMessageDestinations.CampaignMapPopup);

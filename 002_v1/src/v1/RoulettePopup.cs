@@ -54,6 +54,7 @@ namespace v1
 		private bool isPlayingTickSound;         // For controlling tick-playing coroutine
 		private bool muteTickSound;              // For when showing ads
 		private DailyRewardController dailyRewardController;
+		private Coroutine spinningCoroutine;     // The running spin-up, for the debug key to stop
 
 		// ==============================================
 		// PUBLIC METHODS
@@ -112,15 +113,15 @@ namespace v1
 			if (trigger == RandomRewardTrigger.FREE)
 			{
 				dailyRewardController.GetCooldownReward((DailyReward.RandomRewardData reward) => {
-					// On a null reward, input is restored only when the controller is not on
-					// cooldown.
+					// On a null reward, input and close are restored; the stop button only when the
+					// controller is not on cooldown.
 					if (reward == null)
 					{
+						disableInput = false;
+						ButtonClose.EnableButton(true, true);
 						// Reward is null = something went wrong! So check what that is.
 						if (dailyRewardController.IsOnCooldown() == false)
 						{
-							disableInput = false;
-							ButtonClose.EnableButton(true, true);
 							currentStopButton.EnableButton(true, true);
 							PopupManager.inst.SpawnPopup(POPUP_TYPE.ErrorPopup);
 						}
@@ -174,7 +175,7 @@ namespace v1
 
 			if (Input.GetKeyDown(KeyCode.G))
 			{
-				StopCoroutine(StartSpinningCoroutine());
+				StopCoroutine(spinningCoroutine);
 				SpinToReward(RandomRewardTrigger.FREE, testGetReward);
 			}
 		}
@@ -229,13 +230,15 @@ namespace v1
 				disableInput = true;
 				muteTickSound = true;
 
-				// Subscribed before the ad is shown. onVideoComplete and DespawnPopup both
-				// unsubscribe.
+				// Subscribed before the ad is shown, once however often the button is pressed.
+				// onVideoComplete and DespawnPopup both unsubscribe.
+				v2.ads.AdsManager.OnReceiveReward -= onVideoComplete;
 				v2.ads.AdsManager.OnReceiveReward += onVideoComplete;
 				v2.ads.AdsManager.ShowVideoAds(SceneStateManager.SceneStateType.DailyRewardPopup.ToString(), (success, rewardData) => {
-					// Input is restored whether or not the ad succeeded. The reward itself only
-					// comes through onVideoComplete.
+					// Input and the tick sound are restored whether or not the ad succeeded. The
+					// reward itself only comes through onVideoComplete.
 					disableInput = false;
+					muteTickSound = false;
 				});
 			}
 
@@ -354,7 +357,7 @@ namespace v1
 		private void StartSpinning()
 		{
 			StartCoroutine(PlayTickSoundRepeatingCoroutine());
-			StartCoroutine(StartSpinningCoroutine());
+			spinningCoroutine = StartCoroutine(StartSpinningCoroutine());
 		}
 
 		private void SpinToReward(RandomRewardTrigger trigger, string rewardName)

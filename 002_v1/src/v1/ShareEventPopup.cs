@@ -89,7 +89,9 @@ namespace v1
 
         void onShareDialogCallback(bool success, string message)
         {
-            JCGenericEvents.Inst().FBShare();
+            // Only a share that went through is logged.
+            if (success)
+                JCGenericEvents.Inst().FBShare();
             PopupManager.inst.DespawnPopup(this);
         }
 

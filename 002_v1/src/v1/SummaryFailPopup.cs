@@ -37,8 +37,11 @@ namespace v1
         private Transform weeklyProgressPanelPrefab;
         [SerializeField]
         private Animator layoutAnim;
+        [SerializeField]
         tk2dSpriteAnimator cryingCube;
+        [SerializeField]
         tk2dSpriteAnimator cryingLeftEye;
+        [SerializeField]
         tk2dSpriteAnimator cryingRightEye;
 
         bool isPressVideoAdsAlready = false;
@@ -101,8 +104,10 @@ namespace v1
             // LevelPlay is keyed by level id, the weekly call by level name.
             JCGenericEvents.Inst().CustEvents.LevelPlayedWeeklyEvent(Main.inst.currentLevelData.name, false, getParameterForFailLevelSweve());
 
-            // Video Ads
+            // Video Ads, subscribed once however often Start runs
+            FyberAdsManager.Instance.OnHasVideoAdsEvent -= SetVideoButtons;
             FyberAdsManager.Instance.OnHasVideoAdsEvent += SetVideoButtons;
+            VideoAdsController.GetInstance().OnRecieveReward.RemoveListener(onVideoComplete);
             VideoAdsController.GetInstance().OnRecieveReward.AddListener(onVideoComplete);
 
             if (layoutAnim != null)
@@ -161,9 +166,10 @@ namespace v1
                 btnWatchVideo.transform.FindChild("Anim/Sprite").GetComponent<Collider>().enabled = true;
 
                 setupVideoRewardIcon();
-                // This puts the video button into btnList only once an ad is confirmed. If the
-                // event fires more than once, the same button is added again.
-                btnList.Add(btnWatchVideo);
+                // This puts the video button into btnList only once an ad is confirmed, and once
+                // however often the event fires.
+                if (!btnList.Contains(btnWatchVideo))
+                    btnList.Add(btnWatchVideo);
             }
             else
             {

@@ -57,12 +57,11 @@ namespace v2
 				return true;
 			}
 
-			// Unlike the other two buttons, this branch falls through and returns false even after
-			// closing.
 			if (BtnNotNow.ProcessInput(pressed, hold, released, ray))
 			{
 				RateLater();
 				Close();
+				return true;
 			}
 
 			return false;

@@ -100,7 +100,10 @@ namespace v2
         {
             WWW link = new WWW(url);
             yield return link;
-            callback(link.texture);
+            // A failed download leaves the replacement without an image.
+            if (string.IsNullOrEmpty(link.error))
+                callback(link.texture);
+            link.Dispose();
         }
 
         string GetCurrencyCode(string sku)
@@ -290,7 +293,7 @@ namespace v2
             if (purchaser.ProductDictionary == null)
                 return;
 
-            if (GoogleTime.CountryCode != string.Empty && TIER2_COUNTRY_CODE.Contains(GoogleTime.CountryCode))
+            if (!string.IsNullOrEmpty(GoogleTime.CountryCode) && TIER2_COUNTRY_CODE.Contains(GoogleTime.CountryCode))
             {
                 var product = purchaser.LocalProductList.Find(i => i.Id == "hard.currency.15");
                 if (product != null)

@@ -161,12 +161,12 @@ namespace v2
                 }
 
                 // Sprite keys are built as prefix plus colour key. For example, colour key "Red"
-                // gives "FlagMain_Red".
-                this.bonus_flagMain = SpriteManager.GetSpriteByKey("FlagMain_" + this.BonusColorKey, SpriteManager.Category.DynamicContentAsset);
-                this.bonus_flagBot = SpriteManager.GetSpriteByKey("FlagBottom_" + this.BonusColorKey, SpriteManager.Category.DynamicContentAsset);
-                this.bonus_flagTop = SpriteManager.GetSpriteByKey("FlagTop_" + this.BonusColorKey, SpriteManager.Category.DynamicContentAsset);
-                this.bonus_cornerRib = SpriteManager.GetSpriteByKey("CornerRibbon_" + this.BonusColorKey, SpriteManager.Category.DynamicContentAsset);
-                this.bonus_starSmall = SpriteManager.GetSpriteByKey("SmallStar_" + this.BonusColorKey, SpriteManager.Category.DynamicContentAsset);
+                // gives "FlagMain_Red". The slot's own sprites take on the looks found.
+                this.ShowSprite(this.bonus_flagMain, SpriteManager.GetSpriteByKey("FlagMain_" + this.BonusColorKey, SpriteManager.Category.DynamicContentAsset));
+                this.ShowSprite(this.bonus_flagBot, SpriteManager.GetSpriteByKey("FlagBottom_" + this.BonusColorKey, SpriteManager.Category.DynamicContentAsset));
+                this.ShowSprite(this.bonus_flagTop, SpriteManager.GetSpriteByKey("FlagTop_" + this.BonusColorKey, SpriteManager.Category.DynamicContentAsset));
+                this.ShowSprite(this.bonus_cornerRib, SpriteManager.GetSpriteByKey("CornerRibbon_" + this.BonusColorKey, SpriteManager.Category.DynamicContentAsset));
+                this.ShowSprite(this.bonus_starSmall, SpriteManager.GetSpriteByKey("SmallStar_" + this.BonusColorKey, SpriteManager.Category.DynamicContentAsset));
             }
             else
             {
@@ -198,8 +198,8 @@ namespace v2
 
                 // Promotion sprite keys follow the same prefix plus colour key pattern as the
                 // bonus sprites.
-                this.promotion_centerRib = SpriteManager.GetSpriteByKey("CenterRibbon_" + this.PromotionColorKey, SpriteManager.Category.DynamicContentAsset);
-                this.promotion_starBig = SpriteManager.GetSpriteByKey("BigStar_" + this.PromotionColorKey, SpriteManager.Category.DynamicContentAsset);
+                this.ShowSprite(this.promotion_centerRib, SpriteManager.GetSpriteByKey("CenterRibbon_" + this.PromotionColorKey, SpriteManager.Category.DynamicContentAsset));
+                this.ShowSprite(this.promotion_starBig, SpriteManager.GetSpriteByKey("BigStar_" + this.PromotionColorKey, SpriteManager.Category.DynamicContentAsset));
             }
             else
             {
@@ -241,13 +241,23 @@ namespace v2
             // the current one is kept.
             tk2dSprite mainImgSprite = SpriteManager.GetSpriteByKey(this.MainImgKey, SpriteManager.Category.Generic);
             if (mainImgSprite != null)
-                this.mainImage = mainImgSprite;
+                this.mainImage.SetSprite(mainImgSprite.Collection, mainImgSprite.spriteId);
 
             // An emphasised slot is scaled to 1.1 on x and y, shows the aura, and sets the
             // background z to -3.5 instead of -3. Turning emphasis off resets all three.
             this.transform.localScale = this.DoEmphasize == true ? new Vector3(1.1f, 1.1f, 1f) : Vector3.one;
             this.auraEffect.SetActive(this.DoEmphasize);
             this.mainBg.localPosition = new Vector3(this.mainBg.localPosition.x, this.mainBg.localPosition.y, this.DoEmphasize == true ? -3.5f : -3f);
+        }
+
+        /// <summary>
+        /// Gives a sprite of the slot the look of the sprite found for a key; with none found it
+        /// keeps its own.
+        /// </summary>
+        void ShowSprite(tk2dSprite shown, tk2dSprite found)
+        {
+            if (found != null)
+                shown.SetSprite(found.Collection, found.spriteId);
         }
 
         /// <summary>
@@ -264,8 +274,8 @@ namespace v2
         }
 
         /// <summary>
-        /// Price is parsed with float.Parse under the current culture, so it must be a plain number
-        /// in that culture's format or this throws. The displayed price text is passed as Name, and
+        /// Price is parsed with a dot as the decimal mark whatever the culture, so it must be a
+        /// plain number such as "1.99" or this throws. The displayed price text is passed as Name, and
         /// Index is always 0.
         /// </summary>
         public v1.PurchaseItemData GetPurchaseItemData()
@@ -275,7 +285,7 @@ namespace v2
                 Id = this.ProductId,
                 Name = this.textPrice.Text,
                 Index = 0,
-                Price = float.Parse(Price),
+                Price = float.Parse(Price, CultureInfo.InvariantCulture),
                 Quantity = this.GoldAmount,
             };
         }

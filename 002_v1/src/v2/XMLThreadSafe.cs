@@ -307,8 +307,7 @@ namespace v2
                     // A null resolver stops LoadXml from fetching external DTDs or entities
                     // referenced by the file.
                     data.XmlResolver = null;
-                    // The reader from OpenText is never closed here.
-                    data.LoadXml(file.OpenText().ReadToEnd());
+                    data.LoadXml(ReadStream(file.FullName));
                     return data;
 
                 }
@@ -331,7 +330,7 @@ namespace v2
                 {
                     XmlDocument data = new XmlDocument();
                     data.XmlResolver = null;
-                    data.LoadXml(file.OpenText().ReadToEnd());
+                    data.LoadXml(ReadStream(file.FullName));
                     return data;
                     
                 }
