@@ -240,11 +240,12 @@ namespace Game.Tests
 				List<bool> located = new List<bool>();
 				GoogleTime.inst.CheckServerTime(offline.Add);
 				GoogleTime.inst.CheckGoogleLocation(located.Add);
+				// Answered within the call (the lookups the online checks started answer the same callback later).
+				Assert.Equal(new[] { false }, located);
 				GameHost.Wait(1f);
 				System.Threading.Thread.Sleep(500);
 				GameHost.Wait(1f);
 				Assert.Equal(new[] { false }, offline);
-				Assert.Equal(new[] { false }, located);
 			}
 			finally
 			{
