@@ -1,4 +1,4 @@
-// Stand-in for the Fyber SDK for Unity (FyberPlugin), written for this project: every request finds an ad on the next frame; a started ad finishes on a later frame with "CLOSE_FINISHED".
+// Stand-in for the Fyber SDK for Unity (FyberPlugin), written for this project: every request finds an ad on the next frame (it fails without network); a started ad finishes on a later frame with "CLOSE_FINISHED".
 using System;
 using System.Collections;
 using UnityEngine;
@@ -141,11 +141,11 @@ namespace FyberPlugin
 			FyberRunner.Run(Answer());
 		}
 
-		// Answered on the next frame; without Fyber.Start the request fails.
+		// Answered on the next frame; without Fyber.Start or without network the request fails.
 		IEnumerator Answer()
 		{
 			yield return null;
-			if (!Fyber.Started)
+			if (!Fyber.Started || Application.internetReachability == NetworkReachability.NotReachable)
 				FyberCallback.RaiseRequestFail(new RequestError { Description = "Fyber SDK not started" });
 			else
 				FyberCallback.RaiseAdAvailable(new Ad { AdFormat = format });

@@ -278,9 +278,20 @@ namespace Game.Tests
 				GameHost.Wait(1f);
 				Assert.Equal(new[] { true, false, false }, answers);
 				Assert.Single(rewards);
+
+				// The video network's check that fails offline answers no, and a later check asks again.
+				List<bool> checks = new List<bool>();
+				UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.NotReachable;
+				FyberAdsManager.Instance.CheckVideoReward(checks.Add);
+				GameHost.Wait(0.2f);
+				UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
+				FyberAdsManager.Instance.CheckVideoReward(checks.Add);
+				GameHost.Wait(0.2f);
+				Assert.Equal(new[] { false, true }, checks);
 			}
 			finally
 			{
+				UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
 				ChartboostSDK.Chartboost.WatchToEnd = true;
 				AdsManager.OnReceiveReward -= onReward;
 			}

@@ -124,6 +124,7 @@ namespace v1 {
 
         private void FyberCallback_RequestFail(RequestError requestError) {
             Debug.LogWarningFormat("[Fyber] Error in Ad Request: {0}", requestError.Description);
+            if (isCheckingForVideo) FyberCallback_AdNotAvailable(AdFormat.RewardedVideo);
         }
         
         private void FyberCallback_AdNotAvailable(AdFormat adFormat) {
