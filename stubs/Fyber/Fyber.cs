@@ -146,7 +146,7 @@ namespace FyberPlugin
 		{
 			yield return null;
 			if (!Fyber.Started || Application.internetReachability == NetworkReachability.NotReachable)
-				FyberCallback.RaiseRequestFail(new RequestError { Description = "Fyber SDK not started" });
+				FyberCallback.RaiseRequestFail(new RequestError { Description = Fyber.Started ? "No network" : "Fyber SDK not started" });
 			else
 				FyberCallback.RaiseAdAvailable(new Ad { AdFormat = format });
 		}
