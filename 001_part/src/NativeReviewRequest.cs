@@ -16,7 +16,6 @@ public class NativeReviewRequest
     /// </summary>
     public static bool IsReviewSupport()
     {
-        bool ret = false;
-        return ret;
+        return false;
     }
 }
