@@ -1995,16 +1995,16 @@ namespace v1
 		{
 			if (success && swapingCube.Count == 2)
 			{
-				NormalBoardTile a = boardData.TileList[(int)swapingCube[0].y][(int)swapingCube[0].x] as NormalBoardTile;
-				NormalBoardTile b = boardData.TileList[(int)swapingCube[1].y][(int)swapingCube[1].x] as NormalBoardTile;
-				if (a != null && b != null && a.LayerCubeData[1] != null && b.LayerCubeData[1] != null)
+				NormalBoardTile tileA = boardData.TileList[(int)swapingCube[0].y][(int)swapingCube[0].x] as NormalBoardTile;
+				NormalBoardTile tileB = boardData.TileList[(int)swapingCube[1].y][(int)swapingCube[1].x] as NormalBoardTile;
+				if (tileA != null && tileB != null && tileA.LayerCubeData[1] != null && tileB.LayerCubeData[1] != null)
 				{
-					GenericCube cubeA = a.LayerCubeData[1];
-					GenericCube cubeB = b.LayerCubeData[1];
-					a.LayerCubeData[1] = cubeB;
-					b.LayerCubeData[1] = cubeA;
-					cubeA.PositionInBoard = b.PositionInBoard;
-					cubeB.PositionInBoard = a.PositionInBoard;
+					GenericCube cubeA = tileA.LayerCubeData[1];
+					GenericCube cubeB = tileB.LayerCubeData[1];
+					tileA.LayerCubeData[1] = cubeB;
+					tileB.LayerCubeData[1] = cubeA;
+					cubeA.PositionInBoard = tileB.PositionInBoard;
+					cubeB.PositionInBoard = tileA.PositionInBoard;
 					foreach (GenericCube cube in new[] { cubeA, cubeB })
 					{
 						if (cube.SceneObject != null)

@@ -65,7 +65,7 @@ public partial class BoardManager : MonoBehaviour {
 
 		// Pass 0 tries every chocolate. If none of them has a free neighbour, normalList switches
 		// to the makers for pass 1, so a maker can still spread when all chocolate is walled in.
-		for (var t = startCounter; t < 2; t++) {
+		for (var pass = startCounter; pass < 2; pass++) {
 			foreach (var tmpTile in normalList) {
 				var tmpTileList = new List<NormalBoardTile>();
 
@@ -208,21 +208,21 @@ public partial class BoardManager : MonoBehaviour {
 					0);
 
 				if (tmpTile is ObjectiveBoardTile) {
-					var t1 = tilePool.Spawn(TilePrefab[1], tmpPosition, Quaternion.identity).transform;
-					t1.localScale = Vector3.one;
+					var objectiveTileObject = tilePool.Spawn(TilePrefab[1], tmpPosition, Quaternion.identity).transform;
+					objectiveTileObject.localScale = Vector3.one;
 					tmpPosition = new Vector3(tmpTile.PositionInScene.x,
 						tmpTile.PositionInScene.y, 20);
 					// The tile sprite is spawned at z 0 and then moved back to z 20, behind the
 					// portal and teleport markers at z 6.
-					t1.localPosition = tmpPosition;
-					boardData.TileList[y][x].TileSceneObject = t1;
+					objectiveTileObject.localPosition = tmpPosition;
+					boardData.TileList[y][x].TileSceneObject = objectiveTileObject;
 				} else {
-					var t2 = tilePool.Spawn(TilePrefab[0], tmpPosition, Quaternion.identity).transform;
-					t2.localScale = Vector3.one;
+					var normalTileObject = tilePool.Spawn(TilePrefab[0], tmpPosition, Quaternion.identity).transform;
+					normalTileObject.localScale = Vector3.one;
 					tmpPosition = new Vector3(tmpTile.PositionInScene.x,
 						tmpTile.PositionInScene.y, 20);
-					t2.localPosition = tmpPosition;
-					boardData.TileList[y][x].TileSceneObject = t2;
+					normalTileObject.localPosition = tmpPosition;
+					boardData.TileList[y][x].TileSceneObject = normalTileObject;
 				}
 
 				if (tmpTile.PortalData != null) {
@@ -255,12 +255,12 @@ public partial class BoardManager : MonoBehaviour {
 					var alpha = "abcdefghijklmnopqrstuvwxyz";
 					// The group id letter picks the colour by alphabet position, so 'a' gives 0
 					// and 'c' gives 2. A character that is not a lowercase letter gives -1.
-					var tidx = alpha.ToList().FindIndex(ch => ch == tmpTile.TeleportData.TeleportGroupId);
+					var colorIndex = alpha.ToList().FindIndex(ch => ch == tmpTile.TeleportData.TeleportGroupId);
 
 					tmpTeleport = tilePool.Spawn(TeleportPrefab, tmpPosition, Quaternion.identity).transform;
-					tmpTeleport.Find("Anim/Sprite").GetComponent<tk2dAnimatedSprite>().color = TeleportColors[tidx];
+					tmpTeleport.Find("Anim/Sprite").GetComponent<tk2dAnimatedSprite>().color = TeleportColors[colorIndex];
 					tmpTeleport.Find("Anim/Highlight").GetComponent<tk2dAnimatedSprite>().color =
-						TeleportHighlightColors[tidx];
+						TeleportHighlightColors[colorIndex];
 					tmpTeleport.localScale = Vector3.one;
 					tmpTeleport.localPosition = tmpPosition;
 
@@ -476,9 +476,9 @@ public partial class BoardManager : MonoBehaviour {
 						// A negative drop point means the column is fed through a portal. It
 						// counts as blocked from above only while the entry tile of that portal
 						// has a layer-0 cover. A column with no portal counts as blocked.
-						var tmpPortal = PortalManager.GetPortalIdAtColumn(boardPosX);
-						if (tmpPortal != -1) {
-							var portalPos = PortalManager.GetPortalInPosition(tmpPortal);
+						var portalId = PortalManager.GetPortalIdAtColumn(boardPosX);
+						if (portalId != -1) {
+							var portalPos = PortalManager.GetPortalInPosition(portalId);
 							if (portalPos != null) {
 								var xPos = Convert.ToInt32(portalPos.Value.x);
 								var yPos = Convert.ToInt32(portalPos.Value.y);
@@ -500,15 +500,15 @@ public partial class BoardManager : MonoBehaviour {
 
 				GenericBoardTileData leftTile = null;
 				if (boardPosX != 0) {
-					var valueCID = -1;
+					var neighbourDropPoint = -1;
 					if (cubeDropPointDictionary.ContainsKey(boardPosX - 1)) {
-						valueCID = cubeDropPointDictionary[boardPosX - 1];
+						neighbourDropPoint = cubeDropPointDictionary[boardPosX - 1];
 						var cubeBasePoint = cubeDropPointDictionary[boardPosX];
 						// When the neighbouring column starts lower than this one, or has no drop
 						// point, a cell on this column's drop point compares itself with the
 						// neighbour one row higher. This changes boardPosY for the later checks as
 						// well.
-						if (cubeBasePoint > valueCID || valueCID == -1) {
+						if (cubeBasePoint > neighbourDropPoint || neighbourDropPoint == -1) {
 							if (boardPosY > 0) {
 								if (boardPosY == cubeBasePoint) {
 									boardPosY--;
@@ -558,11 +558,11 @@ public partial class BoardManager : MonoBehaviour {
 
 				GenericBoardTileData rightTile = null;
 				if (boardPosX != 8) {
-					var valueCID = -1;
+					var neighbourDropPoint = -1;
 					if (cubeDropPointDictionary.ContainsKey(boardPosX + 1)) {
-						valueCID = cubeDropPointDictionary[boardPosX + 1];
+						neighbourDropPoint = cubeDropPointDictionary[boardPosX + 1];
 						var cubeBasePoint = cubeDropPointDictionary[boardPosX];
-						if (cubeBasePoint > valueCID || valueCID == -1) {
+						if (cubeBasePoint > neighbourDropPoint || neighbourDropPoint == -1) {
 							if (boardPosY > 0) {
 								if (boardPosY == cubeBasePoint) {
 									boardPosY--;
@@ -742,10 +742,10 @@ public partial class BoardManager : MonoBehaviour {
 		    cubeButtomPointDictionary != null &&
 		    (boardData.TileList[boardPosY][boardPosX] is NormalBoardTile) &&
 		    boardPosY > cubeDropPointDictionary[boardPosX]) {
-			var valueCID = cubeDropPointDictionary[boardPosX];
+			var dropPoint = cubeDropPointDictionary[boardPosX];
 
-			if (valueCID >= 0) {
-				for (var y = boardPosY - 1; y >= valueCID; y--) {
+			if (dropPoint >= 0) {
+				for (var y = boardPosY - 1; y >= dropPoint; y--) {
 					if (boardData.TileList[y][boardPosX] is NormalBoardTile) {
 						var tmpTarget = (NormalBoardTile) boardData.TileList[y][boardPosX];
 						if (tmpTarget.LayerCubeData[1] != null) {

@@ -125,14 +125,14 @@ namespace v1
                         }
                         else
                         {
-                            int cou = group.Value;
+                            int colorCount = group.Value;
                             foreach (var item in bombList)
                             {
                                 CubeType Type = CubeManager.ChangeBombTypeToNormal(item);
                                 if (Type == group.Key)
                                 {
-                                    cou++;
-                                    if (cou >= 3)
+                                    colorCount++;
+                                    if (colorCount >= 3)
                                     {
                                         listOfCubeCanPlace.Add(group.Key);
                                         break;
@@ -174,9 +174,9 @@ namespace v1
                                             {
                                                 bool canAdd = true;
 
-                                                foreach (var t in list)
+                                                foreach (var pairTile in list)
                                                 {
-                                                    if (t.LayerCubeData[0] != null)
+                                                    if (pairTile.LayerCubeData[0] != null)
                                                     {
                                                         canAdd = false;
                                                     }
@@ -196,8 +196,8 @@ namespace v1
                         if (resort.Count > 0)
                         {
                             int index = UnityEngine.Random.Range(0, resort.Count);
-                            int index1;
-                            Vector2 temp1;
+                            int startIndex;
+                            Vector2 neighbour;
                             Vector2 prePos = new Vector2();
                             List<Vector2> positions = new List<Vector2>();
                             List<NormalBoardTile> items = resort[index];
@@ -209,9 +209,9 @@ namespace v1
                             // tempPos keys.
                             while (positions.Count < 3)
                             {
-                                index1 = UnityEngine.Random.Range(0, items.Count);
+                                startIndex = UnityEngine.Random.Range(0, items.Count);
                                 positions = new List<Vector2>();
-                                positions.Add(new Vector2((int)items[index1].PositionInBoard.x, (int)items[index1].PositionInBoard.y));
+                                positions.Add(new Vector2((int)items[startIndex].PositionInBoard.x, (int)items[startIndex].PositionInBoard.y));
                                 for (int i = -1; i <= 1; i++)
                                 {
                                     if (positions.Count == 3)
@@ -220,11 +220,11 @@ namespace v1
                                     {
                                         if (i != 0 || j != 0)
                                         {
-                                            temp1 = new Vector2((int)items[index1].PositionInBoard.x + i, (int)items[index1].PositionInBoard.y + j);
-                                            if (tempPos.Contains(temp1))
+                                            neighbour = new Vector2((int)items[startIndex].PositionInBoard.x + i, (int)items[startIndex].PositionInBoard.y + j);
+                                            if (tempPos.Contains(neighbour))
                                             {
-                                                positions.Add(temp1);
-                                                prePos = temp1;
+                                                positions.Add(neighbour);
+                                                prePos = neighbour;
                                                 if (positions.Count == 3)
                                                     break;
                                             }
@@ -244,10 +244,10 @@ namespace v1
                                         {
                                             if (i != 0 || j != 0)
                                             {
-                                                temp1 = new Vector2(prePos.x + i, prePos.y + j);
-                                                if (tempPos.Contains(temp1) && !positions.Contains(temp1))
+                                                neighbour = new Vector2(prePos.x + i, prePos.y + j);
+                                                if (tempPos.Contains(neighbour) && !positions.Contains(neighbour))
                                                 {
-                                                    positions.Add(temp1);
+                                                    positions.Add(neighbour);
                                                     if (positions.Count == 3)
                                                         break;
                                                 }
@@ -296,20 +296,20 @@ namespace v1
                                         }
                                     }
 
-                                    // isNotMatch stays true only when all three cells hold the
+                                    // isAllSameType stays true only when all three cells hold the
                                     // same type. A mixed result (normal cubes plus bombs) falls
                                     // into the branch below.
-                                    bool isNotMatch = true;
-                                    CubeType tePe = reShuffleList[positions[0]];
+                                    bool isAllSameType = true;
+                                    CubeType firstType = reShuffleList[positions[0]];
                                     foreach (Vector2 pos in positions)
                                     {
-                                        if (tePe != reShuffleList[pos])
+                                        if (firstType != reShuffleList[pos])
                                         {
-                                            isNotMatch = false;
+                                            isAllSameType = false;
                                             continue;
                                         }
                                     }
-                                    if (!isNotMatch && bombList.Count >= 2)
+                                    if (!isAllSameType && bombList.Count >= 2)
                                     {
                                         foreach (Vector2 pos in positions)
                                         {
@@ -323,9 +323,9 @@ namespace v1
                                                 if (tile.LayerCubeData[0] == null && bombList.Count > 1) //check if tile has sticky
                                                 {
                                                     tempCubes.Add(reShuffleList[pos]);
-                                                    int ran = rand.Next(bombList.Count);
-                                                    reShuffleList[pos] = bombList[ran];
-                                                    bombList.RemoveAt(ran);
+                                                    int bombIndex = rand.Next(bombList.Count);
+                                                    reShuffleList[pos] = bombList[bombIndex];
+                                                    bombList.RemoveAt(bombIndex);
                                                 }
                                             }
                                         }
@@ -352,13 +352,13 @@ namespace v1
 
                                 }
 
-                                Vector2 temp;
+                                Vector2 cell;
                                 foreach (CubeType type in bombList)
                                 {
-                                    int tempnum = rand.Next(tempPos.Count);
-                                    temp = tempPos[tempnum];
-                                    reShuffleList[temp] = type;
-                                    tempPos.RemoveAt(tempnum);
+                                    int cellIndex = rand.Next(tempPos.Count);
+                                    cell = tempPos[cellIndex];
+                                    reShuffleList[cell] = type;
+                                    tempPos.RemoveAt(cellIndex);
                                 }
                             }
                         }
@@ -368,7 +368,7 @@ namespace v1
                             List<NormalBoardTile> items = bomb[index];
                             if (bombList.Count <= tempPos.Count)
                             {
-                                Vector2 temp;
+                                Vector2 cell;
                                 int count = 0;
                                 foreach (CubeType type in bombList)
                                 {
@@ -380,23 +380,23 @@ namespace v1
                                     }
                                     else
                                     {
-                                        int tempnum = rand.Next(tempPos.Count);
-                                        temp = tempPos[tempnum];
-                                        reShuffleList[temp] = type;
-                                        tempPos.RemoveAt(tempnum);
+                                        int cellIndex = rand.Next(tempPos.Count);
+                                        cell = tempPos[cellIndex];
+                                        reShuffleList[cell] = type;
+                                        tempPos.RemoveAt(cellIndex);
                                     }
                                 }
                             }
                         }
                         else
                         {
-                            Vector2 temp;
+                            Vector2 cell;
                             foreach (CubeType type in bombList)
                             {
-                                int tempnum = rand.Next(tempPos.Count);
-                                temp = tempPos[tempnum];
-                                reShuffleList[temp] = type;
-                                tempPos.RemoveAt(tempnum);
+                                int cellIndex = rand.Next(tempPos.Count);
+                                cell = tempPos[cellIndex];
+                                reShuffleList[cell] = type;
+                                tempPos.RemoveAt(cellIndex);
                             }
 
                         }
@@ -413,13 +413,13 @@ namespace v1
                     }
                     else
                     {
-                        Vector2 temp;
+                        Vector2 cell;
                         foreach (CubeType type in bombList)
                         {
-                            int tempnum = rand.Next(tempPos.Count);
-                            temp = tempPos[tempnum];
-                            reShuffleList[temp] = type;
-                            tempPos.RemoveAt(tempnum);
+                            int cellIndex = rand.Next(tempPos.Count);
+                            cell = tempPos[cellIndex];
+                            reShuffleList[cell] = type;
+                            tempPos.RemoveAt(cellIndex);
                         }
                         foreach (Vector2 pos in tempPos)
                         {
@@ -739,9 +739,9 @@ namespace v1
             }
             // Anchors are hidden while chain-link indicators show, so only one of the two is
             // visible.
-            bool showLineAnchor = CheckValidChainLinkObjective(PathList.Count) >= 0;
+            bool showChainLinkIndicator = CheckValidChainLinkObjective(PathList.Count) >= 0;
 
-            if (showLineAnchor)
+            if (showChainLinkIndicator)
                 ShowLineAnchor(false);// either line anchor or chainlink effect
             else
                 ShowLineAnchor(true);

@@ -36,29 +36,29 @@ namespace v1
 			}
 			if (this.PathList.Count >= 2 || this.isRemoveingCubeBooster)
 			{
-				foreach (var current in TempBombSequencePool)
+				foreach (var poolEntry in TempBombSequencePool)
 				{
-					foreach (GenericBoardTileData current2 in current.Value.TileList)
+					foreach (GenericBoardTileData blastTile in poolEntry.Value.TileList)
 					{
-						if (!(current2 is NormalBoardTile))
+						if (!(blastTile is NormalBoardTile))
 						{
 							continue;
 						}
-						if (ConsequenceList.ContainsKey(current2.PositionHash))
+						if (ConsequenceList.ContainsKey(blastTile.PositionHash))
 						{
 							continue;
 						}
 						// Markers go only on tiles inside the 9x9 range 0..8.
-						if (current2.PositionInBoard.x >= 0f)
+						if (blastTile.PositionInBoard.x >= 0f)
 						{
-							if (current2.PositionInBoard.x <= 8f)
+							if (blastTile.PositionInBoard.x <= 8f)
 							{
-								if (current2.PositionInBoard.y >= 0f)
+								if (blastTile.PositionInBoard.y >= 0f)
 								{
-									if (current2.PositionInBoard.y <= 8f)
+									if (blastTile.PositionInBoard.y <= 8f)
 									{
-										if (current2.LayerCubeData[1] != null &&
-											current2.LayerCubeData[1].Type == CubeType.BossTile)
+										if (blastTile.LayerCubeData[1] != null &&
+											blastTile.LayerCubeData[1].Type == CubeType.BossTile)
 										{
 											// All boss tiles share one marker, stored under the
 											// key int.MaxValue and placed at the boss position.
@@ -76,15 +76,15 @@ namespace v1
 										else
 										{
 											var consequence = consequencePool.Spawn(this.ConsequencePrefab,
-												current2.PositionInScene,
+												blastTile.PositionInScene,
 												Quaternion.identity);
 											// The marker is moved to z = 20 after it spawns, so
 											// its depth does not depend on the tile's scene z.
-											var position = new Vector3(current2.PositionInScene.x,
-												current2.PositionInScene.y, 20f);
+											var position = new Vector3(blastTile.PositionInScene.x,
+												blastTile.PositionInScene.y, 20f);
 											consequence.localScale = Vector3.one;
 											consequence.localPosition = position;
-											ConsequenceList.Add(current2.PositionHash, consequence);
+											ConsequenceList.Add(blastTile.PositionHash, consequence);
 										}
 									}
 								}
@@ -303,19 +303,19 @@ namespace v1
 			return cubeType;
 		}
 
-		private List<int> testRecursive(List<int> tmpData)
+		private List<int> testRecursive(List<int> values)
 		{
-			if (tmpData == null)
-				tmpData = new List<int>();
+			if (values == null)
+				values = new List<int>();
 
 			// Each call appends Count + 1 and recurses while Count is below 5, so starting from
 			// null the result is 1, 2, 3, 4, 5.
-			tmpData.Add(tmpData.Count + 1);
+			values.Add(values.Count + 1);
 
-			if (tmpData.Count < 5)
-				return testRecursive(tmpData);
+			if (values.Count < 5)
+				return testRecursive(values);
 
-			return tmpData;
+			return values;
 		}
 
 		/// <summary>
