@@ -25,8 +25,8 @@ namespace v2
             {
 	                // Android saves are written under internalAndroidPath. DeleteUserXML also
 	                // clears the same name under persistentDataPath.
-	                string backupPath = io.IOManager.internalAndroidPath;
-	                FileInfo file = new FileInfo(backupPath + "/" + fileName);
+	                string internalPath = io.IOManager.internalAndroidPath;
+	                FileInfo file = new FileInfo(internalPath + "/" + fileName);
 	              
 	                // On first save only the directory is created. Otherwise the current file is
 	                // moved to ".backup" before rewriting, so an interrupted write leaves the
@@ -94,9 +94,9 @@ namespace v2
                 if (file.Exists)
                     file.Delete();
 
-                string backupPath = io.IOManager.internalAndroidPath;
+                string internalPath = io.IOManager.internalAndroidPath;
                 
-                file = new FileInfo(backupPath + "/" + fileName);
+                file = new FileInfo(internalPath + "/" + fileName);
                 if (file.Exists)
                 	file.Delete();
             }
@@ -132,9 +132,9 @@ namespace v2
 			// exists.
 			if(IOManager.unityPlatform == RuntimePlatform.Android)
 			{
-                string backupPath = io.IOManager.internalAndroidPath;
+                string internalPath = io.IOManager.internalAndroidPath;
 
-                _filepath = backupPath+ "/" + fileName;
+                _filepath = internalPath+ "/" + fileName;
                 if(checkBackupFile(fileName))
                 	_filepath += ".backup";
                 
