@@ -328,22 +328,22 @@ namespace v1
         if (tile is NormalBoardTile)
         {
           
-          if (((NormalBoardTile)tile).LineConnectObject != null)
+          if (tile.LineConnectObject != null)
           {
-            pathPool.Despawn(((NormalBoardTile)tile).LineConnectObject);
-            ((NormalBoardTile)tile).LineConnectObject = null;
+            pathPool.Despawn(tile.LineConnectObject);
+            tile.LineConnectObject = null;
           }
 
-          if (((NormalBoardTile)tile).LineAnchorObject != null)
+          if (tile.LineAnchorObject != null)
           {
-            pathPool.Despawn(((NormalBoardTile)tile).LineAnchorObject);
-            ((NormalBoardTile)tile).LineAnchorObject = null;
+            pathPool.Despawn(tile.LineAnchorObject);
+            tile.LineAnchorObject = null;
           }
 
-          if (((NormalBoardTile)tile).LineChainLinkIndicatorObject != null)
+          if (tile.LineChainLinkIndicatorObject != null)
           {
-            pathPool.Despawn(((NormalBoardTile)tile).LineChainLinkIndicatorObject);
-            ((NormalBoardTile)tile).LineChainLinkIndicatorObject = null;
+            pathPool.Despawn(tile.LineChainLinkIndicatorObject);
+            tile.LineChainLinkIndicatorObject = null;
           }
         }
       }
@@ -604,10 +604,10 @@ namespace v1
           if (tile is NormalBoardTile)
           {
             Transform tileTrans = tile.TileSceneObject.transform;
-            if (((NormalBoardTile)tile).LayerCubeData[1] == null)
+            if (tile.LayerCubeData[1] == null)
               continue;
             // The layer 1 type is read before the layer loop destroys anything.
-            int cubeType = (int)((NormalBoardTile)tile).LayerCubeData[1].Type;
+            int cubeType = (int)tile.LayerCubeData[1].Type;
             GenericCube cube;
 
             foreach (TileLayer layer in tileLayerArray)
@@ -777,7 +777,7 @@ namespace v1
             scoreRDBonus = 0;
 
             Transform tileTrans = tile.TileSceneObject.transform;
-            int cubeType = (int)((NormalBoardTile)tile).LayerCubeData[1].Type;
+            int cubeType = (int)tile.LayerCubeData[1].Type;
             GenericCube cube;
 
             foreach (TileLayer layer in tileLayerArray)

@@ -314,8 +314,7 @@ public partial class BoardManager : MonoBehaviour {
 	}
 
 	private void GenerateCubePoolInScene(int x, int y) {
-		var tmpCubeType = boardData.CubePoolList[x][y];
-		CubeManager.inst.SpawnCube(tmpCubeType, new Vector2(0, 0));
+		CubeManager.inst.SpawnCube(boardData.CubePoolList[x][y], new Vector2(0, 0));
 	}
 
 	/// <summary>
@@ -469,7 +468,7 @@ public partial class BoardManager : MonoBehaviour {
 									}
 								}
 							} else if (boardData.TileList[y][boardPosX] is EmpthyBlockBoardTile) {
-								upperTile = (EmpthyBlockBoardTile) boardData.TileList[y][boardPosX];
+								upperTile = boardData.TileList[y][boardPosX];
 							}
 						}
 					} else {
@@ -546,13 +545,12 @@ public partial class BoardManager : MonoBehaviour {
 							}
 						}
 					} else if (boardData.TileList[boardPosY][boardPosX - 1] is EmpthyBlockBoardTile) {
-						leftTile = (EmpthyBlockBoardTile) boardData.TileList[boardPosY][boardPosX - 1];
+						leftTile = boardData.TileList[boardPosY][boardPosX - 1];
 					} else if (boardData.TileList[boardPosY][boardPosX - 1] is EmpthyBoardTile && boardPosY > 0 &&
 					           boardData.TileList[boardPosY - 1][boardPosX - 1] is NormalBoardTile &&
 					           boardData.TileList[boardPosY - 1][boardPosX - 1].LayerCubeData[0] != null &&
 					           boardData.TileList[boardPosY - 1][boardPosX - 1].LayerCubeData[1] != null) {
-						var emptyTile = boardData.TileList[boardPosY - 1][boardPosX - 1];
-						leftTile = emptyTile;
+						leftTile = boardData.TileList[boardPosY - 1][boardPosX - 1];
 					}
 				}
 
@@ -600,13 +598,12 @@ public partial class BoardManager : MonoBehaviour {
 							}
 						}
 					} else if (boardData.TileList[boardPosY][boardPosX + 1] is EmpthyBlockBoardTile) {
-						rightTile = (EmpthyBlockBoardTile) boardData.TileList[boardPosY][boardPosX + 1];
+						rightTile = boardData.TileList[boardPosY][boardPosX + 1];
 					} else if (boardData.TileList[boardPosY][boardPosX + 1] is EmpthyBoardTile && boardPosY > 0 &&
 					           boardData.TileList[boardPosY - 1][boardPosX + 1] is NormalBoardTile &&
 					           boardData.TileList[boardPosY - 1][boardPosX + 1].LayerCubeData[0] != null &&
 					           boardData.TileList[boardPosY - 1][boardPosX + 1].LayerCubeData[1] != null) {
-						var emptyTile = boardData.TileList[boardPosY - 1][boardPosX + 1];
-						rightTile = emptyTile;
+						rightTile = boardData.TileList[boardPosY - 1][boardPosX + 1];
 					}
 				}
 

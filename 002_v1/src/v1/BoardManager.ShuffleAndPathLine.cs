@@ -571,7 +571,7 @@ namespace v1
                     // A connector is created once per tile. The last tile gets none until a next
                     // tile follows it. Trimming clears the field so the connector can be made
                     // again.
-                    if (((NormalBoardTile)PathList[j]).LineConnectObject == null)
+                    if (PathList[j].LineConnectObject == null)
                     {
                         float x = PathList[j].TileSceneObject.position.x;
                         float y = PathList[j].TileSceneObject.position.y;
@@ -683,7 +683,7 @@ namespace v1
 
 
 
-                    if (((NormalBoardTile)PathList[j]).LineAnchorObject == null && PathList.Count > 0)
+                    if (PathList[j].LineAnchorObject == null && PathList.Count > 0)
                     {
                         if (PathList.Count == 1)
                         {
@@ -717,7 +717,7 @@ namespace v1
                         PathList[j].LineAnchorObject = lineAnchor;
                     }
 
-                    if (((NormalBoardTile)PathList[j]).LineChainLinkIndicatorObject == null && PathList.Count > 0)
+                    if (PathList[j].LineChainLinkIndicatorObject == null && PathList.Count > 0)
                     {
                         bool showIndicator = CheckValidChainLinkObjective(PathList.Count) >= 0;
                         if (showIndicator)
@@ -896,7 +896,7 @@ namespace v1
 
 
                 // Only the first tile is refused for a static layer. Later tiles may have one.
-                if (PathList.Count == 0 && ((NormalBoardTile)tile).LayerCubeData[0] != null)
+                if (PathList.Count == 0 && tile.LayerCubeData[0] != null)
                 {
                     return isFree = false;
 
@@ -905,11 +905,11 @@ namespace v1
                 {
                     return isFree = false;
                 }
-                if (PathList.Count > 0 && (NormalBoardTile)PathList[0] != null && ((NormalBoardTile)tile).LayerCubeData[1] != null)
+                if (PathList.Count > 0 && (NormalBoardTile)PathList[0] != null && tile.LayerCubeData[1] != null)
                 {
-                    if (((NormalBoardTile)tile).LayerCubeData[1].SceneObject != null)
+                    if (tile.LayerCubeData[1].SceneObject != null)
                     {
-                        Transition tran = ((NormalBoardTile)tile).LayerCubeData[1].SceneObjectTransition;
+                        Transition tran = tile.LayerCubeData[1].SceneObjectTransition;
                         // A cube that is still moving cannot join, so the path never links a
                         // falling cube.
                         if (AnimationDriver.IsMoving(tran))
@@ -1019,7 +1019,7 @@ namespace v1
                     }
 
                     // A color bomb may join any path, as long as it touches the last tile.
-                    if ((((NormalBoardTile)tile).LayerCubeData[1].Type == CubeType.ColorBomb))
+                    if ((tile.LayerCubeData[1].Type == CubeType.ColorBomb))
                     {
                         NormalBoardTile last2 = (NormalBoardTile)PathList[PathList.Count - 1];
                         float distance2 = Mathf.Pow(last2.PositionInBoard.x - addNext.PositionInBoard.x, 2) + Mathf.Pow(last2.PositionInBoard.y - addNext.PositionInBoard.y, 2);

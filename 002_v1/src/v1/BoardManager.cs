@@ -116,10 +116,10 @@ namespace v1
 						// The bomb test is the CubeType range HBomb..ColorBomb on layer 1. It
 						// relies on the enum order keeping every bomb type inside that range.
 						if (this.boardData.TileList[x][y] is NormalBoardTile
-							&& ((NormalBoardTile) this.boardData.TileList[x][y]).LayerCubeData[1] != null
-							&& ((NormalBoardTile) this.boardData.TileList[x][y]).LayerCubeData[1].Type >=
+							&& this.boardData.TileList[x][y].LayerCubeData[1] != null
+							&& this.boardData.TileList[x][y].LayerCubeData[1].Type >=
 							CubeType.HBomb
-							&& ((NormalBoardTile) this.boardData.TileList[x][y]).LayerCubeData[1].Type <=
+							&& this.boardData.TileList[x][y].LayerCubeData[1].Type <=
 							CubeType.ColorBomb)
 						{
 							// The pool is reset so that the sequence for this bomb and its chain
@@ -128,7 +128,7 @@ namespace v1
 							var destroyCubeType = -1;
 							// A colour bomb needs a target colour. Here it is taken from a
 							// neighbouring tile, because there is no swipe path to take it from.
-							if (((NormalBoardTile) this.boardData.TileList[x][y]).LayerCubeData[1].Type.ToString()
+							if (this.boardData.TileList[x][y].LayerCubeData[1].Type.ToString()
 								.ToLowerInvariant().Contains("colorbomb"))
 							{
 								destroyCubeType = this.GetSurroundCubeType(
@@ -157,10 +157,10 @@ namespace v1
 					for (var x = 0; x < 9; x++)
 					{
 						if (this.boardData.TileList[x][y] is NormalBoardTile
-							&& ((NormalBoardTile) this.boardData.TileList[x][y]).LayerCubeData[1] != null
-							&& ((NormalBoardTile) this.boardData.TileList[x][y]).LayerCubeData[1].Type >=
+							&& this.boardData.TileList[x][y].LayerCubeData[1] != null
+							&& this.boardData.TileList[x][y].LayerCubeData[1].Type >=
 							CubeType.HBomb
-							&& ((NormalBoardTile) this.boardData.TileList[x][y]).LayerCubeData[1].Type <=
+							&& this.boardData.TileList[x][y].LayerCubeData[1].Type <=
 							CubeType.ColorBomb)
 						{
 							GUIManager.inst.UnSelectAllBooster();
@@ -268,8 +268,7 @@ namespace v1
 			// When no neighbour gives a colour, a value in 0..6 is picked at random. The seed is
 			// the current second, so two calls in the same second give the same pick.
 			Random.seed = System.DateTime.UtcNow.Second;
-			var tmp_index = Random.Range(0, 7);
-			return tmp_index;
+			return Random.Range(0, 7);
 		}
 
 		/// <summary>
