@@ -625,7 +625,7 @@ namespace v1
                   // Mid-layer types above 6 score at once and each shows its own text. Types 0..6
                   // go into doubleScoreCount, scaled by the path-length multiplier, and are shown
                   // once as a single total.
-                  if ((int)tile.LayerCubeData[(int)layer].Type > 6)
+                  if ((int)tile.LayerCubeData[(int)layer].Type > (int)CubeType.CUBETYPE_NORMAL_GEM_6)
                   {
                     if (cubeConfig.CombineScore > 0)
                     {
@@ -748,7 +748,7 @@ namespace v1
         // total score text. It stops at index 1 at the lowest, so a path made only of bombs shows
         // the text on tile 1.
         int lastCubeIndx = PathList.Count - 1;
-        while ((int)PathList[lastCubeIndx].LayerCubeData[1].Type > 6)
+        while ((int)PathList[lastCubeIndx].LayerCubeData[1].Type > (int)CubeType.CUBETYPE_NORMAL_GEM_6)
         {
           lastCubeIndx--;
           if (lastCubeIndx <= 0)

@@ -199,7 +199,7 @@ namespace v1
 							(NormalBoardTile) this.boardData.TileList[(int) positionUp.y][(int) positionUp.x];
 						if (tileUp.LayerCubeData[1] != null)
 						{
-							if (tileUp.LayerCubeData[1].Type <= (CubeType) 34)
+							if (tileUp.LayerCubeData[1].Type <= CubeType.TimeRoller)
 							{
 								return (int) CubeManager.ChangeBombTypeToNormal(tileUp.LayerCubeData[1].Type);
 							}
@@ -218,7 +218,7 @@ namespace v1
 							(NormalBoardTile) this.boardData.TileList[(int) positionRight.y][(int) positionRight.x];
 						if (tileRight.LayerCubeData[1] != null)
 						{
-							if (tileRight.LayerCubeData[1].Type <= (CubeType)34)
+							if (tileRight.LayerCubeData[1].Type <= CubeType.TimeRoller)
 							{
 								return (int) CubeManager.ChangeBombTypeToNormal(tileRight.LayerCubeData[1].Type);
 							}
@@ -237,7 +237,7 @@ namespace v1
 							(NormalBoardTile) this.boardData.TileList[(int) positionLeft.y][(int) positionLeft.x];
 						if (tileLeft.LayerCubeData[1] != null)
 						{
-							if (tileLeft.LayerCubeData[1].Type <= (CubeType)34)
+							if (tileLeft.LayerCubeData[1].Type <= CubeType.TimeRoller)
 							{
 								return (int) CubeManager.ChangeBombTypeToNormal(tileLeft.LayerCubeData[1].Type);
 							}
@@ -256,7 +256,7 @@ namespace v1
 							(NormalBoardTile) this.boardData.TileList[(int) positionDown.y][(int) positionDown.x];
 						if (tileDown.LayerCubeData[1] != null)
 						{
-							if (tileDown.LayerCubeData[1].Type <= (CubeType)34)
+							if (tileDown.LayerCubeData[1].Type <= CubeType.TimeRoller)
 							{
 								return (int) CubeManager.ChangeBombTypeToNormal(tileDown.LayerCubeData[1].Type);
 							}
@@ -287,13 +287,13 @@ namespace v1
 				if (this.PathList[i].LayerCubeData[1] != null)
 				{
 					GenericCube cube = this.PathList[i].LayerCubeData[1];
-					if (cube.Type >= 0 && cube.Type <= (CubeType)6)
+					if (cube.Type >= 0 && cube.Type <= CubeType.CUBETYPE_NORMAL_GEM_6)
 					{
 						return (int) cube.Type;
 					}
 					var newType =
 						CubeManager.ChangeBombTypeToNormal(cube.Type);
-					if (newType >= 0 && newType <= (CubeType)6)
+					if (newType >= 0 && newType <= CubeType.CUBETYPE_NORMAL_GEM_6)
 					{
 						return (int) newType;
 					}
@@ -355,10 +355,10 @@ namespace v1
 			// The type is overridden only when the cube itself is not a bomb type, currentCubeType
 			// lies in HBomb..27, and the cube is not a colour bomb. Otherwise the branch chosen
 			// below follows the cube's own type name.
-			if (originalCube.Type < CubeType.HBomb || originalCube.Type > (CubeType) 34)
+			if (originalCube.Type < CubeType.HBomb || originalCube.Type > CubeType.TimeRoller)
 			{
 				if (currentCubeType >= (int) CubeType.HBomb
-					&& currentCubeType <= 27
+					&& currentCubeType <= (int) CubeType.GrandC
 					&& !originalType.ToLowerInvariant().Contains("colorbomb"))
 				{
 					originalType = ((CubeType) currentCubeType).ToString();
@@ -419,7 +419,7 @@ namespace v1
 											{
 												// Types 0..6 are the plain colours. These are also
 												// recorded in TileNoneScoreList.
-												if (tileData.LayerCubeData[1].Type <= (CubeType) 6)
+												if (tileData.LayerCubeData[1].Type <= CubeType.CUBETYPE_NORMAL_GEM_6)
 												{
 													this.TileNoneScoreList.Add(tileData);
 												}
@@ -781,7 +781,7 @@ namespace v1
 					chooseType = this.GetSurroundCubeType(tile.PositionInBoard);
 				}
 
-				if (chooseType >= 7 && chooseType <= 34)
+				if (chooseType >= (int) CubeType.NormalSurroundBomb && chooseType <= (int) CubeType.TimeRoller)
 				{
 					chooseType = (int)CubeManager.ChangeBombTypeToNormal((CubeType)chooseType);
 				}
@@ -807,7 +807,7 @@ namespace v1
 								if (normalBoardTile.LayerCubeData[1] != null)
 								{
 									var curTargetType = (int) normalBoardTile.LayerCubeData[1].Type;
-									if ((curTargetType >= 7) && (curTargetType <= 34))
+									if ((curTargetType >= (int) CubeType.NormalSurroundBomb) && (curTargetType <= (int) CubeType.TimeRoller))
 									{
 										curTargetType = (int)CubeManager.ChangeBombTypeToNormal((CubeType)curTargetType);
 									}
