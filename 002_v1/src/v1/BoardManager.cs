@@ -473,8 +473,8 @@ namespace v1
 				bombSequence.BombStep = 2;
 				bombSequence.OriginateTile = tile;
 				bombSequence.Type = originalCube.Type;
-				var leftSide = new List<GenericBoardTileData>();
 				var rightSide = new List<GenericBoardTileData>();
+				var leftSide = new List<GenericBoardTileData>();
 				this.AllBlastListForCheck.Add(tile);
 
 				// The scan starts on the bomb's own column. That tile is already in
@@ -482,45 +482,6 @@ namespace v1
 				// the first cube whose config has IsBlockBlast, and the blocker itself is still
 				// added if it can be destroyed.
 				for (var i = (int) tile.PositionInBoard.x; i < 9; i++)
-				{
-					tileData = this.boardData.TileList[(int) tile.PositionInBoard.y][i];
-
-					if (tileData is NormalBoardTile)
-					{
-						if (AllBlastListForCheck.Contains(tileData))
-							continue;
-						if (tileData.LayerCubeData[1] == null)
-						{
-							if (tileData.LayerCubeData[2] != null)
-							{
-								cubeConfig = CubeManager.inst.cubeConfigList[tileData.LayerCubeData[2].TypeId];
-								if (cubeConfig.IsDesBlast && !this.AllBlastListForCheck.Contains(tileData))
-								{
-									leftSide.Add(tileData);
-								}
-							}
-						}
-						else
-						{
-							cubeConfig = CubeManager.inst.cubeConfigList[tileData.LayerCubeData[1].TypeId];
-							if (cubeConfig.IsDesBlast && !this.AllBlastListForCheck.Contains(tileData) &&
-							    !BossManager.CheckIsContainBossTile(leftSide, tileData))
-							{
-								leftSide.Add(tileData);
-							}
-
-							if (cubeConfig.IsBlockBlast)
-							{
-								break;
-							}
-						}
-					}
-				}
-
-				// This scan walks in the opposite direction from the one above. Tiles already
-				// claimed by that pass or by an earlier bomb are skipped through
-				// AllBlastListForCheck.
-				for (var i = (int) tile.PositionInBoard.x; i >= 0; i--)
 				{
 					tileData = this.boardData.TileList[(int) tile.PositionInBoard.y][i];
 
@@ -556,27 +517,66 @@ namespace v1
 					}
 				}
 
-				var maxSideCount = 0;
-				if (rightSide.Count > leftSide.Count)
+				// This scan walks in the opposite direction from the one above. Tiles already
+				// claimed by that pass or by an earlier bomb are skipped through
+				// AllBlastListForCheck.
+				for (var i = (int) tile.PositionInBoard.x; i >= 0; i--)
 				{
-					maxSideCount = rightSide.Count;
+					tileData = this.boardData.TileList[(int) tile.PositionInBoard.y][i];
+
+					if (tileData is NormalBoardTile)
+					{
+						if (AllBlastListForCheck.Contains(tileData))
+							continue;
+						if (tileData.LayerCubeData[1] == null)
+						{
+							if (tileData.LayerCubeData[2] != null)
+							{
+								cubeConfig = CubeManager.inst.cubeConfigList[tileData.LayerCubeData[2].TypeId];
+								if (cubeConfig.IsDesBlast && !this.AllBlastListForCheck.Contains(tileData))
+								{
+									leftSide.Add(tileData);
+								}
+							}
+						}
+						else
+						{
+							cubeConfig = CubeManager.inst.cubeConfigList[tileData.LayerCubeData[1].TypeId];
+							if (cubeConfig.IsDesBlast && !this.AllBlastListForCheck.Contains(tileData) &&
+							    !BossManager.CheckIsContainBossTile(leftSide, tileData))
+							{
+								leftSide.Add(tileData);
+							}
+
+							if (cubeConfig.IsBlockBlast)
+							{
+								break;
+							}
+						}
+					}
 				}
-				else
+
+				var maxSideCount = 0;
+				if (leftSide.Count > rightSide.Count)
 				{
 					maxSideCount = leftSide.Count;
 				}
+				else
+				{
+					maxSideCount = rightSide.Count;
+				}
 
-				// Right and left entries are interleaved one step at a time, and the shorter side
+				// Left and right entries are interleaved one step at a time, and the shorter side
 				// is padded with null so that each pair of slots stays in step. For example, three
-				// tiles on the right and one on the left give R0, L0, R1, null, R2, null.
+				// tiles on the left and one on the right give L0, R0, L1, null, L2, null.
 				// TileRaduisList gets the same nulls, so both lists always keep the same length
 				// and matching indices.
 				for (var i = 0; i < maxSideCount; i++)
 				{
-					if (i < rightSide.Count)
+					if (i < leftSide.Count)
 					{
-						bombSequence.TileList.Add(rightSide[i]);
-						bombSequence.TileRaduisList.Add(GetRadianceBlast(rightSide[i] as NormalBoardTile));
+						bombSequence.TileList.Add(leftSide[i]);
+						bombSequence.TileRaduisList.Add(GetRadianceBlast(leftSide[i] as NormalBoardTile));
 					}
 					else
 					{
@@ -584,10 +584,10 @@ namespace v1
 						bombSequence.TileRaduisList.Add(null);
 					}
 
-					if (i < leftSide.Count)
+					if (i < rightSide.Count)
 					{
-						bombSequence.TileList.Add(leftSide[i]);
-						bombSequence.TileRaduisList.Add(GetRadianceBlast(leftSide[i] as NormalBoardTile));
+						bombSequence.TileList.Add(rightSide[i]);
+						bombSequence.TileRaduisList.Add(GetRadianceBlast(rightSide[i] as NormalBoardTile));
 					}
 					else
 					{
