@@ -31,10 +31,10 @@ public partial class BoardManager : MonoBehaviour {
 		if (ProcessBombList.Count != 0 || isDelayForBombSequence)
 			return;
 
-		for (var y = 0; y < boardData.TileList[0].Count; y++) {
-			for (var x = startCounter; x < 9; x++) {
-				if (boardData.TileList[x][y] is NormalBoardTile == false) continue;
-				var tmpNormal = (NormalBoardTile) boardData.TileList[x][y];
+		for (var x = 0; x < boardData.TileList[0].Count; x++) {
+			for (var y = startCounter; y < 9; y++) {
+				if (boardData.TileList[y][x] is NormalBoardTile == false) continue;
+				var tmpNormal = (NormalBoardTile) boardData.TileList[y][x];
 				if (tmpNormal.LayerCubeData[1] == null) continue;
 				if (tmpNormal.LayerCubeData[1].Type == CubeType.Chocolate)
 					normalList.Add(tmpNormal);

@@ -109,17 +109,17 @@ namespace v1
 			// The caller is expected to call again until it gets true.
 			if (this.ProcessBombList.Count == 0 && !this.isDelayForBombSequence)
 			{
-				for (var y = 0; y < this.boardData.TileList[0].Count; y++)
+				for (var x = 0; x < this.boardData.TileList[0].Count; x++)
 				{
-					for (var x = 0; x < 9; x++)
+					for (var y = 0; y < 9; y++)
 					{
 						// The bomb test is the CubeType range HBomb..ColorBomb on layer 1. It
 						// relies on the enum order keeping every bomb type inside that range.
-						if (this.boardData.TileList[x][y] is NormalBoardTile
-							&& this.boardData.TileList[x][y].LayerCubeData[1] != null
-							&& this.boardData.TileList[x][y].LayerCubeData[1].Type >=
+						if (this.boardData.TileList[y][x] is NormalBoardTile
+							&& this.boardData.TileList[y][x].LayerCubeData[1] != null
+							&& this.boardData.TileList[y][x].LayerCubeData[1].Type >=
 							CubeType.HBomb
-							&& this.boardData.TileList[x][y].LayerCubeData[1].Type <=
+							&& this.boardData.TileList[y][x].LayerCubeData[1].Type <=
 							CubeType.ColorBomb)
 						{
 							// The pool is reset so that the sequence for this bomb and its chain
@@ -128,15 +128,15 @@ namespace v1
 							var destroyCubeType = -1;
 							// A colour bomb needs a target colour. Here it is taken from a
 							// neighbouring tile, because there is no swipe path to take it from.
-							if (this.boardData.TileList[x][y].LayerCubeData[1].Type.ToString()
+							if (this.boardData.TileList[y][x].LayerCubeData[1].Type.ToString()
 								.ToLowerInvariant().Contains("colorbomb"))
 							{
 								destroyCubeType = this.GetSurroundCubeType(
-									this.boardData.TileList[x][y].PositionInBoard);
+									this.boardData.TileList[y][x].PositionInBoard);
 							}
 
-							this.CheckBombCubeSequence((NormalBoardTile) this.boardData.TileList[x][y], destroyCubeType);
-							this.DestroyBombInList(this.boardData.TileList[x][y].PositionInBoard);
+							this.CheckBombCubeSequence((NormalBoardTile) this.boardData.TileList[y][x], destroyCubeType);
+							this.DestroyBombInList(this.boardData.TileList[y][x].PositionInBoard);
 							return false;
 						}
 					}
@@ -152,15 +152,15 @@ namespace v1
 			// bomb exists, the selected boosters are cleared as a side effect.
 			if (this.ProcessBombList.Count == 0 && !this.isDelayForBombSequence)
 			{
-				for (var y = 0; y < this.boardData.TileList[0].Count; y++)
+				for (var x = 0; x < this.boardData.TileList[0].Count; x++)
 				{
-					for (var x = 0; x < 9; x++)
+					for (var y = 0; y < 9; y++)
 					{
-						if (this.boardData.TileList[x][y] is NormalBoardTile
-							&& this.boardData.TileList[x][y].LayerCubeData[1] != null
-							&& this.boardData.TileList[x][y].LayerCubeData[1].Type >=
+						if (this.boardData.TileList[y][x] is NormalBoardTile
+							&& this.boardData.TileList[y][x].LayerCubeData[1] != null
+							&& this.boardData.TileList[y][x].LayerCubeData[1].Type >=
 							CubeType.HBomb
-							&& this.boardData.TileList[x][y].LayerCubeData[1].Type <=
+							&& this.boardData.TileList[y][x].LayerCubeData[1].Type <=
 							CubeType.ColorBomb)
 						{
 							GUIManager.inst.UnSelectAllBooster();
