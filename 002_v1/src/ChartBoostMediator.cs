@@ -111,16 +111,16 @@ public class ChartBoostMediator : MonoBehaviour, IAdsMediator {
 		Debug.LogFormat("didCompleteRewardedVideo: reward {0} at location {1}", reward, location);
 
 		if (videoCallback != null) {
-			string l = location.ToString();
+			string locationName = location.ToString();
 			// A location that is not in the table still counts as finished, but it is reported
 			// with null reward data, so callers must accept a null reward.
-			if (!locations.ContainsKey (l)) {
+			if (!locations.ContainsKey (locationName)) {
 				videoCallback.Invoke (true, null);
 			} else {
 				AdsRewardData rwData = new AdsRewardData ();
-				rwData.triggerName = l;
+				rwData.triggerName = locationName;
 				rwData.rewardAmount = reward;
-				rwData.rewardType = locations[l];
+				rwData.rewardType = locations[locationName];
 				videoCallback.Invoke (true, rwData);
 			}
 			// Clearing the callback makes each play report at most once, and stops the delayed

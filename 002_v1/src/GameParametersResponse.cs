@@ -34,10 +34,10 @@ public class GameParametersResponse : CampaignResponse
 	/// </summary>
 	protected List<Reward> GetRewardList(ActionType actionType)
 	{
-		List<Reward> list = new List<Reward>();
+		List<Reward> rewards = new List<Reward>();
 		if (parameters.ContainsKey("shuffleAmount"))
 		{
-			list.Add(new Reward
+			rewards.Add(new Reward
 			{
 				RewardType = RewardType.shuffleGameBoard,
 				ActionType = actionType,
@@ -46,7 +46,7 @@ public class GameParametersResponse : CampaignResponse
 		}
 		if (parameters.ContainsKey("slasherAmount"))
 		{
-			list.Add(new Reward
+			rewards.Add(new Reward
 			{
 				RewardType = RewardType.removeOneFruit,
 				ActionType = actionType,
@@ -55,7 +55,7 @@ public class GameParametersResponse : CampaignResponse
 		}
 		if (parameters.ContainsKey("swapAmount"))
 		{
-			list.Add(new Reward
+			rewards.Add(new Reward
 			{
 				RewardType = RewardType.switchTwoFruits,
 				ActionType = actionType,
@@ -64,7 +64,7 @@ public class GameParametersResponse : CampaignResponse
 		}
 		if (parameters.ContainsKey("tntAmount"))
 		{
-			list.Add(new Reward
+			rewards.Add(new Reward
 			{
 				RewardType = RewardType.destroyCastle,
 				ActionType = actionType,
@@ -73,7 +73,7 @@ public class GameParametersResponse : CampaignResponse
 		}
 		if (parameters.ContainsKey("preMoveAmount"))
 		{
-			list.Add(new Reward
+			rewards.Add(new Reward
 			{
 				RewardType = RewardType.fiveMoreMove,
 				ActionType = actionType,
@@ -82,7 +82,7 @@ public class GameParametersResponse : CampaignResponse
 		}
 		if (parameters.ContainsKey("preVHAmount"))
 		{
-			list.Add(new Reward
+			rewards.Add(new Reward
 			{
 				RewardType = RewardType.startWithVHBoom,
 				ActionType = actionType,
@@ -91,7 +91,7 @@ public class GameParametersResponse : CampaignResponse
 		}
 		if (parameters.ContainsKey("preColorAmount"))
 		{
-			list.Add(new Reward
+			rewards.Add(new Reward
 			{
 				RewardType = RewardType.startWithColorBoom,
 				ActionType = actionType,
@@ -100,13 +100,13 @@ public class GameParametersResponse : CampaignResponse
 		}
 		if (parameters.ContainsKey("goldAmount"))
 		{
-			list.Add(new Reward
+			rewards.Add(new Reward
 			{
 				RewardType = RewardType.GOLD,
 				ActionType = actionType,
 				Value = Convert.ToInt32(parameters["goldAmount"])
 			});
 		}
-		return list;
+		return rewards;
 	}
 }

@@ -162,7 +162,7 @@ public class GenericMessagePopup : BasePopup
 
 	protected Button FindButton(string name)
 	{
-		Transform t = Node() != null ? Node().Find(name) : null;
-		return t != null ? t.GetComponent<Button>() : null;
+		Transform buttonTransform = Node() != null ? Node().Find(name) : null;
+		return buttonTransform != null ? buttonTransform.GetComponent<Button>() : null;
 	}
 }

@@ -59,13 +59,13 @@ public class GenericMessagePopup_GetItems : GenericMessagePopup
 	/// </summary>
 	public void SetupReward(string[] reward, int[] amount)
 	{
-		int num = reward.Length;
-		for (int i = 0; i < num; i++)
+		int count = reward.Length;
+		for (int i = 0; i < count; i++)
 		{
 			summaryRewards[i].Play(reward[i]);
 			summaryTexts[i].text = amount[i].ToString();
 		}
-		v1.PresetPosition presetPosition = summaryPosPreset[num];
+		v1.PresetPosition presetPosition = summaryPosPreset[count];
 		for (int j = 0; j < summarySlots.Length; j++)
 		{
 			summarySlots[j].gameObject.SetActive(presetPosition.active[j]);

@@ -13,17 +13,17 @@ public class GoldPriceChangeResponse : GameParametersResponse
 			Debug.LogError("ItemPriceChangeResponse >> Missing required parameters!");
 			return;
 		}
-		string text = parameters["goldPriceChangeItem"].ToString();
+		string itemName = parameters["goldPriceChangeItem"].ToString();
 		int newPrice = Convert.ToInt32(parameters["goldPrice"]);
 		// Only the exact name "HeartRefill" changes the heart price; any other name goes to the
 		// booster override.
-		if (text == "HeartRefill")
+		if (itemName == "HeartRefill")
 		{
 			GameConfig.ChangeHeartRefillPrice(newPrice);
 		}
 		else
 		{
-			BoosterManager.inst.OverrideBoosterPrice(text, newPrice);
+			BoosterManager.inst.OverrideBoosterPrice(itemName, newPrice);
 		}
 	}
 }
