@@ -50,7 +50,7 @@ public class GoldStoreSlot : MonoBehaviour
     }
 
     /// <summary>
-    /// The order of these members matters because g2c encodes each one by its numeric index.
+    /// The order of these members matters because GradToColor encodes each one by its numeric index.
     /// </summary>
     public enum GradStyle
     {
@@ -479,37 +479,37 @@ public class GoldStoreSlot : MonoBehaviour
         if (buttonSprite != null)
         {
             // When grads are "fire", they might change colors. Control variations with gradient value.
-            buttonSprite.color = g2c(buttonGrad);
+            buttonSprite.color = GradToColor(buttonGrad);
         }
 
         if (daisySprite != null)
         {
             // When grads are "fire", they might change colors. Control variations with gradient value.
-            daisySprite.color = g2c(daisyGrad);
+            daisySprite.color = GradToColor(daisyGrad);
         }
 
         if (ribbonSprite != null)
         {
             // When grads are "fire", they might change colors. Control variations with gradient value.
-            ribbonSprite.color = g2c(ribbonGrad);
+            ribbonSprite.color = GradToColor(ribbonGrad);
         }
 
         if (bandSprite != null)
         {
             // When grads are "fire", they might change colors. Control variations with gradient value.
-            bandSprite.color = g2c(bandGrad);
+            bandSprite.color = GradToColor(bandGrad);
         }
 
         if (ringSprite != null)
         {
             // When grads are "fire", they might change colors. Control variations with gradient value.
-            ringSprite.color = g2c(ringGrad);
+            ringSprite.color = GradToColor(ringGrad);
         }
 
         if (crossedPriceBgSprite != null)
         {
             // When grads are "fire", they might change colors. Control variations with gradient value.
-            crossedPriceBgSprite.color = g2c(crossedPriceBgGrad);
+            crossedPriceBgSprite.color = GradToColor(crossedPriceBgGrad);
         }
 
         if (badgeTextMesh != null)
@@ -629,13 +629,13 @@ public class GoldStoreSlot : MonoBehaviour
         }
 	}
 
-    Color g2c(GradStyle gs)
+    Color GradToColor(GradStyle grad)
     {
         // Each gradient style is packed into the alpha channel as its enum index times 8, with RGB
         // kept white. For example, Orange (4) gives alpha 32 and TabInactive (10) gives 80.
         // Reordering GradStyle changes every tint, and an index of 32 or more wraps past 255 in
         // the byte cast.
-        return new Color32(255, 255, 255, (byte)((int)gs * 8));
+        return new Color32(255, 255, 255, (byte)((int)grad * 8));
     }
 
     public v1.PurchaseItemData PurchaseItemData { get; private set; }
