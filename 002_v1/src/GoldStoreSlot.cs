@@ -329,8 +329,7 @@ public class GoldStoreSlot : MonoBehaviour
 		}
 
         // Set Alignment
-        AutoAlignment rewardGA = rewardGrp.GetComponent<AutoAlignment>();
-        rewardGA.Align();
+        rewardGrp.GetComponent<AutoAlignment>().Align();
 	}
 
     void TestRewardList(string rewardConfig, int showGoldAmount = 0)
@@ -373,8 +372,7 @@ public class GoldStoreSlot : MonoBehaviour
         }
 
         // Set Alignment
-        AutoAlignment rewardGA = rewardGrp.GetComponent<AutoAlignment>();
-        rewardGA.Align();
+        rewardGrp.GetComponent<AutoAlignment>().Align();
     }
 
     /// <summary>

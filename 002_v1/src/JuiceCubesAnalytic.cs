@@ -710,8 +710,7 @@ public class JuiceCubesAnalytic
 	{
 		if (isUserInWeeklyEvent()) return;
 
-		var constraintTypeObject = Main.inst.currentLevelData.constraint;
-		var constraintType = constraintTypeObject.ToString();
+		var constraintType = Main.inst.currentLevelData.constraint.ToString();
 
 		bool first = PersistentStorage.SetStringIfNotExist("105_LevelSuccessFirst_" + lastStartedLevelPlay.ToString(), "true");
 
@@ -744,8 +743,7 @@ public class JuiceCubesAnalytic
 	{
 		if (isUserInWeeklyEvent()) return;
 
-		var constraintTypeObject = Main.inst.currentLevelData.constraint;
-		var constraintType = constraintTypeObject.ToString();
+		var constraintType = Main.inst.currentLevelData.constraint.ToString();
 
 		var parameters = generateDefaultParameters();
 
