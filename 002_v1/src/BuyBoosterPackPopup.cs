@@ -184,9 +184,9 @@ public class BuyBoosterPackPopup : BaseMediumTwoPopup
 
     protected override void CheckSceneStateMessage()
     {
-        // 52 is the destination this popup reads messages from. A CLICK closes it the same way the
-        // close button does, and the queue is cleared afterwards.
-        List<MessageData> messageDataList = SceneStateManager.GetMessageDataListForThisDestination(52);
+        // BUY_BOOSTERPACK_POPUP is the destination this popup reads messages from. A CLICK closes
+        // it the same way the close button does, and the queue is cleared afterwards.
+        List<MessageData> messageDataList = SceneStateManager.GetMessageDataListForThisDestination(MessageDefinition.BUY_BOOSTERPACK_POPUP);
         if (messageDataList != null && messageDataList.Count > 0)
         {
             foreach (MessageData messageData in messageDataList)
@@ -197,7 +197,7 @@ public class BuyBoosterPackPopup : BaseMediumTwoPopup
                     SceneStateManager.SwitchToPreviousScene();
                 }
             }
-            SceneStateManager.ClearMessageDataFromDestination(52);
+            SceneStateManager.ClearMessageDataFromDestination(MessageDefinition.BUY_BOOSTERPACK_POPUP);
         }
     }
 
