@@ -3,7 +3,7 @@ using v1;
 /// <summary>
 /// The daily event's gate on the map: the event in progress, or just completed. SetupPopup is
 /// called right after the spawn and shows the panel of the mode ("InProgress" or "Completed").
-/// OK, Close and the back key close it. (Starting a daily level is not in the code.)
+/// OK, Close and the back key close it.
 /// </summary>
 public class DailyGatePopup : DailyEventPopup
 {
