@@ -13,7 +13,7 @@ public class SalePackResponse : GameParametersResponse
 			Debug.LogError("SalePackResponse >> Missing required parameters!");
 			return;
 		}
-		string text = parameters["productID"].ToString();
+		string productID = parameters["productID"].ToString();
 		string key = parameters["packID"].ToString();
 		// Defaults when optional keys are absent: hidden for paying users, zero unlimited-heart
 		// duration.
@@ -28,7 +28,7 @@ public class SalePackResponse : GameParametersResponse
 			unlimitedHeartDuration = Convert.ToInt32(parameters["unlimitedHeartDuration"]);
 		}
 		List<Reward> rewardList = GetRewardList(ActionType.SALE_PACK);
-		SalePack salePack = new SalePack(key, text, rewardList, unlimitedHeartDuration, show);
+		SalePack salePack = new SalePack(key, productID, rewardList, unlimitedHeartDuration, show);
 		// Popup limits and icon are set before AddPack so the stored pack is complete.
 		if (parameters.ContainsKey("automaticPopupDaysCooldown"))
 		{

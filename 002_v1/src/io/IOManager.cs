@@ -83,23 +83,23 @@ namespace io
 		/// </summary>
 		public T LoadUserXMLFile<T>(string fileName, bool encrypted = false) where T : IUserData, new()
 		{
-			T t = default(T);
+			T userData = default(T);
 			string data = XMLThreadSafe.LoadUserXML(fileName);
 			if (!string.IsNullOrEmpty(data))
 			{
 				// The header is the first five characters, or the whole of a shorter file.
-				string text = data.Substring(0, Math.Min(5, data.Length));
+				string header = data.Substring(0, Math.Min(5, data.Length));
 				try
 				{
 					// A header without "xml" is taken as encrypted text.
-					if (!text.Contains("xml"))
+					if (!header.Contains("xml"))
 					{
 						data = StringCipher.Decrypt(data, PASSWORD);
 					}
-					t = XML.DeserializeObject<T>(data);
+					userData = XML.DeserializeObject<T>(data);
 					// Failures are reported to the server but the method still falls back to
 					// default data below.
-					if (t == null || t.Equals(default(T)))
+					if (userData == null || userData.Equals(default(T)))
 					{
 						ServerDebugLogManager.GetInstance().AddLogToServer(ServerDebugLogManager.LogType.CANT_DESERIALIZE, "Cannot Deserialize file : " + fileName + "\nThen generate a default Data");
 					}
@@ -109,12 +109,12 @@ namespace io
 					ServerDebugLogManager.GetInstance().AddLogToServer(ServerDebugLogManager.LogType.CANT_DESERIALIZE, "Error on Decrypt " + fileName + " file : " + e.Message);
 				}
 			}
-			if (t == null)
+			if (userData == null)
 			{
-				t = Activator.CreateInstance<T>();
-				t.GenerateDefaultData();
+				userData = Activator.CreateInstance<T>();
+				userData.GenerateDefaultData();
 			}
-			return t;
+			return userData;
 		}
 
 		public void LoadUserXMLFileAsync(string name, Action<string> action)
@@ -131,8 +131,8 @@ namespace io
 				{
 					try
 					{
-						AndroidJavaObject androidJavaObject2 = androidJavaObject.Call<AndroidJavaObject>("getFilesDir", new object[0]);
-						result = androidJavaObject2.Call<string>("getAbsolutePath", new object[0]);
+						AndroidJavaObject filesDir = androidJavaObject.Call<AndroidJavaObject>("getFilesDir", new object[0]);
+						result = filesDir.Call<string>("getAbsolutePath", new object[0]);
 					}
 					catch
 					{

@@ -261,10 +261,10 @@ namespace v1
 		{
 			// Level ids start at 10000 and chapters start at 1. For example, levelId 10002 shows
 			// chapter 3.
-			string df = Localization.res.GENERIC_Chapter.ToUpper().Replace("{0}", "" + (UserInfoManager.UserInfo.levelId +1 - 10000));
-			tk2dTextMesh text = node.Find("Text").gameObject.GetComponent<tk2dTextMesh>();
-			text.text = df;
-			text.Commit();
+			string chapterText = Localization.res.GENERIC_Chapter.ToUpper().Replace("{0}", "" + (UserInfoManager.UserInfo.levelId +1 - 10000));
+			tk2dTextMesh bodyTextMesh = node.Find("Text").gameObject.GetComponent<tk2dTextMesh>();
+			bodyTextMesh.text = chapterText;
+			bodyTextMesh.Commit();
 			// The gold panel is moved out of view, not disabled.
 			node.Find("PanelGold").transform.Translate(1000f, 1000f, 1000f);//Just move the bloody thing out of the screen
 		}

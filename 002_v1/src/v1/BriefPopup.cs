@@ -434,11 +434,11 @@ namespace v1
                 return true;
             }else{
                 foreach(var bb in boosterButtonList){
-                    int cli = bb.InfoButton.ProcessInputInt(pressed, hold, released, ray);
-                    if(cli == 1){
+                    int infoInput = bb.InfoButton.ProcessInputInt(pressed, hold, released, ray);
+                    if(infoInput == 1){
                         bb.ShowInfo(this.gold, this.UpdateCost);
                         return true;
-                    }else if(cli == 2){
+                    }else if(infoInput == 2){
                         return false;
                     }
 
