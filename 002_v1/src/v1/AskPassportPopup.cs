@@ -61,7 +61,7 @@ namespace v1
 			registerButtonToButtonList(buttonClose);
 			// With all 3 passes only the close button takes input. This also keeps the
 			// PassportSale index below 3.
-			if (mapPiece < 3)
+			if (mapPiece < UserInfo.PASSPORTS_PER_GATE)
 			{
 				registerSpeacialButtonToButtonList();	
 			}
@@ -94,9 +94,9 @@ namespace v1
 				int tempMapPiece = friendScoreListAtCurrentLevel.friendScores.Count;
 				
 				//Since a map can't have more than three stars. Set it to 3 if it is more than that
-				if (tempMapPiece > 3)
+				if (tempMapPiece > UserInfo.PASSPORTS_PER_GATE)
 				{
-					tempMapPiece = 3;		
+					tempMapPiece = UserInfo.PASSPORTS_PER_GATE;		
 				}
 				
 				// This stops the count from being lowered when the stored value is already above
@@ -241,9 +241,9 @@ namespace v1
 		private void setupDiplayedText()
 		{
 			//if magePiece(not including the one from the server and just local) >= 3
-			if (mapPiece >= 3)
+			if (mapPiece >= UserInfo.PASSPORTS_PER_GATE)
 			{
-				mapPiece = 3;//Set to 3 manually because due to the server status checking, the mapPiece could be 
+				mapPiece = UserInfo.PASSPORTS_PER_GATE;//Set to 3 manually because due to the server status checking, the mapPiece could be 
 							//over 3 if the user unlocks a map somewhere in between his Fb log in and opening of the ask for passport popup
 							//Because the Asked For passport is only used for local purpose, it doesn't matter what the server's is as long as 
 							//we keep it bounded by 3
@@ -261,7 +261,7 @@ namespace v1
 		{
 			// Level ids start at 10000 and chapters start at 1. For example, levelId 10002 shows
 			// chapter 3.
-			string chapterText = Localization.res.GENERIC_Chapter.ToUpper().Replace("{0}", "" + (UserInfoManager.UserInfo.levelId +1 - 10000));
+			string chapterText = Localization.res.GENERIC_Chapter.ToUpper().Replace("{0}", "" + (UserInfoManager.UserInfo.levelId +1 - UserInfo.GATE_LEVEL_ID));
 			tk2dTextMesh bodyTextMesh = node.Find("Text").gameObject.GetComponent<tk2dTextMesh>();
 			bodyTextMesh.text = chapterText;
 			bodyTextMesh.Commit();
@@ -389,7 +389,7 @@ namespace v1
 			}
 			
 			// Bounded by 3 as mapPiece is, so a stored count above 3 does not restart the popup.
-			int idMapA = Math.Min(UserInfoManager.UserInfo.GetLevelHighScore(UserInfoManager.UserInfo.levelId), 3);
+			int idMapA = Math.Min(UserInfoManager.UserInfo.GetLevelHighScore(UserInfoManager.UserInfo.levelId), UserInfo.PASSPORTS_PER_GATE);
 			//Do the double check to make sure the 3 stars has been achieve when the popup is still active
 			//We will close the previous popup and open a new one
 			if (idMapA != mapPiece)
@@ -437,7 +437,7 @@ namespace v1
 					
 					return true;
 				}
-				else if (mapPiece < 3 && buttonBuy != null && buttonBuy.ProcessInput(pressed, hold, released, ray))
+				else if (mapPiece < UserInfo.PASSPORTS_PER_GATE && buttonBuy != null && buttonBuy.ProcessInput(pressed, hold, released, ray))
 				{
 					JuiceCubesAnalytic.GetInstance().GateButton(buttonBuy.name);
 					JuiceCubesAnalytic.GetInstance().PassportAction(UserInfoManager.UserInfo.GetLastUnlockedLevel(false, false), UserInfoManager.UserInfo.GetPassportTime(), true);
@@ -598,7 +598,7 @@ namespace v1
 			if (param == "FullPassport" && UserInfoManager.UserInfo.gold >= GameConfig.inst.PassportSale[mapPiece])
 			{
 				// Buys the passes still missing. With mapPiece 1 this gives 2.
-				UserInfoManager.UserInfo.passport = 3 - mapPiece;
+				UserInfoManager.UserInfo.passport = UserInfo.PASSPORTS_PER_GATE - mapPiece;
 				
 				AdXUtillity.logEvent("Buy_gate");
 				JCGenericEvents.Inst().CustEvents.PassportEvent(JCCustomEvents.PassportEventType.Buy, UserInfoManager.UserInfo.passport, string.Empty, GameConfig.inst.PassportSale[mapPiece]);

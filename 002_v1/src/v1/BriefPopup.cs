@@ -38,7 +38,7 @@ namespace v1
             var availableBoosters = BoosterManager.inst.GetAvailableBooster(currentLevelData.objective, currentLevelData.constraint, BoosterUsageTypeDef.StartGame);
             setupPromotions();
             prepareInput();
-            if (currentLevelData.id < 10000) setupFriendPanels();
+            if (currentLevelData.id < UserInfo.GATE_LEVEL_ID) setupFriendPanels();
             setupButtons(availableBoosters);
             addWatchAdsButton();
             setupDisplayText(currentLevelData);
@@ -85,7 +85,7 @@ namespace v1
             var currentLevelData = Main.inst.currentLevelData;
             return currentLevelData.objective != LevelData.OBJECTIVE.ReachScore
                 && (currentLevelData.id > 10 || SeasonalEventManager.GetInstance().IsUserInSeasonalEvent)
-                && currentLevelData.id < 10000
+                && currentLevelData.id < UserInfo.GATE_LEVEL_ID
                 && !TutorialManager.inst.HasTutorial(currentLevelData.id)
                 && UserInfoManager.UserInfo.Ticket > 0
                 && !GameSceeneManager.checkTodisplayBoosterTutorial(false);
@@ -255,7 +255,7 @@ namespace v1
             buttonAds.SetText(Localization.res.GOOGLEPLAY_WatchAds_Button.ToUpper());
 
             var uiLevelId = currentLevelData.id;
-            if (uiLevelId < 10000)
+            if (uiLevelId < UserInfo.GATE_LEVEL_ID)
             {
                 Localization.setLocalizeText(node, "Title", Localization.res.Level.ToUpper()+" "+uiLevelId);
             }
