@@ -23,7 +23,7 @@ public class UserActions : MonoBehaviour {
 	public void gainVC(){
 		// int.Parse throws on empty, non-numeric or out-of-range text; the field then keeps its
 		// text and the panel stays open, because clearing and hiding come later.
-		ZendaTor.Instance.notifyBalanceIncrease("GOLD",(long) int.Parse (this.GetComponent<InputField> ().text), ZendaTorWallet.WalletIncreaseReason.PURCHASE);
+		ZendaTor.Instance.notifyBalanceIncrease("GOLD",int.Parse (this.GetComponent<InputField> ().text), ZendaTorWallet.WalletIncreaseReason.PURCHASE);
 		this.GetComponentInChildren<InputField> ().text = string.Empty;
 		configUserActionsObject.SetActive (false);
 	}
@@ -31,7 +31,7 @@ public class UserActions : MonoBehaviour {
 	public void loseVC(){
 		// The amount is parsed as int before widening, so values above 2147483647 fail even though
 		// a long is passed.
-		ZendaTor.Instance.notifyBalanceDecrease("GOLD",(long) int.Parse (this.GetComponent<InputField> ().text), ZendaTorWallet.WalletDecreaseReason.PURCHASE);
+		ZendaTor.Instance.notifyBalanceDecrease("GOLD",int.Parse (this.GetComponent<InputField> ().text), ZendaTorWallet.WalletDecreaseReason.PURCHASE);
 		this.GetComponentInChildren<InputField> ().text = string.Empty;
 		configUserActionsObject.SetActive (false);
 	}

@@ -18,7 +18,7 @@ public class fadeOutSplash : MonoBehaviour
         if (SceneManager.miniLoaderCheck)
         {
             // set image width to screen width by calculating the changed texture height factor
-            var ratio = (float)Screen.height / (float)splash.texture.height;
+            var ratio = (float)Screen.height / splash.texture.height;
             texHeight = splash.texture.height * ratio;
             texWidth = splash.texture.width * ratio;
             x1 = (Screen.width - texWidth) / 2;
