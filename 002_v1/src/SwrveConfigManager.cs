@@ -470,9 +470,7 @@ public class SwrveConfigManager
             // Surrounding whitespace is trimmed from the file text before deserializing. Each call
             // returns a new object, which keeps DefaultConfig and CurrentConfig separate.
             var jsonreader = new JsonReader(json.Trim());
-            ClientConfigData CONFIG = jsonreader.Deserialize<ClientConfigData>();
-
-            return CONFIG;
+            return jsonreader.Deserialize<ClientConfigData>();
         }
 
         private void saveConfig()
