@@ -389,10 +389,10 @@ namespace v1
 			}
 			
 			// Bounded by 3 as mapPiece is, so a stored count above 3 does not restart the popup.
-			int idMapA = Math.Min(UserInfoManager.UserInfo.GetLevelHighScore(UserInfoManager.UserInfo.levelId), UserInfo.PASSPORTS_PER_GATE);
+			int storedMapPiece = Math.Min(UserInfoManager.UserInfo.GetLevelHighScore(UserInfoManager.UserInfo.levelId), UserInfo.PASSPORTS_PER_GATE);
 			//Do the double check to make sure the 3 stars has been achieve when the popup is still active
 			//We will close the previous popup and open a new one
-			if (idMapA != mapPiece)
+			if (storedMapPiece != mapPiece)
 			{
 				// Re-running Start rebuilds the popup from the stored high score, so a pass that
 				// arrives while the popup is open redraws the tickets and buttons.

@@ -192,16 +192,16 @@ namespace v1
             Input.ResetInputAxes();
         }
 
-        private void setupStars(LevelData currentLevelId)
+        private void setupStars(LevelData currentLevelData)
         {
             var numUnlockedStar = 0;
             if (SeasonalEventManager.GetInstance().IsUserInSeasonalEvent)
             {
-                numUnlockedStar = SeasonalProgressManager.GetInstance().GetLevelStar(currentLevelId);
+                numUnlockedStar = SeasonalProgressManager.GetInstance().GetLevelStar(currentLevelData);
             }
             else
             {
-                numUnlockedStar = UserInfoManager.UserInfo.GetLevelStar(currentLevelId);
+                numUnlockedStar = UserInfoManager.UserInfo.GetLevelStar(currentLevelData);
             }
             var starGrp = node.Find("StarGrp");
             for (var starIndex = 1; starIndex <= numUnlockedStar; starIndex++)
