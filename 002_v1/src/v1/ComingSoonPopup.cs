@@ -95,9 +95,8 @@ namespace v1
 
         protected override void CheckSceneStateMessage()
         {
-            // 39 is this popup's message destination. A CLICK closes the popup as the close button
-            // would.
-            List<MessageData> messageDataList = SceneStateManager.GetMessageDataListForThisDestination(39);
+            // A CLICK closes the popup as the close button would.
+            List<MessageData> messageDataList = SceneStateManager.GetMessageDataListForThisDestination(MessageDefinition.COMINGSOON_POPUP);
             if (messageDataList != null && messageDataList.Count > 0)
             {
                 foreach (MessageData messageData in messageDataList)
@@ -109,7 +108,7 @@ namespace v1
                     }
                 }
 
-                SceneStateManager.ClearMessageDataFromDestination(39);
+                SceneStateManager.ClearMessageDataFromDestination(MessageDefinition.COMINGSOON_POPUP);
             }
         }
     }

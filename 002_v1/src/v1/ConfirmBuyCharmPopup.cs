@@ -334,9 +334,8 @@ namespace v1
 
         private void CheckSceneStateMessage()
         {
-            // 27 is this popup's message destination. A CLICK behaves like the close button,
-            // including the resume.
-            List<MessageData> messageDataList = SceneStateManager.GetMessageDataListForThisDestination(27);
+            // A CLICK behaves like the close button, including the resume.
+            List<MessageData> messageDataList = SceneStateManager.GetMessageDataListForThisDestination(MessageDefinition.CONFIRMBUYCHARM_POPUP);
             if (messageDataList != null && messageDataList.Count > 0)
             {
                 foreach (MessageData messageData in messageDataList)
@@ -353,7 +352,7 @@ namespace v1
                     }
                 }
 
-                SceneStateManager.ClearMessageDataFromDestination(27);
+                SceneStateManager.ClearMessageDataFromDestination(MessageDefinition.CONFIRMBUYCHARM_POPUP);
             }
         }
     }

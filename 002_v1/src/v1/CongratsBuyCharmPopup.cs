@@ -114,9 +114,9 @@ namespace v1
 
         protected override void CheckSceneStateMessage()
         {
-            // 32 is this popup's message destination. A CLICK closes the popup and switches
-            // scenes, but unlike the buttons it does not resume the game.
-            List<MessageData> messageDataList = SceneStateManager.GetMessageDataListForThisDestination(32);
+            // A CLICK closes the popup and switches scenes, but unlike the buttons it does not
+            // resume the game.
+            List<MessageData> messageDataList = SceneStateManager.GetMessageDataListForThisDestination(MessageDefinition.CONGRATSBUYCHARM_POPUP);
             if (messageDataList != null && messageDataList.Count > 0)
             {
                 foreach (MessageData messageData in messageDataList)
@@ -128,7 +128,7 @@ namespace v1
                     }
                 }
 
-                SceneStateManager.ClearMessageDataFromDestination(32);
+                SceneStateManager.ClearMessageDataFromDestination(MessageDefinition.CONGRATSBUYCHARM_POPUP);
             }
         }
     }
