@@ -138,7 +138,7 @@ namespace v1
 
 				// Ids of 10000 and above are gate levels, and no friend panel is shown for them. A
 				// seasonal event without a map also gets no friend panel.
-				if (levelId < 10000 && !DailyEventManager.GetInstance().LevelLost)
+				if (levelId < UserInfo.GATE_LEVEL_ID && !DailyEventManager.GetInstance().LevelLost)
 				{
 					if (!SeasonalEventManager.GetInstance().IsUserInSeasonalEvent || SeasonalEventManager.GetInstance().HasMap)
 					{
@@ -392,7 +392,7 @@ namespace v1
 
 			// Ids below 10000 show, for example, "LEVEL 57". Gate ids show the gate title without
 			// a number.
-			if (id < 10000)
+			if (id < UserInfo.GATE_LEVEL_ID)
 			{
 				Localization.setLocalizeText(this.node, "Title", Localization.res.Level.ToUpper() + " " + id);
 			}
@@ -827,7 +827,7 @@ namespace v1
 			// else, it checks whether the next level is unlocked.
 			BorderLevel borderLevel = LevelDataManager.GetChapterBorder(UserInfoManager.UserInfo.levelId);
 			// Gate ids are the chapter number plus 10000, so chapter 3 gives 10003.
-			int chapterNo = LevelDataManager.GetCurrentChapterNo(UserInfoManager.UserInfo.levelId) + 10000;
+			int chapterNo = LevelDataManager.GetCurrentChapterNo(UserInfoManager.UserInfo.levelId) + UserInfo.GATE_LEVEL_ID;
 			if (borderLevel.level == UserInfoManager.UserInfo.levelId && borderLevel.passportNeeded)
 			{
 				if (!UserInfoManager.UserInfo.GetLevelUnlocked(chapterNo))

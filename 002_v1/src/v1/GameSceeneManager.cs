@@ -700,8 +700,8 @@ namespace v1
 			} else if (DailyEventManager.GetInstance().IsPlayingLevel) {
 				DailyEventManager.GetInstance().FinishCurrentLevel(true);
 			} else {
-				if (UserInfoManager.UserInfo.levelId > 10000) {
-					newHiScore = UserInfoManager.UserInfo.SetLevelHiscore(UserInfoManager.UserInfo.GetLastUnlockedLevel(false, false), 3);
+				if (UserInfoManager.UserInfo.levelId > UserInfo.GATE_LEVEL_ID) {
+					newHiScore = UserInfoManager.UserInfo.SetLevelHiscore(UserInfoManager.UserInfo.GetLastUnlockedLevel(false, false), UserInfo.PASSPORTS_PER_GATE);
 					MessageData data = new MessageData();
 					data.EventType = 2;
 					data.From = 6;
@@ -723,7 +723,7 @@ namespace v1
 					
 					// check if this is a gate
 					BorderLevel currentLevel = LevelDataManager.GetChapterBorder (UserInfoManager.UserInfo.levelId);
-					int chapterNo = LevelDataManager.GetCurrentChapterNo(UserInfoManager.UserInfo.levelId) + 10000;
+					int chapterNo = LevelDataManager.GetCurrentChapterNo(UserInfoManager.UserInfo.levelId) + UserInfo.GATE_LEVEL_ID;
 					if (currentLevel != null && currentLevel.level == UserInfoManager.UserInfo.levelId && currentLevel.passportNeeded) {
 						if (!UserInfoManager.UserInfo.GetLevelUnlocked (chapterNo)) {
 							UserInfoManager.UserInfo.SetLevelUnlocked (chapterNo, true);
@@ -1161,7 +1161,7 @@ namespace v1
 
 		private void processResetRetryCount() {
 			BorderLevel currentLevel = LevelDataManager.GetChapterBorder (UserInfoManager.UserInfo.levelId);
-			int chapterNo = LevelDataManager.GetCurrentChapterNo(UserInfoManager.UserInfo.levelId) + 10000;
+			int chapterNo = LevelDataManager.GetCurrentChapterNo(UserInfoManager.UserInfo.levelId) + UserInfo.GATE_LEVEL_ID;
 			if (currentLevel.level == UserInfoManager.UserInfo.levelId && currentLevel.passportNeeded) {
 				if (!UserInfoManager.UserInfo.GetLevelUnlocked (chapterNo)) {
 					JCGenericEvents.Inst().ResetUserFuthestLevelRetry();
