@@ -751,9 +751,9 @@ namespace v1
 			{
 				foreach (MessageData msgData in messageList)
 				{
-					// Only messages with EventType 1 act here; all others are dropped when the
-					// list is cleared below.
-					if (msgData.EventType == 1)
+					// Only the back key's Close messages act here; all others are dropped when
+					// the list is cleared below.
+					if (msgData.EventType == (int)SceneStateManager.SceneEvent.Close)
 					{
 						if (WeekendEventManager.GetInstance().IsUserInEvent)
 						{

@@ -422,9 +422,9 @@ namespace v1
 				if (GUI.Button(new Rect(120f, 120f, 60f, 60f), "Shuffle"))
 				{
 					MessageData data = new MessageData();
-					data.To = 4;
-					data.From = 4;
-					data.EventType = 3;
+					data.To = (int)SCENE_TYPE.GAME;
+					data.From = (int)SCENE_TYPE.GAME;
+					data.EventType = (int)GAME_EVENT.RESHUFFLE;
 					SceneManager.inst.PushMessageData(data);
 
 					StartCoroutine (boardManager.ShuffleCubesInBoard ());
@@ -433,9 +433,9 @@ namespace v1
 				else if (GUI.Button(new Rect(190f, 120f, 60f, 60f), "Lose"))
 				{
 					MessageData data = new MessageData();
-					data.To = 4;
-					data.From = 4;
-					data.EventType = 5;
+					data.To = (int)SCENE_TYPE.GAME;
+					data.From = (int)SCENE_TYPE.GAME;
+					data.EventType = (int)GAME_EVENT.FAIL;
 					SceneManager.inst.PushMessageData(data);
 					godMode = false;
 				}
@@ -444,9 +444,9 @@ namespace v1
 					setConStraintBeforeMoveComp ();
 					boardManager.Score = inst.CurrentLevelData.scoreTarget[0];
 					MessageData data = new MessageData();
-					data.To = 4;
-					data.From = 4;
-					data.EventType = 4;
+					data.To = (int)SCENE_TYPE.GAME;
+					data.From = (int)SCENE_TYPE.GAME;
+					data.EventType = (int)GAME_EVENT.SUCCESS;
 					SceneManager.inst.PushMessageData(data);
 					godMode = false;
 				}
@@ -455,9 +455,9 @@ namespace v1
 					setConStraintBeforeMoveComp ();
 					boardManager.Score = inst.CurrentLevelData.scoreTarget[1];
 					MessageData data = new MessageData();
-					data.To = 4;
-					data.From = 4;
-					data.EventType = 4;
+					data.To = (int)SCENE_TYPE.GAME;
+					data.From = (int)SCENE_TYPE.GAME;
+					data.EventType = (int)GAME_EVENT.SUCCESS;
 					SceneManager.inst.PushMessageData(data);
 					godMode = false;
 				}
@@ -466,9 +466,9 @@ namespace v1
 					setConStraintBeforeMoveComp ();
 					boardManager.Score = inst.CurrentLevelData.scoreTarget[2];
 					MessageData data = new MessageData();
-					data.To = 4;
-					data.From = 4;
-					data.EventType = 4;
+					data.To = (int)SCENE_TYPE.GAME;
+					data.From = (int)SCENE_TYPE.GAME;
+					data.EventType = (int)GAME_EVENT.SUCCESS;
 					SceneManager.inst.PushMessageData(data);
 					godMode = false;
 				} else if (GUI.Button(new Rect(470f, 120f, 60f, 60f), "1 Move"))
@@ -703,9 +703,9 @@ namespace v1
 				if (UserInfoManager.UserInfo.levelId > UserInfo.GATE_LEVEL_ID) {
 					newHiScore = UserInfoManager.UserInfo.SetLevelHiscore(UserInfoManager.UserInfo.GetLastUnlockedLevel(false, false), UserInfo.PASSPORTS_PER_GATE);
 					MessageData data = new MessageData();
-					data.EventType = 2;
-					data.From = 6;
-					data.To = 5;
+					data.EventType = (int)LEVEL_SELECT_EVENT_TYPE.UNLOCK_CHAPTER_BY_PASSPORT;
+					data.From = MessageDefinition.POPUP_MANAGER;
+					data.To = MessageDefinition.LEVELSELECT_MANAGER;
 					SceneManager.inst.PushMessageData(data);
 					UserInfoManager.UserInfo.startPassportTime = 0;
 					UserInfoManager.Save ();
@@ -870,7 +870,7 @@ namespace v1
 			//
 			// base dealt with message
 			//
-			if (data.To == 4)
+			if (data.To == (int)SCENE_TYPE.GAME)
 			{
 				switch (data.EventType)
 				{
@@ -924,9 +924,9 @@ namespace v1
 		private void sendEndGameMessage(bool win)
 		{
 			MessageData endGameMessgae = new MessageData();
-			endGameMessgae.To = 4;
-			endGameMessgae.From = 4;
-			endGameMessgae.EventType  = win ? 4 : 5;
+			endGameMessgae.To = (int)SCENE_TYPE.GAME;
+			endGameMessgae.From = (int)SCENE_TYPE.GAME;
+			endGameMessgae.EventType  = win ? (int)GAME_EVENT.SUCCESS : (int)GAME_EVENT.FAIL;
 			SceneManager.inst.PushMessageData(endGameMessgae);
 		}
 
@@ -971,11 +971,11 @@ namespace v1
 		}
 
 		private void checkSceneStateMessage() {
-			List<MessageData> messageDataList = SceneStateManager.GetMessageDataListForThisDestination(4);
+			List<MessageData> messageDataList = SceneStateManager.GetMessageDataListForThisDestination(MessageDefinition.GAMESCENE_MANAGER);
 			if (messageDataList != null && messageDataList.Count > 0) {
 				if (!GameSceeneManager.OnTutorial && GameSceeneManager.IsRunning) {
 					foreach (MessageData messageData in messageDataList) {
-						if (messageData.EventType == 0) {
+						if (messageData.EventType == (int)SceneStateManager.SceneEvent.Open) {
 							List<object> data = messageData.Data;
 							var sceneType = (SceneStateManager.SceneStateType)data[0];
 							if (sceneType == SceneStateManager.SceneStateType.OptionScene) {
@@ -994,7 +994,7 @@ namespace v1
 						}
 					}
 				}
-				SceneStateManager.ClearMessageDataFromDestination(4);
+				SceneStateManager.ClearMessageDataFromDestination(MessageDefinition.GAMESCENE_MANAGER);
 			}
 		}
 
