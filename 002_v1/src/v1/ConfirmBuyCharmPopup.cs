@@ -87,12 +87,12 @@ namespace v1
             buttonToggle = node.Find("ButtonToggle").gameObject.GetComponent<Button>();
 
             string title = string.Empty;
-            string text = string.Empty;
+            string description = string.Empty;
 
             if (booster.BoosterType == BoosterTypeDef.FreezeTime)
             {
                 title = Localization.res.ShopFreezeTime.ToUpper();
-                text = Localization.res.ShopFreezeTimeDesc.ToUpper();
+                description = Localization.res.ShopFreezeTimeDesc.ToUpper();
 
                 // The buy button takes input only while the upgrade is not yet owned.
                 if (UserInfoManager.UserInfo.freezeTime == false)
@@ -104,7 +104,7 @@ namespace v1
             else if (booster.BoosterType == BoosterTypeDef.MoreHeartSlots)
             {
                 title = Localization.res.ShopLife.ToUpper();
-                text = Localization.res.ShopLifeDesc.ToUpper();
+                description = Localization.res.ShopLifeDesc.ToUpper();
 
                 if (currentPromotion != null && currentPromotion.EventName == "Valentine")
                 {
@@ -133,7 +133,7 @@ namespace v1
             else if (booster.BoosterType == BoosterTypeDef.TenMoreSecond)
             {
                 title = Localization.res.TenMoreSecondTitle.ToUpper();
-                text = Localization.res.TenMoreSecondText.ToUpper();
+                description = Localization.res.TenMoreSecondText.ToUpper();
 
                 // An empty isActive means Init received no "|" part. Only then is the buy button
                 // active.
@@ -145,7 +145,7 @@ namespace v1
             else if (booster.BoosterType == BoosterTypeDef.FiveMoreMove)
             {
                 title = Localization.res.FiveMoreMoveTitle.ToUpper();
-                text = Localization.res.FiveMoreMoveText.ToUpper();
+                description = Localization.res.FiveMoreMoveText.ToUpper();
 
                 if (isActive == string.Empty)
                 {
@@ -155,7 +155,7 @@ namespace v1
             else if (booster.BoosterType == BoosterTypeDef.FiveMoreMoveInGame)
             {
                 title = Localization.res.FiveMoreMoveTitle.ToUpper();
-                text = Localization.res.FiveMoreMoveText.ToUpper();
+                description = Localization.res.FiveMoreMoveText.ToUpper();
 
                 if (isActive == string.Empty)
                 {
@@ -165,7 +165,7 @@ namespace v1
             else if (booster.BoosterType == BoosterTypeDef.StartWithVHBoom)
             {
                 title = Localization.res.StartWithVHBoomTitle.ToUpper();
-                text = Localization.res.StartWithVHBoomText.ToUpper();
+                description = Localization.res.StartWithVHBoomText.ToUpper();
 
                 if (isActive == string.Empty)
                 {
@@ -175,7 +175,7 @@ namespace v1
             else if (booster.BoosterType == BoosterTypeDef.StartWithColorBoom)
             {
                 title = Localization.res.StartWithColorBoomTitle.ToUpper();
-                text = Localization.res.StartWithColorBoomText.ToUpper();
+                description = Localization.res.StartWithColorBoomText.ToUpper();
 
                 if (isActive == string.Empty)
                 {
@@ -184,7 +184,7 @@ namespace v1
             }
 
             Localization.setLocalizeText(node, "Title", title);
-            Localization.setLocalizeText(node, "Text", text);
+            Localization.setLocalizeText(node, "Text", description);
 
             // FiveMoreMoveInGame reuses the FiveMoreMove animation. Under a promotion other than
             // XMas the icon is left untouched, so the layout's own art shows.

@@ -29,21 +29,21 @@ namespace v1
             buttonOK.SetText(Localization.res.RewardButton.ToUpper());
 
             string title = string.Empty;
-            string text = string.Empty;
+            string description = string.Empty;
 
             if (booster.BoosterType == BoosterTypeDef.FreezeTime)
             {
                 title = Localization.res.ShopFreezeTime.ToUpper();
-                text = Localization.res.ShopFreezeTimeDesc.ToUpper();
+                description = Localization.res.ShopFreezeTimeDesc.ToUpper();
             }
             else if (booster.BoosterType == BoosterTypeDef.MoreHeartSlots)
             {
                 title = Localization.res.ShopLife.ToUpper();
-                text = Localization.res.ShopLifeDesc.ToUpper();
+                description = Localization.res.ShopLifeDesc.ToUpper();
             }
 
 
-            Localization.setLocalizeText(node, "Text", text);
+            Localization.setLocalizeText(node, "Text", description);
             Localization.setLocalizeText(node, "Text2", Localization.res.CongratsBuyCharmText.ToUpper());
             Localization.setLocalizeText(node, "Title", title);
 

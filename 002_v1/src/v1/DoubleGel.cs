@@ -33,10 +33,10 @@ namespace v1
             message.From = (int)MessageTypeEnum.GameObjectClass.Obstacle;
             message.To = (int)MessageTypeEnum.GameObjectClass.Move;
             message.EventType = (int)GenericObstacle.ObstacleEventType.Create;
-            List<object> obj = new List<object>();
+            List<object> data = new List<object>();
             // Asks the mover to create a plain gel here, so a double gel takes two clears.
-            obj.Add("gel");
-            message.Data = obj;
+            data.Add("gel");
+            message.Data = data;
             this.OutputMessageList.Add(message);
         }
 
@@ -49,9 +49,9 @@ namespace v1
             message.From = (int)MessageTypeEnum.GameObjectClass.Obstacle;
             message.To = (int)MessageTypeEnum.GameObjectClass.Move;
             message.EventType = (int)GenericObstacle.ObstacleEventType.Create;
-            List<object> obj = new List<object>();
-            obj.Add("gel");
-            message.Data = obj;
+            List<object> data = new List<object>();
+            data.Add("gel");
+            message.Data = data;
             this.OutputMessageList.Add(message);
         }
     }

@@ -107,11 +107,11 @@ namespace v1
 				{
 					//true : connected , false : not connected
 
-					bool ret = String.IsNullOrEmpty(result.Error) || result.Error.Contains("java.net.UnknownHostException");
+					bool isConnected = String.IsNullOrEmpty(result.Error) || result.Error.Contains("java.net.UnknownHostException");
 
 					Profiler.End("FacebookHelper::ValidateSession");
 
-					callback(ret);
+					callback(isConnected);
 				});
 			}
 			else

@@ -150,10 +150,10 @@ namespace v1
 			// matches. It returns false when none matches.
 			for (int i = 0; i <= 3; i++)
 			{
-				Transform obj = node.Find("ObjectiveHolder/Objective" + (i+1)); 
-				if (obj != null)
+				Transform objectiveRow = node.Find("ObjectiveHolder/Objective" + (i+1)); 
+				if (objectiveRow != null)
 				{
-					tk2dSpriteAnimator anim = obj.Find("Objective").GetComponent<tk2dSpriteAnimator>(); 
+					tk2dSpriteAnimator anim = objectiveRow.Find("Objective").GetComponent<tk2dSpriteAnimator>(); 
                     Debug.Log(anim.Sprite.CurrentSprite.name);
 
  					if (anim.Sprite.CurrentSprite.name == oldSprite)
@@ -172,8 +172,8 @@ namespace v1
         {
             node.Find("ObjectiveHolder/Objective1/WatchAdsIcon").gameObject.SetActive(true);
 
-            string text = node.Find("ObjectiveHolder/Objective1/Text").GetComponent<tk2dTextMesh>().text;
-            float textWidth = node.Find("ObjectiveHolder/Objective1/Text").GetComponent<tk2dTextMesh>().GetEstimatedMeshBoundsForString(text).size.x;
+            string scoreText = node.Find("ObjectiveHolder/Objective1/Text").GetComponent<tk2dTextMesh>().text;
+            float textWidth = node.Find("ObjectiveHolder/Objective1/Text").GetComponent<tk2dTextMesh>().GetEstimatedMeshBoundsForString(scoreText).size.x;
             float positionX = node.Find("ObjectiveHolder/Objective1/Text").GetComponent<tk2dTextMesh>().transform.localPosition.x;
             float positionY = node.Find("ObjectiveHolder/Objective1/Text").GetComponent<tk2dTextMesh>().transform.localPosition.y;
             // The icon sits 30 units past the end of the text and 20 units up, at z -1 so it draws
@@ -401,14 +401,14 @@ namespace v1
             isStatShown = true;
             countDownGrp.GetComponent<Animation>().Play();
 
-            Transform obj = null;
+            Transform objectiveRow = null;
             // This reveals the first objectiveCount rows in order, 0.1 s apart. Each ObjectiveN up
             // to that count must exist under objectiveHolder.
             for (int i = 1; i <= objectiveCount; ++i)
             {
-                obj = objectiveHolder.Find("Objective" + i);
-                obj.gameObject.SetActive(true);
-                obj.GetComponent<Animation>().Play();
+                objectiveRow = objectiveHolder.Find("Objective" + i);
+                objectiveRow.gameObject.SetActive(true);
+                objectiveRow.GetComponent<Animation>().Play();
                 yield return new WaitForSeconds(0.1f);
             }
         }

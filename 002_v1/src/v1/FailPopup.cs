@@ -406,7 +406,7 @@ namespace v1
 		/// <param name="boardManager"> Manager for board. </param>
 		private void setupObjectiveText(BoardManager boardManager)
 		{
-			string text = string.Empty;
+			string objectiveMessage = string.Empty;
 			this.objectiveText = this.node.Find("Text2").gameObject.GetComponent<tk2dTextMesh>();
 			
 			this.objectiveTextKr = this.node.Find("Text2_kr").gameObject.GetComponent<TextMesh>();
@@ -416,7 +416,7 @@ namespace v1
 
 			if (this.isQuit)
 			{
-				text = Localization.res.FailQuit.ToUpper();
+				objectiveMessage = Localization.res.FailQuit.ToUpper();
 				objIcon.GetComponent<Renderer>().enabled = false;
 			}
 			else
@@ -426,7 +426,7 @@ namespace v1
 				// message.
 				if (boardManager.resetBoardCount > 2)
 				{
-					text = Localization.res.FailShuffle.ToUpper();
+					objectiveMessage = Localization.res.FailShuffle.ToUpper();
 				}
 				else
 				{
@@ -438,17 +438,17 @@ namespace v1
 							// scoreTarget must have at least one entry.
 							if (GameSceeneManager.Score >= Main.inst.currentLevelData.scoreTarget[0])
 							{
-								text = Localization.res.FailSand.ToUpper();
+								objectiveMessage = Localization.res.FailSand.ToUpper();
 							}
 							else
 							{
 								if (levelData.constraint == LevelData.CONSTRAINT.MOVE)
 								{
-									text = Localization.res.FailMoveScore.ToUpper();
+									objectiveMessage = Localization.res.FailMoveScore.ToUpper();
 								}
 								else
 								{
-									text = Localization.res.FailTimeScore.ToUpper();
+									objectiveMessage = Localization.res.FailTimeScore.ToUpper();
 								}
 							}
 					
@@ -458,17 +458,17 @@ namespace v1
 						case LevelData.OBJECTIVE.DropToBottom:
 							if (GameSceeneManager.Score >= Main.inst.currentLevelData.scoreTarget[0])
 							{
-								text = Localization.res.FailBringDown.ToUpper();
+								objectiveMessage = Localization.res.FailBringDown.ToUpper();
 							}
 							else
 							{
 								if (levelData.constraint == LevelData.CONSTRAINT.MOVE)
 								{
-									text = Localization.res.FailMoveScore.ToUpper();
+									objectiveMessage = Localization.res.FailMoveScore.ToUpper();
 								}
 								else
 								{
-									text = Localization.res.FailTimeScore.ToUpper();
+									objectiveMessage = Localization.res.FailTimeScore.ToUpper();
 								}
 							}
 					
@@ -480,17 +480,17 @@ namespace v1
 						case LevelData.OBJECTIVE.DestroyCube:
 							if (GameSceeneManager.Score >= Main.inst.currentLevelData.scoreTarget[0])
 							{
-								text = Localization.res.FailOrder.ToUpper();
+								objectiveMessage = Localization.res.FailOrder.ToUpper();
 							}
 							else
 							{
 								if (levelData.constraint == LevelData.CONSTRAINT.MOVE)
 								{
-									text = Localization.res.FailMoveScore.ToUpper();
+									objectiveMessage = Localization.res.FailMoveScore.ToUpper();
 								}
 								else
 								{
-									text = Localization.res.FailTimeScore.ToUpper();
+									objectiveMessage = Localization.res.FailTimeScore.ToUpper();
 								}
 							}
 					
@@ -505,22 +505,22 @@ namespace v1
 								// constraint.
 								if (this.isBoom)
 								{
-									text = Localization.res.FailBombDetail.ToUpper();
+									objectiveMessage = Localization.res.FailBombDetail.ToUpper();
 								}
 								else
 								{
-									text = Localization.res.FailMoveScore.ToUpper();
+									objectiveMessage = Localization.res.FailMoveScore.ToUpper();
 								}
 							}
 							else
 							{
 								if (this.isBoom)
 								{
-									text = Localization.res.FailBombDetail.ToUpper();
+									objectiveMessage = Localization.res.FailBombDetail.ToUpper();
 								}
 								else
 								{
-									text = Localization.res.FailTimeScore.ToUpper();
+									objectiveMessage = Localization.res.FailTimeScore.ToUpper();
 								}
 							}
 					
@@ -531,17 +531,17 @@ namespace v1
 							objIcon.Play(GameSceeneManager.ChainLinkObjectiveSprite);
 							if (GameSceeneManager.Score >= Main.inst.currentLevelData.scoreTarget[0])
 							{
-								text = Localization.res.FailChainLink.ToUpper();
+								objectiveMessage = Localization.res.FailChainLink.ToUpper();
 							}
 							else
 							{
 								if (levelData.constraint == LevelData.CONSTRAINT.MOVE)
 								{
-									text = Localization.res.FailMoveScore.ToUpper();
+									objectiveMessage = Localization.res.FailMoveScore.ToUpper();
 								}
 								else
 								{
-									text = Localization.res.FailTimeScore.ToUpper();
+									objectiveMessage = Localization.res.FailTimeScore.ToUpper();
 								}
 							}
 							break;
@@ -550,17 +550,17 @@ namespace v1
 							objIcon.Play(GameSceeneManager.BossObjectiveSprite);
 							if (GameSceeneManager.Score >= Main.inst.currentLevelData.scoreTarget[0])
 							{
-								text = Localization.res.FailBoss.ToUpper();
+								objectiveMessage = Localization.res.FailBoss.ToUpper();
 							}
 							else
 							{
 								if (levelData.constraint == LevelData.CONSTRAINT.MOVE)
 								{
-									text = Localization.res.FailMoveScore.ToUpper();
+									objectiveMessage = Localization.res.FailMoveScore.ToUpper();
 								}
 								else
 								{
-									text = Localization.res.FailTimeScore.ToUpper();
+									objectiveMessage = Localization.res.FailTimeScore.ToUpper();
 								}
 							}
 							break;
@@ -568,7 +568,7 @@ namespace v1
 				}
 			}
 
-			Localization.setLocalizeText(this.node, "Text2", text);
+			Localization.setLocalizeText(this.node, "Text2", objectiveMessage);
 		}
 
 		/// <summary> Initialises this object. </summary>

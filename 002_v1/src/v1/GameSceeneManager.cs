@@ -244,7 +244,7 @@ namespace v1
 					|| Main.inst.currentLevelData.objective == LevelData.OBJECTIVE.ChainLink
 					|| Main.inst.currentLevelData.objective == LevelData.OBJECTIVE.DefeatBoss)
 				{
-					foreach (int num in Main.inst.currentLevelData.targetNumber)
+					foreach (int targetNumber in Main.inst.currentLevelData.targetNumber)
 					{
 						boardManager.GameTarget.Add(0);
 					}
@@ -290,13 +290,13 @@ namespace v1
 		}
 
 		private bool hasTutorial(string subfix, Action callBack) {
-			bool returnBool = TutorialManager.inst.StartTutorial("Level"+ CurrentLevelData.id + subfix, callBack);
+			bool isTutorialStarted = TutorialManager.inst.StartTutorial("Level"+ CurrentLevelData.id + subfix, callBack);
 
 
-			if (subfix == "GamePlay" && returnBool) {
+			if (subfix == "GamePlay" && isTutorialStarted) {
 				setBoardMangerHasTutorial(true);
 			}
-			return returnBool;
+			return isTutorialStarted;
 		}
 
 		private void attachSwrveEventHandler() {
