@@ -95,7 +95,7 @@ namespace v1 {
 
 						showingList = new List<ServerFriendRankDetail>();
 
-						int temp = 1;
+						int row = 1;
 
 						int userCurrentScore = UserInfoManager.UserInfo.GetLevelHighScore(data.id);
 
@@ -212,8 +212,8 @@ namespace v1 {
 						showingList = showingList.OrderBy(m => m.rank).ToList();
 
 						foreach (ServerFriendRankDetail detail in showingList) {
-							if (temp <= 6) {
-								Transform trans = friendPanelObject.Find("FriendPanel" + temp);
+							if (row <= 6) {
+								Transform trans = friendPanelObject.Find("FriendPanel" + row);
 								trans.gameObject.SetActive(true);
 
 								tk2dTextMesh score = trans.Find("ScoreText").GetComponent<tk2dTextMesh>();
@@ -252,13 +252,13 @@ namespace v1 {
 									FriendInd.localPosition = new Vector3(0.0f, FriendInd.localPosition.y, FriendInd.localPosition.z);
 								}
 
-								// temp is the row position, not the rank, so crowns go to the
+								// row is the position in the panel, not the rank, so crowns go to the
 								// first three rows shown.
-								if (temp >= 1 && temp <= 3) {
+								if (row >= 1 && row <= 3) {
 									FriendInd.Find("Sprite/crown").gameObject.SetActive(true);
-									FriendInd.Find("Sprite/crown").GetComponent<tk2dSpriteAnimator>().Play("crown" + temp);
+									FriendInd.Find("Sprite/crown").GetComponent<tk2dSpriteAnimator>().Play("crown" + row);
 								}
-								else if (temp > 3) {
+								else if (row > 3) {
 									FriendInd.Find("Sprite/crown").gameObject.SetActive(false);
 								}
 								sendHertBtnList.Add(trans.Find("ButtonHeart").GetComponent<Button>());
@@ -267,18 +267,18 @@ namespace v1 {
 								score.text = detail.score.ToString("N0", Localization.ci);
 								score.Commit();
 
-								++temp;
+								++row;
 								// The last visible row hides its divider line.
-								if (temp > 6 || temp > showingList.Count) {
+								if (row > 6 || row > showingList.Count) {
 									trans.Find("SectionLine").gameObject.SetActive(false);
 								}
 							}
 						}
 
-						msgNo = temp - 1;
+						msgNo = row - 1;
 						// Rows beyond the filled ones, up to ten, are hidden.
-						for (; temp <= 10; ++temp) {
-							friendPanelObject.Find("FriendPanel" + temp).gameObject.SetActive(false);
+						for (; row <= 10; ++row) {
+							friendPanelObject.Find("FriendPanel" + row).gameObject.SetActive(false);
 						}
 					}
 					#endregion
@@ -310,8 +310,8 @@ namespace v1 {
 				}
 				score.Commit();
 				msgNo = 0;
-				for (int temp = 2; temp <= 10; ++temp) {
-					friendPanelObject.Find("FriendPanel" + temp).gameObject.SetActive(false);
+				for (int row = 2; row <= 10; ++row) {
+					friendPanelObject.Find("FriendPanel" + row).gameObject.SetActive(false);
 				}
 			}
 			// Each row is 180 units wide and three fit in view, so the left scroll limit is -(rows
@@ -326,7 +326,7 @@ namespace v1 {
 		private Vector3 startTouchPosition;
 		private float slidingForce = 0.0f, diffX = 0.0f;
 		float bounder;
-		float temp;
+		float dragDelta;
 		void Update () {
 			if(!ServerUserManager.inst.IsLoggedIn) return;
 			if (movingState == MovingState.Normal) {
@@ -463,19 +463,19 @@ namespace v1 {
 					else if (hold) {
 						// Drag delta is measured since the previous hold frame, not since the
 						// press, because startTouchPosition is reset below.
-						temp = ray.origin.x - startTouchPosition.x;
-						if ((temp > 0 && friendPanelObject.localPosition.x + temp > 0) || 
-							(temp < 0 && friendPanelObject.localPosition.x + temp < bounder)) {
-							temp *= 0.1f;
+						dragDelta = ray.origin.x - startTouchPosition.x;
+						if ((dragDelta > 0 && friendPanelObject.localPosition.x + dragDelta > 0) || 
+							(dragDelta < 0 && friendPanelObject.localPosition.x + dragDelta < bounder)) {
+							dragDelta *= 0.1f;
 						}
-						friendPanelObject.Translate(temp, 0.0f, 0.0f);
+						friendPanelObject.Translate(dragDelta, 0.0f, 0.0f);
 						// Small deltas are swapped for the last real delta for up to five frames,
 						// so a brief pause before release still flings.
-						if (Mathf.Abs(temp) < 10 && dragStopCount < 5) {
-							temp = diffX;
+						if (Mathf.Abs(dragDelta) < 10 && dragStopCount < 5) {
+							dragDelta = diffX;
 							dragStopCount++;
 						}
-						diffX = temp;
+						diffX = dragDelta;
 						startTouchPosition = ray.origin;
 					}
 					else if (released) {
