@@ -945,8 +945,7 @@ namespace v1
 				return true;
 			}
 			// By here gold and tickets are both nonzero, so this reduces to isUnlockLevelBooster.
-			bool c = UserInfoManager.UserInfo.gold != 0 && UserInfoManager.UserInfo.Ticket != 0 && isUnlockLevelBooster;
-			return c;
+			return UserInfoManager.UserInfo.gold != 0 && UserInfoManager.UserInfo.Ticket != 0 && isUnlockLevelBooster;
 		}
 
 		/// <summary>Values that represent SubNodeType. </summary>

@@ -20,8 +20,7 @@ namespace v1
 			if(xml != string.Empty)
 			{
 				// A result of another type throws here, unlike the "as" casts in FileVersionData.
-				T obj = (T)XML.DeserializeObject (xml, typeof(T).ToString());
-				return obj;
+				return (T)XML.DeserializeObject (xml, typeof(T).ToString());
 			}
 			return default(T);
 		}

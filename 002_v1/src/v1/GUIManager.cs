@@ -393,8 +393,7 @@ namespace v1
 				booster.Setup(allBooster[i - 1]);
 			}
 
-			var tar = "-" + Localization.res.Target.ToUpper() + "-";
-			Localization.setLocalizeText(topGUI.Find("ScoreDisplay"), "Title", tar);
+			Localization.setLocalizeText(topGUI.Find("ScoreDisplay"), "Title", "-" + Localization.res.Target.ToUpper() + "-");
 
 			string gauge2name = Localization.res.Score.ToUpper();
 			Localization.setLocalizeText(bottomGUI.Find("Gauge2"), "Title", gauge2name);

@@ -583,8 +583,7 @@ namespace v1
 						if (boardManager.ExplodeAllExistingBombs ()) {
 							if(boardManager.GameConstraint > 0) {
 								setConStraintBeforeMoveComp();
-								bool ans = boardManager.ProcessMoveCompensation();
-								if (ans)
+								if (boardManager.ProcessMoveCompensation())
 									return;
 							}
 							if (EndGameDelay < GameConfig.inst.EndGameDelay) {
@@ -1085,8 +1084,7 @@ namespace v1
 			}
 
 			float totalPercentage = percentages.Sum();
-			float everagePercentage = totalPercentage / objectivesCount;
-			return everagePercentage;
+			return totalPercentage / objectivesCount;
 		}
 
 		private Dictionary<string, float> calculateFailObjectives() {
