@@ -277,13 +277,13 @@ namespace v1
 			// Star markers sit along the 225-unit score bar at each target's share of the top
 			// target; targets of 1000/2000/4000 place the first star at 56.25 and the second at
 			// 112.5. A top target of zero divides by zero here.
-			float withRatio = (float)Main.inst.currentLevelData.scoreTarget[0] / (float)Main.inst.currentLevelData.scoreTarget[2];
+			float withRatio = (float)Main.inst.currentLevelData.scoreTarget[0] / Main.inst.currentLevelData.scoreTarget[2];
 
 			rankStar1.transform.localPosition = new Vector3(withRatio * barWidth, rankStar1.transform.localPosition.y, rankStar1.transform.localPosition.z);
 
 			rankStar2 = bottomGUI.Find("Gauge2").Find("RankStar2").GetComponent<tk2dSprite>();
 
-			float withRatio2 = (float)Main.inst.currentLevelData.scoreTarget[1] / (float)Main.inst.currentLevelData.scoreTarget[2];
+			float withRatio2 = (float)Main.inst.currentLevelData.scoreTarget[1] / Main.inst.currentLevelData.scoreTarget[2];
 
 			rankStar2.transform.localPosition = new Vector3(withRatio2 * barWidth, rankStar2.transform.localPosition.y, rankStar2.transform.localPosition.z);
 
@@ -417,7 +417,7 @@ namespace v1
 					scoreText.text = GameSceeneManager.Score.ToString("N0", Localization.ci);
 					scoreText.Commit();
                     
-					float ratioScore = (float)GameSceeneManager.Score / (float)Main.inst.currentLevelData.scoreTarget[2];
+					float ratioScore = (float)GameSceeneManager.Score / Main.inst.currentLevelData.scoreTarget[2];
 					if (ratioScore > 1) {
 						ratioScore = 1;
 					}

@@ -400,11 +400,11 @@ namespace v1
 		void OnGUI()
 		{
 			#if UNITY_IPHONE
-			float scaleX = ((float)Screen.width)/768f;
-			float scaleY = ((float)Screen.height)/1024f;
+			float scaleX = Screen.width/768f;
+			float scaleY = Screen.height/1024f;
 			#else
-			float scaleY = ((float)Screen.height)/1024f;
-			float scaleX = ((float)Screen.width)/768f;
+			float scaleY = Screen.height/1024f;
+			float scaleX = Screen.width/768f;
 			#endif
 
             if (Main.inst.HideGodModeButton) {
@@ -1092,7 +1092,7 @@ namespace v1
 			Dictionary<string, float> objectivesProgress = new Dictionary<string, float> ();
 			LevelData levelData = Main.inst.currentLevelData;
 			if (levelData.objective == LevelData.OBJECTIVE.ReachScore) {
-				objectivesProgress.Add ("Score", (Score * 100f) / (float)levelData.scoreTarget[0]);
+				objectivesProgress.Add ("Score", (Score * 100f) / levelData.scoreTarget[0]);
 			}
 			if (levelData.objective == LevelData.OBJECTIVE.DestroyGel) {
 				objectivesProgress.Add ("Sand", ((JellyMaxCount - JellyCount) * 100f) / JellyMaxCount);
@@ -1100,9 +1100,9 @@ namespace v1
 			}
 			for (int i = startIndex; i <= GameTarget.Count; i++) {
 				if (levelData.objective != LevelData.OBJECTIVE.ChainLink)
-					objectivesProgress.Add (levelData.targetType [i - 1].ToString (), (GameTarget [i - 1] * 100f) / (float)levelData.targetNumber [i - 1]);
+					objectivesProgress.Add (levelData.targetType [i - 1].ToString (), (GameTarget [i - 1] * 100f) / levelData.targetNumber [i - 1]);
 				else
-					objectivesProgress.Add ("Chain" + levelData.chainLinkNumber[i-1], (GameTarget [i - 1] * 100f) / (float)levelData.targetNumber [i - 1]);
+					objectivesProgress.Add ("Chain" + levelData.chainLinkNumber[i-1], (GameTarget [i - 1] * 100f) / levelData.targetNumber [i - 1]);
 			}
 			return objectivesProgress;
 		}
