@@ -1,9 +1,8 @@
 namespace v1
 {
 	/// <summary>
-	/// The settings of the running game. The first commit only asks whether they are there
-	/// (GoogleTime fetches the server clock once they are); the values themselves are in
-	/// GameConfig.
+	/// The settings of the running game. Callers only ask whether they are there (GoogleTime
+	/// fetches the server clock once they are); the values themselves are in GameConfig.
 	/// </summary>
 	public class GameSetting
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace v1
 {
 	/// <summary>
-	/// The game's side of Google Play Games (stand-in: no Google service; each call is logged).
+	/// The game's side of Google Play Games (no Google service is reached; each call is logged).
 	/// The leaderboard keeps the best score sent; SaveGame saves the player's data locally.
 	/// </summary>
 	public static class GooglePlayServiceManager

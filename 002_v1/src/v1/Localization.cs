@@ -5,7 +5,7 @@ namespace v1
 {
 	/// <summary>
 	/// The texts the game shows, the language code and its number format. Only the English set
-	/// exists in this tree: res stays null until Init, code is "en-US".
+	/// exists: res stays null until Init, code is "en-US".
 	/// </summary>
 	public static class Localization
 	{
