@@ -103,7 +103,7 @@ namespace v1
                 _tileSceneObject = value;
                 // Caches the collider whenever the scene object is assigned; the object must carry
                 // a BoxCollider or the cast below throws.
-                this.collider = ((Component)this.TileSceneObject).transform.GetComponent<Collider>();
+                this.collider = this.TileSceneObject.transform.GetComponent<Collider>();
                 // Only the x size is kept and reused for both x and y, so the box is assumed
                 // square.
                 this.collisionScale = ((BoxCollider)this.collider).size.x;

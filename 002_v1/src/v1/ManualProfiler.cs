@@ -59,7 +59,7 @@ namespace v1
 
                 // Divides by the samples taken, up to 30, so the unfilled zero slots do not pull the
                 // average down; e.g. 3 samples of 10 ms give 10 ms.
-                float averageElapsedTime = (float) totalTime / (float) System.Math.Max( this.sampleCount, 1 );
+                float averageElapsedTime = (float) totalTime / System.Math.Max( this.sampleCount, 1 );
 
                 return averageElapsedTime;
             }

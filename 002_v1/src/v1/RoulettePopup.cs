@@ -69,7 +69,7 @@ namespace v1
 			SetupLocalization();
 
 			// Set Spinner initial position (random from 0 to 360)
-			SetSpinnerAngle((float)(UnityEngine.Random.Range(0, 360)));
+			SetSpinnerAngle(UnityEngine.Random.Range(0, 360));
 
 			// Hide all buttons (except close) first
 			HideAllButtons();
