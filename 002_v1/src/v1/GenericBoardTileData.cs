@@ -137,23 +137,20 @@ namespace v1
         {
             BoxCollider boxCollder = this.collider as BoxCollider;
             // With the default scale 0.4 an 80-wide box shrinks to 32, keeping z unchanged.
-            Vector3 s = new Vector3(this.collisionScale * GenericBoardTileData.SNAP_COLLISION_SCALE, this.collisionScale * GenericBoardTileData.SNAP_COLLISION_SCALE, boxCollder.size.z * 1f);
-            boxCollder.size = s;
+            boxCollder.size = new Vector3(this.collisionScale * GenericBoardTileData.SNAP_COLLISION_SCALE, this.collisionScale * GenericBoardTileData.SNAP_COLLISION_SCALE, boxCollder.size.z * 1f);
         }
 
         public void EnlargeCollision()
         {
             BoxCollider boxCollder = this.collider as BoxCollider;
             // With the default scale 0.4 an 80-wide box grows to 112.
-            Vector3 s = new Vector3(this.collisionScale * (GenericBoardTileData.SNAP_COLLISION_SCALE + 1.0f), this.collisionScale * (GenericBoardTileData.SNAP_COLLISION_SCALE + 1.0f), boxCollder.size.z * 1f);
-            boxCollder.size = s;
+            boxCollder.size = new Vector3(this.collisionScale * (GenericBoardTileData.SNAP_COLLISION_SCALE + 1.0f), this.collisionScale * (GenericBoardTileData.SNAP_COLLISION_SCALE + 1.0f), boxCollder.size.z * 1f);
         }
 
         public void resetCollision()
         {
             BoxCollider boxCollder = this.collider as BoxCollider;
-            Vector3 s = new Vector3(this.collisionScale, this.collisionScale, boxCollder.size.z * 1f);
-            boxCollder.size = s;
+            boxCollder.size = new Vector3(this.collisionScale, this.collisionScale, boxCollder.size.z * 1f);
         }
 
     }

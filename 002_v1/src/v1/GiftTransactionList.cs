@@ -19,8 +19,7 @@ namespace v1
 
         public string ToJson() {
             // Serializes public fields, so both gift lists appear in the output.
-            var json = JsonWriter.Serialize(this);
-            return json;
+            return JsonWriter.Serialize(this);
         }
 
         //=============================================
@@ -47,12 +46,11 @@ namespace v1
         /// </summary>
         public void CreateAddGift(string giftType, int? levelId = null)
         {
-            GiftTransaction add = new GiftTransaction
+            addGifts.Add(new GiftTransaction
             {
                 giftType = giftType,
                 levelNumber = levelId
-            };
-            addGifts.Add(add);
+            });
         }
 
         /// <summary>
@@ -61,12 +59,11 @@ namespace v1
         /// </summary>
         public void CreateUseGift(string giftType, int? levelId = null)
         {
-            GiftTransaction use = new GiftTransaction
+            useGifts.Add(new GiftTransaction
             {
                 giftType = giftType,
                 levelNumber = levelId
-            };
-            useGifts.Add(use);
+            });
         }
     }
 

@@ -59,9 +59,7 @@ namespace v1
 
                 // Divides by the samples taken, up to 30, so the unfilled zero slots do not pull the
                 // average down; e.g. 3 samples of 10 ms give 10 ms.
-                float averageElapsedTime = (float) totalTime / System.Math.Max( this.sampleCount, 1 );
-
-                return averageElapsedTime;
+                return (float) totalTime / System.Math.Max( this.sampleCount, 1 );
             }
         }
 
@@ -82,20 +80,17 @@ namespace v1
 
         public void Start( int timerIndex )
         {
-            Timer timer = this.timers[ timerIndex ];
-            timer.Start();
+            this.timers[ timerIndex ].Start();
         }
 
         public void Stop( int timerIndex )
         {
-            Timer timer = this.timers[ timerIndex ];
-            timer.Stop();
+            this.timers[ timerIndex ].Stop();
         }
 
         public float GetAverageElapsedTime( int timerIndex )
         {
-            Timer timer = this.timers[ timerIndex ];
-            return timer.GetAverageElapsedTime();
+            return this.timers[ timerIndex ].GetAverageElapsedTime();
         }
     }
 }

@@ -92,13 +92,11 @@ namespace v1
                 // - 100. Both targets are inside the range, so neither jump sets off the other.
                 if (content.localPosition.y > bounder)
                 {
-                    Vector3 newPos = new Vector3(content.localPosition.x, -100, content.localPosition.z);
-                    content.localPosition = newPos;
+                    content.localPosition = new Vector3(content.localPosition.x, -100, content.localPosition.z);
                 }
                 else if (content.localPosition.y < -600)                             //here begins
                 {
-                    Vector3 newPos = new Vector3(content.localPosition.x, bounder - 100f, content.localPosition.z);     //this code is for looping the sliding, so when sliding is at the bottom it goes to the start
-                    content.localPosition = newPos;
+                    content.localPosition = new Vector3(content.localPosition.x, bounder - 100f, content.localPosition.z);     //this code is for looping the sliding, so when sliding is at the bottom it goes to the start
                 }
             }
             
