@@ -128,9 +128,9 @@ namespace v1
                 {
                     // Stays null while no child sprite exists, and the search repeats on every
                     // call.
-                    var s = this.SceneObject.GetComponentInChildren<tk2dSprite>();
-                    if ( s != null )
-                        spriteRenderer = s.GetComponent<Renderer>();
+                    var childSprite = this.SceneObject.GetComponentInChildren<tk2dSprite>();
+                    if ( childSprite != null )
+                        spriteRenderer = childSprite.GetComponent<Renderer>();
                 }
                 return spriteRenderer;
             }
@@ -206,12 +206,12 @@ namespace v1
             message.To = (int)MessageTypeEnum.GameObjectClass.Move;
             message.EventType = (int)CubeEventType.DirectDestroyCube;
 
-            List<object> obj = new List<object>();
+            List<object> data = new List<object>();
             // Score slot is always 0 for cubes.
-            obj.Add(0); // Score
-            obj.Add(this.PositionInBoard);
-            obj.Add(this.Type);
-            message.Data = obj;
+            data.Add(0); // Score
+            data.Add(this.PositionInBoard);
+            data.Add(this.Type);
+            message.Data = data;
             this.OutputMessageList.Add(message);
         }
 
@@ -225,11 +225,11 @@ namespace v1
             message.To = (int)MessageTypeEnum.GameObjectClass.Move;
             message.EventType = (int)CubeEventType.DirectDestroyCube;
 
-            List<object> obj = new List<object>();
-            obj.Add(0); // Score
-            obj.Add(this.PositionInBoard);
-            obj.Add(this.Type);
-            message.Data = obj;
+            List<object> data = new List<object>();
+            data.Add(0); // Score
+            data.Add(this.PositionInBoard);
+            data.Add(this.Type);
+            message.Data = data;
             this.OutputMessageList.Add(message);
         }
 
@@ -241,11 +241,11 @@ namespace v1
             message.To = (int)MessageTypeEnum.GameObjectClass.Move;
             message.EventType = (int)CubeEventType.InDirectDestroy;
 
-            List<object> obj = new List<object>();
-            obj.Add(0); // Score
-            obj.Add(this.PositionInBoard);
-            obj.Add(this.Type);
-            message.Data = obj;
+            List<object> data = new List<object>();
+            data.Add(0); // Score
+            data.Add(this.PositionInBoard);
+            data.Add(this.Type);
+            message.Data = data;
             this.OutputMessageList.Add(message);
         }
 

@@ -92,13 +92,13 @@ namespace v1
                 message.From = (int)MessageTypeEnum.GameObjectClass.Obstacle;
                 message.To = (int)MessageTypeEnum.GameObjectClass.Move;
                 message.EventType = (int)GenericObstacle.ObstacleEventType.DirectDestroy;
-                List<object> obj = new List<object>();
+                List<object> data = new List<object>();
 
                 // Direct hits score with Score, which no subclass shown sets, so it stays 0.
-                obj.Add(this.Score);
-                obj.Add(this.PositionInBoard);
+                data.Add(this.Score);
+                data.Add(this.PositionInBoard);
 
-                message.Data = obj;
+                message.Data = data;
                 this.OutputMessageList.Add(message);
             }
         }
@@ -115,12 +115,12 @@ namespace v1
                 // Sent as a DirectDestroy event; only the score taken from the explosion radius
                 // differs.
                 message.EventType = (int)GenericObstacle.ObstacleEventType.DirectDestroy;
-                List<object> obj = new List<object>();
+                List<object> data = new List<object>();
 
-                obj.Add(this.ScoreFromExplosionRadius);
-                obj.Add(this.PositionInBoard);
+                data.Add(this.ScoreFromExplosionRadius);
+                data.Add(this.PositionInBoard);
 
-                message.Data = obj;
+                message.Data = data;
                 this.OutputMessageList.Add(message);
             }
         }

@@ -110,10 +110,10 @@ namespace v1
 		{
 			UserInfo userInfo = UserInfoManager.UserInfo;
 			userInfo.UpdateTicket();
-			string text;
+			string waitText;
 			if (userInfo.IsTicketFull())
 			{
-				text = Localization.res.FullText.ToUpper();
+				waitText = Localization.res.FullText.ToUpper();
 			}
 			else
 			{
@@ -122,11 +122,11 @@ namespace v1
 				{
 					left = TimeSpan.Zero;
 				}
-				text = string.Format("{0:00}:{1:00}", (int)left.TotalMinutes, left.Seconds);
+				waitText = string.Format("{0:00}:{1:00}", (int)left.TotalMinutes, left.Seconds);
 			}
-			if (timeText.text != text)
+			if (timeText.text != waitText)
 			{
-				timeText.text = text;
+				timeText.text = waitText;
 				timeText.Commit();
 			}
 		}

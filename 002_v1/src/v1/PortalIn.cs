@@ -26,16 +26,16 @@ namespace v1
             message.To = (int)MessageTypeEnum.GameObjectClass.Move;
             message.EventType = (int)PortalIn.PortalEventType.WarpOut;
 
-            List<object> obj = new List<object>();
+            List<object> data = new List<object>();
 
             // Data order is name, pair id, position and then piece type; readers depend on this
             // order.
-            obj.Add(this.PortalName);
-            obj.Add(this.PortalPairId);
-            obj.Add(position);
-            obj.Add(cubeType);
+            data.Add(this.PortalName);
+            data.Add(this.PortalPairId);
+            data.Add(position);
+            data.Add(cubeType);
 
-            message.Data = obj;
+            message.Data = data;
             this.OutputMessageList.Add(message);
         }
     }

@@ -25,14 +25,14 @@ namespace v1
             message.To = (int)MessageTypeEnum.GameObjectClass.Move;
             message.EventType = (int)PortalOut.PortalEventType.WarpIn;
 
-            List<object> obj = new List<object>();
+            List<object> data = new List<object>();
 
             // Carries name, pair id and position, without the piece type that PortalIn sends.
-            obj.Add(this.PortalName);
-            obj.Add(this.PortalPairId);
-            obj.Add(position);
+            data.Add(this.PortalName);
+            data.Add(this.PortalPairId);
+            data.Add(position);
 
-            message.Data = obj;
+            message.Data = data;
             this.OutputMessageList.Add(message);
         }
     }

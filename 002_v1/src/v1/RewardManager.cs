@@ -46,10 +46,10 @@ namespace v1
 
 		private RewardManager()
 		{
-			TextAsset text = Resources.Load(RESOURCE_NAME, typeof(TextAsset)) as TextAsset;
-			if (text != null)
+			TextAsset levelRewardsAsset = Resources.Load(RESOURCE_NAME, typeof(TextAsset)) as TextAsset;
+			if (levelRewardsAsset != null)
 			{
-				levelRewards = XML.DeserializeObject<List<LevelReward>>(text.text);
+				levelRewards = XML.DeserializeObject<List<LevelReward>>(levelRewardsAsset.text);
 			}
 		}
 

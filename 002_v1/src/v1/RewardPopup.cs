@@ -98,12 +98,12 @@ namespace v1
         /// </summary>
         protected override void CheckSceneStateMessage()
         {
-            List<MessageData> pops = SceneStateManager.GetMessageDataListForThisDestination(SceneStateManager.List_SceneMessageDestinations.CampaignMapPopup);
-            if (pops != null && pops.Count > 0)
+            List<MessageData> messages = SceneStateManager.GetMessageDataListForThisDestination(SceneStateManager.List_SceneMessageDestinations.CampaignMapPopup);
+            if (messages != null && messages.Count > 0)
             {
-                foreach (var pop in pops)
+                foreach (var message in messages)
                 {
-                    if (pop.EventType == SceneStateManager.RefreshCampaignMapData)
+                    if (message.EventType == SceneStateManager.RefreshCampaignMapData)
                     {
                         PopupManager.inst.DespawnPopup(this);
 
