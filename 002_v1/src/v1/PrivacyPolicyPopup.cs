@@ -15,7 +15,7 @@ namespace v1
         float slidingForce;
         float diffY;
         float bounder;
-        float temp;
+        float dragDeltaY;
         int msgNo;
         int dragStopCount; //it is used to check if there was a pause in swiping, so we can add sliding effect
         Vector2 oldInputPosition;
@@ -128,9 +128,9 @@ namespace v1
                 else if (hold)
                 {
                     //this controls sliding
-                    temp = ray.origin.y - startTouchPosition.y;
-                    content.Translate(0, temp, 0);
-                    diffY = temp;
+                    dragDeltaY = ray.origin.y - startTouchPosition.y;
+                    content.Translate(0, dragDeltaY, 0);
+                    diffY = dragDeltaY;
                     startTouchPosition = ray.origin;
                 }
                 else if (released)
