@@ -23,10 +23,10 @@ namespace v1
                 // Setting the board position always recomputes PositionInScene, so the two never
                 // drift apart. Board (2,3) maps to scene (2*80+43, 672-3*80, 5) = (203, 432, 5).
                 _boardPosition = value;
-                float newXP = _boardPosition.x*80 + STARTLOCATION_X;
+                float newXP = _boardPosition.x*GenericBoardTileData.TILE_WIDTH + STARTLOCATION_X;
                 // Board y grows downward while scene y grows upward, hence the subtraction from
                 // the start row.
-                float newYP = STARTLOCATION_Y - _boardPosition.y*80;
+                float newYP = STARTLOCATION_Y - _boardPosition.y*GenericBoardTileData.TILE_HEIGHT;
                 PositionInScene = new Vector3(newXP, newYP, 0);
                 // The fixed z of 5 puts every teleport on one depth plane.
                 PositionInScene = PositionInScene + new Vector3(0, 0, 5);
