@@ -282,64 +282,64 @@ namespace v1
                     case SceneStateType.WelcomeScene:
                         // Welcome shares destination 17 with the back key's CloseApp. Whichever of
                         // the two is queued first blocks the other until the list is cleared.
-                        AddMessageDataToOutputList(17, SceneEvent.Open, SceneStateType.OptionScene);
+                        AddMessageDataToOutputList(MessageDefinition.WELCOME_SCENE, SceneEvent.Open, SceneStateType.OptionScene);
                         break;
                     case SceneStateType.OptionScene:
-                        AddMessageDataToOutputList(20, SceneEvent.Close, SceneStateType.OptionScene);
+                        AddMessageDataToOutputList(MessageDefinition.OPTION_POPUP, SceneEvent.Close, SceneStateType.OptionScene);
                         break;
                     case SceneStateType.LanguageScene:
-                        AddMessageDataToOutputList(21, SceneEvent.Close, SceneStateType.LanguageScene);
+                        AddMessageDataToOutputList(MessageDefinition.LANGUAGE_POPUP, SceneEvent.Close, SceneStateType.LanguageScene);
                         break;
                     case SceneStateType.HowToPlayScene:
-                        AddMessageDataToOutputList(22, SceneEvent.Close, SceneStateType.HowToPlayScene);
+                        AddMessageDataToOutputList(MessageDefinition.HOWTOPLAY_POPUP, SceneEvent.Close, SceneStateType.HowToPlayScene);
                         break;
                     case SceneStateType.LoginFailScene:
-                        AddMessageDataToOutputList(23, SceneEvent.Close, SceneStateType.LoginFailScene);
+                        AddMessageDataToOutputList(MessageDefinition.ERROR_POPUP, SceneEvent.Close, SceneStateType.LoginFailScene);
                         break;
                     case SceneStateType.AdventureScene:
-                        AddMessageDataToOutputList(5, SceneEvent.Open, SceneStateType.OptionScene);
+                        AddMessageDataToOutputList(MessageDefinition.LEVELSELECT_MANAGER, SceneEvent.Open, SceneStateType.OptionScene);
                         break;
                     case SceneStateType.BriefingScene:
-                        AddMessageDataToOutputList(24, SceneEvent.Open, SceneStateType.InstructionScene);
+                        AddMessageDataToOutputList(MessageDefinition.BRIEF_POPUP, SceneEvent.Open, SceneStateType.InstructionScene);
                         break;
                     case SceneStateType.InstructionScene:
-                        AddMessageDataToOutputList(25, SceneEvent.Close, SceneStateType.InstructionScene);
+                        AddMessageDataToOutputList(MessageDefinition.INFO_POPUP, SceneEvent.Close, SceneStateType.InstructionScene);
                         break;
                     case SceneStateType.BeachShopScene:
-                        AddMessageDataToOutputList(26, SceneEvent.Close, SceneStateType.BeachShopScene);
+                        AddMessageDataToOutputList(MessageDefinition.SHOP_POPUP, SceneEvent.Close, SceneStateType.BeachShopScene);
                         break;
                     case SceneStateType.BoosterExplanationScene:
-                        AddMessageDataToOutputList(27, SceneEvent.Close, SceneStateType.BoosterExplanationScene);
+                        AddMessageDataToOutputList(MessageDefinition.CONFIRMBUYCHARM_POPUP, SceneEvent.Close, SceneStateType.BoosterExplanationScene);
                         break;
                     case SceneStateType.MessageCenterScene:
-                        AddMessageDataToOutputList(28, SceneEvent.Close, SceneStateType.MessageCenterScene);
+                        AddMessageDataToOutputList(MessageDefinition.MAIL_POPUP, SceneEvent.Close, SceneStateType.MessageCenterScene);
                         break;
                     case SceneStateType.NoTicketScene:
-                        AddMessageDataToOutputList(29, SceneEvent.Close, SceneStateType.NoTicketScene);
+                        AddMessageDataToOutputList(MessageDefinition.NOTICKET_POPUP, SceneEvent.Close, SceneStateType.NoTicketScene);
                         break;
                     case SceneStateType.GetGoldScene:
-                        AddMessageDataToOutputList(12, SceneEvent.Close, SceneStateType.GetGoldScene);
+                        AddMessageDataToOutputList(MessageDefinition.GETGOLD_POPUP, SceneEvent.Close, SceneStateType.GetGoldScene);
                         break;
                     case SceneStateType.GamePlayScene:
-                        AddMessageDataToOutputList(4, SceneEvent.Open, SceneStateType.OptionScene);
+                        AddMessageDataToOutputList(MessageDefinition.GAMESCENE_MANAGER, SceneEvent.Open, SceneStateType.OptionScene);
                         break;
                     case SceneStateType.BoosterActive:
-                        AddMessageDataToOutputList(30, SceneEvent.Cancel, SceneStateType.BoosterActive);
+                        AddMessageDataToOutputList(MessageDefinition.BOOSTER_MANAGER, SceneEvent.Cancel, SceneStateType.BoosterActive);
                         break;
                     case SceneStateType.ComingSoon:
-                        AddMessageDataToOutputList(39, SceneEvent.Close, SceneStateType.ComingSoon);
+                        AddMessageDataToOutputList(MessageDefinition.COMINGSOON_POPUP, SceneEvent.Close, SceneStateType.ComingSoon);
                         break;
                     case SceneStateType.GenericMessagePopup:
-                        AddMessageDataToOutputList(51, SceneEvent.Close, SceneStateType.GenericMessagePopup);
+                        AddMessageDataToOutputList(MessageDefinition.GENERIC_MESSAGE_POPUP, SceneEvent.Close, SceneStateType.GenericMessagePopup);
                         break;
                     case SceneStateType.StarterPackPopup:
-                        AddMessageDataToOutputList(63, SceneEvent.Close, SceneStateType.StarterPackPopup);
+                        AddMessageDataToOutputList(MessageDefinition.STARTER_PACK_POPUP, SceneEvent.Close, SceneStateType.StarterPackPopup);
                         break;
                     case SceneStateType.StarterPackConfirmationPopup:
-                        AddMessageDataToOutputList(64, SceneEvent.Close, SceneStateType.StarterPackConfirmationPopup);
+                        AddMessageDataToOutputList(MessageDefinition.STARTER_PACK_CONFIRMATION_POPUP, SceneEvent.Close, SceneStateType.StarterPackConfirmationPopup);
                         break;
 					case SceneStateType.UnlimitedHeartPopup:
-                        AddMessageDataToOutputList(65, SceneEvent.Close, SceneStateType.UnlimitedHeartPopup);
+                        AddMessageDataToOutputList(MessageDefinition.UNLIMITED_HEART_POPUP, SceneEvent.Close, SceneStateType.UnlimitedHeartPopup);
                         break;
                     default:
                         break;
@@ -359,22 +359,22 @@ namespace v1
                 switch (CurrentScene)
                 {
                     case SceneStateType.WelcomeScene:
-                        AddMessageDataToOutputList(17, SceneEvent.CloseApp, SceneStateType.WelcomeScene);
+                        AddMessageDataToOutputList(MessageDefinition.WELCOME_SCENE, SceneEvent.CloseApp, SceneStateType.WelcomeScene);
                         break;
                     case SceneStateType.OptionScene:
-                        AddMessageDataToOutputList(20, SceneEvent.Close, SceneStateType.OptionScene);
+                        AddMessageDataToOutputList(MessageDefinition.OPTION_POPUP, SceneEvent.Close, SceneStateType.OptionScene);
                         break;
                     case SceneStateType.LanguageScene:
-                        AddMessageDataToOutputList(21, SceneEvent.Close, SceneStateType.LanguageScene);
+                        AddMessageDataToOutputList(MessageDefinition.LANGUAGE_POPUP, SceneEvent.Close, SceneStateType.LanguageScene);
                         break;
                     case SceneStateType.HowToPlayScene:
-                        AddMessageDataToOutputList(22, SceneEvent.Close, SceneStateType.HowToPlayScene);
+                        AddMessageDataToOutputList(MessageDefinition.HOWTOPLAY_POPUP, SceneEvent.Close, SceneStateType.HowToPlayScene);
                         break;
                     case SceneStateType.LoginFailScene:
-                        AddMessageDataToOutputList(23, SceneEvent.Close, SceneStateType.LoginFailScene);
+                        AddMessageDataToOutputList(MessageDefinition.ERROR_POPUP, SceneEvent.Close, SceneStateType.LoginFailScene);
                         break;
                     case SceneStateType.AdventureScene:
-                        AddMessageDataToOutputList(5, SceneEvent.GotoScene, SceneStateType.WelcomeScene);
+                        AddMessageDataToOutputList(MessageDefinition.LEVELSELECT_MANAGER, SceneEvent.GotoScene, SceneStateType.WelcomeScene);
                         break;
                     case SceneStateType.BriefingScene:
                         {
@@ -398,132 +398,132 @@ namespace v1
                             if (previous == SceneStateType.OptionScene ||
                                 previous == SceneStateType.FailConfirmation)
                             {
-                                AddMessageDataToOutputList(24, SceneEvent.GotoScene, SceneStateType.AdventureScene);
+                                AddMessageDataToOutputList(MessageDefinition.BRIEF_POPUP, SceneEvent.GotoScene, SceneStateType.AdventureScene);
                             }
                             else
                             {
-                                AddMessageDataToOutputList(24, SceneEvent.Close, SceneStateType.BriefingScene);
+                                AddMessageDataToOutputList(MessageDefinition.BRIEF_POPUP, SceneEvent.Close, SceneStateType.BriefingScene);
                             }
 
 						break;
                         }
                     case SceneStateType.InstructionScene:
-                        AddMessageDataToOutputList(25, SceneEvent.Close, SceneStateType.InstructionScene);
+                        AddMessageDataToOutputList(MessageDefinition.INFO_POPUP, SceneEvent.Close, SceneStateType.InstructionScene);
                         break;
                     case SceneStateType.BeachShopScene:
-                        AddMessageDataToOutputList(26, SceneEvent.Close, SceneStateType.BeachShopScene);
+                        AddMessageDataToOutputList(MessageDefinition.SHOP_POPUP, SceneEvent.Close, SceneStateType.BeachShopScene);
                         break;
                     case SceneStateType.BoosterExplanationScene:
-                        AddMessageDataToOutputList(27, SceneEvent.Close, SceneStateType.BoosterExplanationScene);
+                        AddMessageDataToOutputList(MessageDefinition.CONFIRMBUYCHARM_POPUP, SceneEvent.Close, SceneStateType.BoosterExplanationScene);
                         break;
                     case SceneStateType.MessageCenterScene:
-                        AddMessageDataToOutputList(28, SceneEvent.Close, SceneStateType.MessageCenterScene);
+                        AddMessageDataToOutputList(MessageDefinition.MAIL_POPUP, SceneEvent.Close, SceneStateType.MessageCenterScene);
                         break;
                     case SceneStateType.NoTicketScene:
-                        AddMessageDataToOutputList(29, SceneEvent.Close, SceneStateType.NoTicketScene);
+                        AddMessageDataToOutputList(MessageDefinition.NOTICKET_POPUP, SceneEvent.Close, SceneStateType.NoTicketScene);
                         break;
                     case SceneStateType.GetGoldScene:
-                        AddMessageDataToOutputList(12, SceneEvent.Close, SceneStateType.GetGoldScene);
+                        AddMessageDataToOutputList(MessageDefinition.GETGOLD_POPUP, SceneEvent.Close, SceneStateType.GetGoldScene);
                         break;
                     case SceneStateType.GamePlayScene:
                         // In gameplay, back opens options just like the menu key rather than
                         // leaving the level.
-                        AddMessageDataToOutputList(4, SceneEvent.Open, SceneStateType.OptionScene);
+                        AddMessageDataToOutputList(MessageDefinition.GAMESCENE_MANAGER, SceneEvent.Open, SceneStateType.OptionScene);
                         break;
                     case SceneStateType.BoosterActive:
-                        AddMessageDataToOutputList(30, SceneEvent.Cancel, SceneStateType.BoosterActive);
+                        AddMessageDataToOutputList(MessageDefinition.BOOSTER_MANAGER, SceneEvent.Cancel, SceneStateType.BoosterActive);
                         break;
                     case SceneStateType.AdvertisementScene:
-                        AddMessageDataToOutputList(31, SceneEvent.GotoScene, SceneStateType.AdventureScene);
+                        AddMessageDataToOutputList(MessageDefinition.SCENE_MANAGER, SceneEvent.GotoScene, SceneStateType.AdventureScene);
                         break;
                     case SceneStateType.CreditScene:
-                        AddMessageDataToOutputList(34, SceneEvent.GotoScene, SceneStateType.WelcomeScene);
+                        AddMessageDataToOutputList(MessageDefinition.CREDIT_POPUP, SceneEvent.GotoScene, SceneStateType.WelcomeScene);
                         break;
                     case SceneStateType.BoosterUnlock:
                         // The data is GamePlayScene, not BoosterUnlock, unlike the other Close
                         // messages.
-                        AddMessageDataToOutputList(35, SceneEvent.Close, SceneStateType.GamePlayScene);
+                        AddMessageDataToOutputList(MessageDefinition.UNLOCK_BOOSTER_POPUP, SceneEvent.Close, SceneStateType.GamePlayScene);
                         break;
                     case SceneStateType.ComingSoon:
-                        AddMessageDataToOutputList(39, SceneEvent.Close, SceneStateType.ComingSoon);
+                        AddMessageDataToOutputList(MessageDefinition.COMINGSOON_POPUP, SceneEvent.Close, SceneStateType.ComingSoon);
                         break;
                     case SceneStateType.FailPopupSummary:
-                        AddMessageDataToOutputList(41, SceneEvent.Close, SceneStateType.FailPopupSummary);
+                        AddMessageDataToOutputList(MessageDefinition.FAILSUMMARY_POPUP, SceneEvent.Close, SceneStateType.FailPopupSummary);
                         break;
                     case SceneStateType.WinPopupSummary:
-                        AddMessageDataToOutputList(42, SceneEvent.Close, SceneStateType.WinPopupSummary);
+                        AddMessageDataToOutputList(MessageDefinition.WINSUMMARY_POPUP, SceneEvent.Close, SceneStateType.WinPopupSummary);
                         break;
                     case SceneStateType.FailConfirmation:
-                        AddMessageDataToOutputList(43, SceneEvent.Close, SceneStateType.FailConfirmation);
+                        AddMessageDataToOutputList(MessageDefinition.FAILCONFIRMATION_POPUP, SceneEvent.Close, SceneStateType.FailConfirmation);
                         break;
                     case SceneStateType.RewardPopup:
-                        AddMessageDataToOutputList(44, SceneEvent.Close, SceneStateType.RewardPopup);
+                        AddMessageDataToOutputList(MessageDefinition.REWARD_POPUP, SceneEvent.Close, SceneStateType.RewardPopup);
                         break;
                     case SceneStateType.RateUsPopup:
-                        AddMessageDataToOutputList(45, SceneEvent.Close, SceneStateType.RateUsPopup);
+                        AddMessageDataToOutputList(MessageDefinition.RATEUS_POPUP, SceneEvent.Close, SceneStateType.RateUsPopup);
                         break;
                     case SceneStateType.SendUsEmailPopup:
-                        AddMessageDataToOutputList(46, SceneEvent.Close, SceneStateType.SendUsEmailPopup);
+                        AddMessageDataToOutputList(MessageDefinition.SENDUSEMAIL_POPUP, SceneEvent.Close, SceneStateType.SendUsEmailPopup);
                         break;
                     case SceneStateType.ConnectToFacebookPopup:
-                        AddMessageDataToOutputList(47, SceneEvent.Close, SceneStateType.ConnectToFacebookPopup);
+                        AddMessageDataToOutputList(MessageDefinition.CONNECTTOFACEBOOK_POPUP, SceneEvent.Close, SceneStateType.ConnectToFacebookPopup);
                         break;
                     case SceneStateType.BoosterUnlockedPopup:
-                        AddMessageDataToOutputList(48, SceneEvent.Close, SceneStateType.BoosterUnlockedPopup);
+                        AddMessageDataToOutputList(MessageDefinition.BOOSTERUNLOCKED_POPUP, SceneEvent.Close, SceneStateType.BoosterUnlockedPopup);
                         break;
                     case SceneStateType.VideoRewardPopup:
-                        AddMessageDataToOutputList(49, SceneEvent.Close, SceneStateType.VideoRewardPopup);
+                        AddMessageDataToOutputList(MessageDefinition.VIDEOREWARD_POPUP, SceneEvent.Close, SceneStateType.VideoRewardPopup);
                         break;
                     case SceneStateType.AskPassport:
-                        AddMessageDataToOutputList(40, SceneEvent.Close, SceneStateType.AskPassport);
+                        AddMessageDataToOutputList(MessageDefinition.ASKPASSPORT_POPUP, SceneEvent.Close, SceneStateType.AskPassport);
                         break;
                     case SceneStateType.ShareScene:
-                        AddMessageDataToOutputList(50, SceneEvent.Close, SceneStateType.ShareScene);
+                        AddMessageDataToOutputList(MessageDefinition.SHAREEVENT_POPUP, SceneEvent.Close, SceneStateType.ShareScene);
                         break;
                     case SceneStateType.GenericMessagePopup:
-                        AddMessageDataToOutputList(51, SceneEvent.Close, SceneStateType.GenericMessagePopup);
+                        AddMessageDataToOutputList(MessageDefinition.GENERIC_MESSAGE_POPUP, SceneEvent.Close, SceneStateType.GenericMessagePopup);
                         break;
                     case SceneStateType.BuyBoosterPackPopup:
-                        AddMessageDataToOutputList(52, SceneEvent.Close, SceneStateType.BuyBoosterPackPopup);
+                        AddMessageDataToOutputList(MessageDefinition.BUY_BOOSTERPACK_POPUP, SceneEvent.Close, SceneStateType.BuyBoosterPackPopup);
                         break;
                     case SceneStateType.GooglePlayGamePopup:
-                        AddMessageDataToOutputList(53, SceneEvent.Close, SceneStateType.GooglePlayGamePopup);
+                        AddMessageDataToOutputList(MessageDefinition.GOOGLE_GAME_PLAY_POPUP, SceneEvent.Close, SceneStateType.GooglePlayGamePopup);
                         break;
                     case SceneStateType.InviteRewardPopup:
-                        AddMessageDataToOutputList(54, SceneEvent.Close, SceneStateType.InviteRewardPopup);
+                        AddMessageDataToOutputList(MessageDefinition.INVITEREWARD_POPUP, SceneEvent.Close, SceneStateType.InviteRewardPopup);
                         break;
                     case SceneStateType.InvitePopup:
-                        AddMessageDataToOutputList(55, SceneEvent.Close, SceneStateType.InvitePopup);
+                        AddMessageDataToOutputList(MessageDefinition.INVITE_POPUP, SceneEvent.Close, SceneStateType.InvitePopup);
                         break;
                     case SceneStateType.DailyRewardPopup:
-                        AddMessageDataToOutputList(56, SceneEvent.Close, SceneStateType.DailyRewardPopup);
+                        AddMessageDataToOutputList(MessageDefinition.DAILY_REWARD_POPUP, SceneEvent.Close, SceneStateType.DailyRewardPopup);
                         break;
                     case SceneStateType.DailyChallengePopup:
-                        AddMessageDataToOutputList(59, SceneEvent.Close, SceneStateType.DailyChallengePopup);
+                        AddMessageDataToOutputList(MessageDefinition.DAILY_CHALLENGE_POPUP, SceneEvent.Close, SceneStateType.DailyChallengePopup);
                         break;
                     case SceneStateType.DailyGatePopup:
-                        AddMessageDataToOutputList(58, SceneEvent.Close, SceneStateType.DailyGatePopup);
+                        AddMessageDataToOutputList(MessageDefinition.DAILY_GATE_POPUP, SceneEvent.Close, SceneStateType.DailyGatePopup);
                         break;
                     case SceneStateType.DailyProgressPopup:
-                        AddMessageDataToOutputList(57, SceneEvent.Close, SceneStateType.DailyProgressPopup);
+                        AddMessageDataToOutputList(MessageDefinition.DAILY_PROGRESS_POPUP, SceneEvent.Close, SceneStateType.DailyProgressPopup);
                         break;
                     case SceneStateType.EventRewardPopup:
-                        AddMessageDataToOutputList(60, SceneEvent.Close, SceneStateType.EventRewardPopup);
+                        AddMessageDataToOutputList(MessageDefinition.EVENT_REWARD_POPUP, SceneEvent.Close, SceneStateType.EventRewardPopup);
                         break;
                     case SceneStateType.SeasonalProgressPopup:
-                        AddMessageDataToOutputList(61, SceneEvent.Close, SceneStateType.SeasonalProgressPopup);
+                        AddMessageDataToOutputList(MessageDefinition.SEASONAL_PROGRESS_POPUP, SceneEvent.Close, SceneStateType.SeasonalProgressPopup);
                         break;
                     case SceneStateType.WorldNavigationPopup:
-                        AddMessageDataToOutputList(62, SceneEvent.Close, SceneStateType.WorldNavigationPopup);
+                        AddMessageDataToOutputList(MessageDefinition.WORLD_NAVIGATION_POPUP, SceneEvent.Close, SceneStateType.WorldNavigationPopup);
                         break;
                     case SceneStateType.StarterPackPopup:
-                        AddMessageDataToOutputList(63, SceneEvent.Close, SceneStateType.StarterPackPopup);
+                        AddMessageDataToOutputList(MessageDefinition.STARTER_PACK_POPUP, SceneEvent.Close, SceneStateType.StarterPackPopup);
                         break;
                     case SceneStateType.StarterPackConfirmationPopup:
-                        AddMessageDataToOutputList(64, SceneEvent.Close, SceneStateType.StarterPackConfirmationPopup);
+                        AddMessageDataToOutputList(MessageDefinition.STARTER_PACK_CONFIRMATION_POPUP, SceneEvent.Close, SceneStateType.StarterPackConfirmationPopup);
                         break;
 					case SceneStateType.UnlimitedHeartPopup:
-                        AddMessageDataToOutputList(65, SceneEvent.Close, SceneStateType.UnlimitedHeartPopup);
+                        AddMessageDataToOutputList(MessageDefinition.UNLIMITED_HEART_POPUP, SceneEvent.Close, SceneStateType.UnlimitedHeartPopup);
                         break;
                     default:
                         break;
@@ -584,7 +584,7 @@ namespace v1
             {
                 MessageData messageData = new MessageData();
                 // Sender id for every message this class emits; receivers can match on it.
-                messageData.From = 16;
+                messageData.From = MessageDefinition.SCENESTATE_MANAGER;
                 messageData.To = destination;
                 // Sent as the SceneEvent's integer value, so reordering or inserting members of
                 // SceneEvent changes what receivers get.
