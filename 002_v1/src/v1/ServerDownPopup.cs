@@ -62,14 +62,14 @@ namespace v1
 		{
 			//Check if there is any message from the SceneStateManager. If there is, check if this popup monitor that message
 			
-			List<MessageData> msgDataList = SceneStateManager.GetMessageDataListForThisDestination(33); //Login
+			List<MessageData> msgDataList = SceneStateManager.GetMessageDataListForThisDestination(MessageDefinition.SERVERDOWN_POPUP); //Login
 			if(msgDataList != null && msgDataList.Count>0)
 			{
 				foreach(MessageData item in msgDataList)
 				{					
-					// Event type 1 closes the popup and returns to the previous scene; other
+					// A Close event closes the popup and returns to the previous scene; other
 					// events are dropped.
-					if(item.EventType == 1)
+					if(item.EventType == (int)SceneStateManager.SceneEvent.Close)
 					{
 						PopupManager.inst.DespawnPopup(this);
 						SceneStateManager.SwitchToPreviousScene();
@@ -78,7 +78,7 @@ namespace v1
 				
 				// Messages for this destination are cleared after each pass so they are not
 				// handled again.
-				SceneStateManager.ClearMessageDataFromDestination(33);
+				SceneStateManager.ClearMessageDataFromDestination(MessageDefinition.SERVERDOWN_POPUP);
 			}
 		}
 	}

@@ -114,7 +114,7 @@ namespace v1
         {
             // Chapter ids are offset by 10000 and shown one-based: message "10004" gives chapter
             // 5.
-            string chapter = (Localization.res.GENERIC_Chapter.ToUpper()).Replace("{0}", "" + (int.Parse(this.message)-10000 + 1));
+            string chapter = (Localization.res.GENERIC_Chapter.ToUpper()).Replace("{0}", "" + (int.Parse(this.message)-UserInfo.GATE_LEVEL_ID + 1));
             string name = Localization.res.ShareEventName;
             // Without a social user, the [Name] placeholder is left in the text unchanged.
             if (ServerUserManager.inst.fbUser != null)

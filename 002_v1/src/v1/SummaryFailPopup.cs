@@ -73,7 +73,7 @@ namespace v1
                 levelNumber = Main.inst.currentLevelData.id;
                 // Ids of 10000 and above are gate levels, so the friend panel is only built for
                 // normal levels. The same threshold picks the title text in setupTitleText.
-                if (levelNumber < 10000)
+                if (levelNumber < UserInfo.GATE_LEVEL_ID)
                 {
                     setupFriendPanels();
                 }
@@ -356,7 +356,7 @@ namespace v1
                 levelNo = Main.inst.currentLevelData.id;
             }
 
-            if (levelNo < 10000)
+            if (levelNo < UserInfo.GATE_LEVEL_ID)
                 Localization.setLocalizeText(node, "Title", Localization.res.Level.ToUpper() + " " + levelNo);
             else
                 Localization.setLocalizeText(node, "Title", Localization.res.GateLevel.ToUpper());
@@ -713,7 +713,7 @@ namespace v1
             BorderLevel currentBorder = LevelDataManager.GetChapterBorder(UserInfoManager.UserInfo.levelId);
             // The next chapter's gate level id is the current chapter number plus 10000. The same
             // offset marks gate levels in setupTitleText.
-            int nextChapterBorderLevelNo = LevelDataManager.GetCurrentChapterNo(UserInfoManager.UserInfo.levelId) + 10000;
+            int nextChapterBorderLevelNo = LevelDataManager.GetCurrentChapterNo(UserInfoManager.UserInfo.levelId) + UserInfo.GATE_LEVEL_ID;
 
             // On a chapter border level that needs a passport, the furthest-level retry counts
             // while the next gate is still locked. On other levels it counts while the next level

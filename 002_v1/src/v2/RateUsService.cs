@@ -30,7 +30,7 @@ namespace v2
 				{
 						// True only on the exact level, so skipping past it never prompts; levels
 						// of 10000 or more never prompt.
-						CanRate = level == nextRateLevel && level < 10000;
+						CanRate = level == nextRateLevel && level < v1.UserInfo.GATE_LEVEL_ID;
 				}
 
 				public void OnRateLater()
