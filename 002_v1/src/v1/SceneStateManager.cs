@@ -380,7 +380,7 @@ namespace v1
                         {
                             // fix a bug where the game does not switch back to adventure instantly
                             // since the game is only close, next time the gamescene will be closed when playing 
-                            SceneStateType go = _sceneStateHistory.Pop();
+                            SceneStateType current = _sceneStateHistory.Pop();
                             // Needs at least two entries in the history: Stack.Pop throws
                             // InvalidOperationException on an empty stack. The top is the briefing
                             // scene itself and the entry below it is the scene it was opened from.
@@ -390,7 +390,7 @@ namespace v1
                             _sceneStateHistory.Push(previous);
                             // Pushed back in reverse pop order, so the history is the same as
                             // before this case ran and only the entry below the top has been read.
-                            _sceneStateHistory.Push(go);
+                            _sceneStateHistory.Push(current);
 
                             // A briefing reached from the options or fail-confirmation screen is
                             // left by going to the adventure scene. From anywhere else it is only

@@ -62,9 +62,9 @@ namespace v1 {
         void SetHeroPresetPos(int level) {
             // Markers are looked up by child name equal to the level number, so each level needs a
             // child named "3", "4" and so on.
-            Transform r = heroPosRef.Find("" + level).transform;
-            heroGrp.localPosition = r.localPosition;
-            heroGrp.localScale = r.localScale;
+            Transform marker = heroPosRef.Find("" + level).transform;
+            heroGrp.localPosition = marker.localPosition;
+            heroGrp.localScale = marker.localScale;
         }
     }
 

@@ -295,8 +295,8 @@ namespace v1 {
 		protected override void CheckSceneStateMessage () {
 			System.Collections.Generic.List<MessageData> sceneMessageList = SceneStateManager.GetMessageDataListForThisDestination(SceneStateManager.SceneStateType.BeachShopScene);
 			if(sceneMessageList != null && sceneMessageList.Count > 0) {
-				foreach(MessageData md in sceneMessageList) {
-					if(md.EventType == (int) SceneStateManager.SceneEvent.Default_GoBackPreviousScene) {
+				foreach(MessageData message in sceneMessageList) {
+					if(message.EventType == (int) SceneStateManager.SceneEvent.Default_GoBackPreviousScene) {
 						PopupManager.inst.DespawnPopup(this);
 						SceneStateManager.SwitchToPreviousScene();
 					}

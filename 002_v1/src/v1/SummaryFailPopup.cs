@@ -364,7 +364,7 @@ namespace v1
 
         private void setupObjectiveText(BoardManager boardManager)
         {
-            string str = string.Empty;
+            string failMessage = string.Empty;
 
             // TextMesh
             objectiveText = node.FindChild("Text2").gameObject.GetComponent<tk2dTextMesh>();
@@ -375,7 +375,7 @@ namespace v1
 
             if (isQuit) // QUIT
             {
-                str = Localization.res.FailQuit.ToUpper();
+                failMessage = Localization.res.FailQuit.ToUpper();
                 objIcon.GetComponent<Renderer>().enabled = false;
             }
             else
@@ -385,7 +385,7 @@ namespace v1
                 // takes priority over every objective-specific reason.
                 if (boardManager.resetBoardCount > 2) // SHUFFLE
                 {
-                    str = Localization.res.FailShuffle.ToUpper();
+                    failMessage = Localization.res.FailShuffle.ToUpper();
                 }
                 else
                 {
@@ -397,15 +397,15 @@ namespace v1
                             // message blames the score, worded for moves or for time.
                             if (GameSceeneManager.Score >= Main.inst.currentLevelData.scoreTarget[0])
                             {
-                                str = Localization.res.FailSand.ToUpper();
+                                failMessage = Localization.res.FailSand.ToUpper();
                             }
                             else if (levelData.constraint == LevelData.CONSTRAINT.MOVE)
                             {
-                                str = Localization.res.FailMoveScore.ToUpper();
+                                failMessage = Localization.res.FailMoveScore.ToUpper();
                             }
                             else
                             {
-                                str = Localization.res.FailTimeScore.ToUpper();
+                                failMessage = Localization.res.FailTimeScore.ToUpper();
                             }
                             objIcon.Play("sand");
                             break;
@@ -413,15 +413,15 @@ namespace v1
                         case LevelData.OBJECTIVE.DropToBottom: // DROP
                             if (GameSceeneManager.Score >= Main.inst.currentLevelData.scoreTarget[0])
                             {
-                                str = Localization.res.FailBringDown.ToUpper();
+                                failMessage = Localization.res.FailBringDown.ToUpper();
                             }
                             else if (levelData.constraint == LevelData.CONSTRAINT.MOVE)
                             {
-                                str = Localization.res.FailMoveScore.ToUpper();
+                                failMessage = Localization.res.FailMoveScore.ToUpper();
                             }
                             else
                             {
-                                str = Localization.res.FailTimeScore.ToUpper();
+                                failMessage = Localization.res.FailTimeScore.ToUpper();
                             }
                             // The icon animation is picked by the name of the first target type,
                             // so each target type needs a clip with that exact name.
@@ -431,15 +431,15 @@ namespace v1
                         case LevelData.OBJECTIVE.DestroyCube: // MAKE
                             if (GameSceeneManager.Score >= Main.inst.currentLevelData.scoreTarget[0])
                             {
-                                str = Localization.res.FailOrder.ToUpper();
+                                failMessage = Localization.res.FailOrder.ToUpper();
                             }
                             else if (levelData.constraint == LevelData.CONSTRAINT.MOVE)
                             {
-                                str = Localization.res.FailMoveScore.ToUpper();
+                                failMessage = Localization.res.FailMoveScore.ToUpper();
                             }
                             else
                             {
-                                str = Localization.res.FailTimeScore.ToUpper();
+                                failMessage = Localization.res.FailTimeScore.ToUpper();
                             }
 
                             objIcon.Play(Main.inst.currentLevelData.targetType[0].ToString());
@@ -452,22 +452,22 @@ namespace v1
                                 // constraint. isBoom is set only by Init("Boom").
                                 if (isBoom) // boom-specific
                                 {
-                                    str = Localization.res.FailBombDetail.ToUpper();
+                                    failMessage = Localization.res.FailBombDetail.ToUpper();
                                 }
                                 else
                                 {
-                                    str = Localization.res.FailMoveScore.ToUpper();
+                                    failMessage = Localization.res.FailMoveScore.ToUpper();
                                 }
                             }
                             else
                             {
                                 if (isBoom) // boom-specific
                                 {
-                                    str = Localization.res.FailBombDetail.ToUpper();
+                                    failMessage = Localization.res.FailBombDetail.ToUpper();
                                 }
                                 else
                                 {
-                                    str = Localization.res.FailTimeScore.ToUpper();
+                                    failMessage = Localization.res.FailTimeScore.ToUpper();
                                 }
                             }
                             objIcon.GetComponent<Renderer>().enabled = false;
@@ -478,22 +478,22 @@ namespace v1
 
                             if (GameSceeneManager.Score >= Main.inst.currentLevelData.scoreTarget[0])
                             {
-                                str = Localization.res.FailChainLink.ToUpper();
+                                failMessage = Localization.res.FailChainLink.ToUpper();
                             }
                             else if (levelData.constraint == LevelData.CONSTRAINT.MOVE)
                             {
-                                str = Localization.res.FailMoveScore.ToUpper();
+                                failMessage = Localization.res.FailMoveScore.ToUpper();
                             }
                             else
                             {
-                                str = Localization.res.FailTimeScore.ToUpper();
+                                failMessage = Localization.res.FailTimeScore.ToUpper();
                             }
                             break;
                     }
                 }
             }
 
-            Localization.setLocalizeText(node, "Text2", str);
+            Localization.setLocalizeText(node, "Text2", failMessage);
         }
 
         public override void Init(string param)
