@@ -21,11 +21,9 @@ namespace v1
 			buttonOK.SetText(Localization.res.Retry.ToUpper());
 			
 			Localization.setLocalizeText(node, "Title", Localization.res.ServerDownTitle.ToUpper());						
-			string text = String.Empty;
-			text = Localization.res.ServerDownBody.ToUpper();
 			Transform plank = node.Find("Plank").transform;
 
-            Localization.setLocalizeText(plank, "Text", text);
+            Localization.setLocalizeText(plank, "Text", Localization.res.ServerDownBody.ToUpper());
 			
 			btnList.Add(buttonOK);
 			toShow = true;

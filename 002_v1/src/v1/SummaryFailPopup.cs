@@ -816,8 +816,7 @@ namespace v1
             else if (checkIsRewardConditionIsAvaliable())
             {
                 Debug.LogWarning("SummaryFailPopup.giveRewardBaseFromCondition Add Booster");
-                ServerUserManager server = ServerUserManager.inst;
-                server.giftManager.AddGift(BoosterData.BoosterDict[BoosterTypeDef.RemoveOneFruit], null, 1);
+                ServerUserManager.inst.giftManager.AddGift(BoosterData.BoosterDict[BoosterTypeDef.RemoveOneFruit], null, 1);
             }
         }
 
@@ -835,9 +834,7 @@ namespace v1
                 return true;
             }
 
-            bool result = UserInfoManager.UserInfo.gold != 0 && UserInfoManager.UserInfo.ticket != 0 && busterAvalible == true;
-
-            return result;
+            return UserInfoManager.UserInfo.gold != 0 && UserInfoManager.UserInfo.ticket != 0 && busterAvalible == true;
         }
     }
 }

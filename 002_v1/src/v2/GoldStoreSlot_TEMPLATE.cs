@@ -239,8 +239,7 @@ namespace v2
 
             // The main image is only replaced when the sprite lookup returns a sprite. Otherwise
             // the current one is kept.
-            tk2dSprite mainImgSprite = SpriteManager.GetSpriteByKey(this.MainImgKey, SpriteManager.Category.Generic);
-            this.ShowSprite(this.mainImage, mainImgSprite);
+            this.ShowSprite(this.mainImage, SpriteManager.GetSpriteByKey(this.MainImgKey, SpriteManager.Category.Generic));
 
             // An emphasised slot is scaled to 1.1 on x and y, shows the aura, and sets the
             // background z to -3.5 instead of -3. Turning emphasis off resets all three.

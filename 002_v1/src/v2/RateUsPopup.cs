@@ -75,10 +75,7 @@ namespace v2
 				/// </summary>
 				private void RateNow()
 				{
-						string url = string.Empty;
-						url = "market://details?id=com.example.JuiceCubesBeta";
-
-						Application.OpenURL(url);
+						Application.OpenURL("market://details?id=com.example.JuiceCubesBeta");
 
 						RateUsService.Instance.OnRateNow();
 				}
