@@ -268,7 +268,7 @@ namespace v2
             byte r = byte.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
             byte g = byte.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
             byte b = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
-            return new Color((float)r / 255f, (float)g / 255f, (float)b / 255f);
+            return new Color(r / 255f, g / 255f, b / 255f);
         }
 
         /// <summary>
